@@ -12,7 +12,6 @@ namespace Telerik.Libraries
 	using System.Security.Permissions;
 	using System.Web.Hosting;
 
-	using Telerik.Cms.Configuration;
 	using Telerik.Cms.Engine;
 	using Telerik.Cms.Engine.Streaming;
 	using Telerik.Libraries.Configuration;

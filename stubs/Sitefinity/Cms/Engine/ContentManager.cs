@@ -1,0 +1,89 @@
+// Stand-in for the host CMS (Sitefinity): the generic content manager over the configured providers.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Web.Configuration;
+using Telerik.Cms.Engine.Configuration;
+using Telerik.Security.Permissions;
+
+namespace Telerik.Cms.Engine
+{
+	/// <summary>Works with the content of one provider of the <c>telerik/cmsEngine</c> section.</summary>
+	public class ContentManager
+	{
+		private static ContentProviderCollection providers;
+		private static readonly object sync = new object();
+		private ContentProvider provider;
+
+		public ContentManager()
+		{
+			this.provider = Providers[this.DefaultProvider];
+		}
+
+		public ContentManager(string providerName)
+		{
+			this.provider = Providers[string.IsNullOrEmpty(providerName) ? this.DefaultProvider : providerName];
+			if (this.provider == null)
+				throw new ArgumentException("Unknown content provider: " + providerName);
+		}
+
+		public static ContentProviderCollection Providers
+		{
+			get
+			{
+				lock (sync)
+				{
+					if (providers == null)
+					{
+						ContentProviderCollection list = new ContentProviderCollection();
+						ProvidersHelper.InstantiateProviders(ContentEngineSection.Current.Providers, list, typeof(ContentProvider));
+						providers = list;
+					}
+					return providers;
+				}
+			}
+		}
+
+		public virtual string DefaultProvider
+		{
+			get { return ContentEngineSection.Current.DefaultProvider; }
+		}
+
+		public ContentProvider Provider { get { return this.provider; } }
+
+		public IDictionary<string, IMetaInfo> MetaKeys { get { return this.provider.MetaKeys; } }
+
+		public IContent CreateContent(string mimeType) { return this.provider.CreateContent(mimeType); }
+
+		public void SaveContent(IContent content) { this.provider.SaveContent(content); }
+
+		public IContent GetContent(Guid id) { return this.provider.GetContent(id); }
+
+		public void DeleteContent(IContent content) { this.provider.DeleteContent(content.ID); }
+
+		public void DeleteContent(Guid id) { this.provider.DeleteContent(id); }
+
+		public IList GetContent(int from, int max, IMetaSearchInfo[] filter, Guid[] parentIDs)
+		{
+			return this.provider.GetContent(from, max, filter, parentIDs);
+		}
+
+		public IList GetChildItems(Guid parentId)
+		{
+			return this.provider.GetContent(0, 0, null, new Guid[] { parentId });
+		}
+
+		public IThumbnail AddThumbnail(IContent content, byte[] data, string mimeType, string extension, string name, bool replace)
+		{
+			return this.provider.AddThumbnail(content, data, mimeType, extension, name, replace);
+		}
+
+		public void SaveThumbnail(IThumbnail thumbnail) { this.provider.SaveThumbnail(thumbnail); }
+
+		/// <summary>The current user's permission for the given rights on this provider.</summary>
+		public GlobalPermission GetPermission(int rights)
+		{
+			return new GlobalPermission(this.provider.Permissions, rights);
+		}
+	}
+}

@@ -1,0 +1,153 @@
+// Stand-in for the host CMS (Sitefinity): a generic content provider keeping its content in memory.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Configuration.Provider;
+using System.Linq;
+using Telerik.Cms.Engine.Streaming;
+using Telerik.Security.Permissions;
+
+namespace Telerik.Cms.Engine
+{
+	/// <summary>A generic content provider: content items, their meta fields and thumbnails, held in memory.</summary>
+	public class ContentProvider : ProviderBase, ISecured
+	{
+		private readonly Dictionary<Guid, StagedContent> items = new Dictionary<Guid, StagedContent>();
+		private readonly Dictionary<string, string> variables = new Dictionary<string, string>();
+		private readonly Dictionary<Guid, List<string>> tags = new Dictionary<Guid, List<string>>();
+		private string contentExtension = ".sflb";
+
+		protected object SyncRoot { get { return this.items; } }
+
+		public override void Initialize(string name, NameValueCollection config)
+		{
+			base.Initialize(name, config);
+			if (!string.IsNullOrEmpty(config["contentExtension"]))
+				this.contentExtension = config["contentExtension"];
+		}
+
+		/// <summary>The extension the host serves this provider's items under.</summary>
+		public string ContentExtension { get { return this.contentExtension; } }
+
+		/// <summary>Null: the stand-in keeps content as bytes.</summary>
+		public StreamingProvider StreamingProvider { get { return null; } }
+
+		/// <summary>The provider's security root.</summary>
+		public ISecured Permissions { get { return this; } }
+
+		/// <summary>The meta fields configured for this provider.</summary>
+		public IDictionary<string, IMetaInfo> MetaKeys
+		{
+			get { return Configuration.ContentEngineSection.Current.GetMetaKeys(this.Name); }
+		}
+
+		public string GetVariable(string name)
+		{
+			string value;
+			lock (this.SyncRoot)
+				return this.variables.TryGetValue(name, out value) ? value : null;
+		}
+
+		public void SetVariable(string name, string value)
+		{
+			lock (this.SyncRoot)
+				this.variables[name] = value;
+		}
+
+		/// <summary>Applies an update to each of the items and saves them.</summary>
+		public void BulkUpdate<T>(IList items, Action<T> update)
+		{
+			foreach (T item in items)
+			{
+				update(item);
+				this.SaveContent((IContent)item);
+			}
+		}
+
+		public virtual IContent CreateContent(string mimeType)
+		{
+			return new StagedContent(this, Guid.NewGuid(), mimeType);
+		}
+
+		public virtual void SaveContent(IContent content)
+		{
+			StagedContent copy = ((StagedContent)content).Copy();
+			copy.DateModified = DateTime.Now;
+			lock (this.SyncRoot)
+				this.items[content.ID] = copy;
+		}
+
+		public virtual IContent GetContent(Guid id)
+		{
+			StagedContent item;
+			lock (this.SyncRoot)
+				return this.items.TryGetValue(id, out item) ? item.Copy() : null;
+		}
+
+		public virtual void DeleteContent(Guid id)
+		{
+			lock (this.SyncRoot)
+				this.items.Remove(id);
+		}
+
+		/// <summary>Items under the given parents (all when none is given) that meet the filter, by creation date.</summary>
+		public virtual IList GetContent(int from, int max, IMetaSearchInfo[] filter, Guid[] parentIDs)
+		{
+			List<StagedContent> all;
+			lock (this.SyncRoot)
+				all = this.items.Values.ToList();
+			IEnumerable<StagedContent> found = all
+				.Where(c => parentIDs == null || parentIDs.Length == 0 || parentIDs.Contains(c.ParentID))
+				.Where(c => MetaSearchInfo.Matches(c, filter))
+				.OrderBy(c => c.DateCreated)
+				.Skip(from);
+			if (max > 0)
+				found = found.Take(max);
+			return found.Select(c => c.Copy()).ToList();
+		}
+
+		public IList<string> GetTags(Guid contentId)
+		{
+			List<string> list;
+			lock (this.SyncRoot)
+				return this.tags.TryGetValue(contentId, out list) ? list.ToArray() : new string[0];
+		}
+
+		public void SaveTags(Guid contentId, List<string> tags)
+		{
+			lock (this.SyncRoot)
+				this.tags[contentId] = new List<string>(tags);
+		}
+
+		public virtual IThumbnail AddThumbnail(IContent content, byte[] data, string mimeType, string extension, string name, bool replace)
+		{
+			Thumbnail thumb = new Thumbnail { ID = Guid.NewGuid(), ParentID = content.ID, Content = data, MimeType = mimeType, Extension = extension, Name = name };
+			StagedContent item = (StagedContent)content;
+			if (replace)
+				item.thumbnails.Clear();
+			item.thumbnails.Add(thumb);
+			return thumb;
+		}
+
+		public virtual void SaveThumbnail(IThumbnail thumbnail)
+		{
+			lock (this.SyncRoot)
+			{
+				StagedContent item;
+				if (!this.items.TryGetValue(thumbnail.ParentID, out item))
+					return;
+				item.thumbnails.RemoveAll(t => t.ID == thumbnail.ID);
+				item.thumbnails.Add(thumbnail);
+			}
+		}
+	}
+
+	public class ContentProviderCollection : ProviderCollection
+	{
+		public new ContentProvider this[string name]
+		{
+			get { return (ContentProvider)base[name]; }
+		}
+	}
+}
