@@ -68,6 +68,14 @@ namespace Telerik.Cms.Engine
 			return this.provider.GetContent(from, max, filter, parentIDs);
 		}
 
+		public IList GetContent(IMetaSearchInfo filter)
+		{
+			return this.provider.GetContent(0, 0, new IMetaSearchInfo[] { filter }, null);
+		}
+
+		/// <summary>The item as it is being edited; saving it makes it the item's current state.</summary>
+		public IContent GetStagedContent(Guid id) { return this.provider.GetContent(id); }
+
 		public IList GetChildItems(Guid parentId)
 		{
 			return this.provider.GetContent(0, 0, null, new Guid[] { parentId });
