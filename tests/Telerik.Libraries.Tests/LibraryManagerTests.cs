@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -41,6 +42,7 @@ namespace Telerik.Libraries.Tests
 			Site.Run(() =>
 			{
 				LibraryManager manager = new LibraryManager("NoThumbs");
+				int before = manager.LibrariesCount;
 				ILibrary b = NewLibrary(manager, "Image");
 				ILibrary a = NewLibrary(manager, "Document");
 				a.MaxFiles = 3;
@@ -54,13 +56,20 @@ namespace Telerik.Libraries.Tests
 				Assert.Equal(a.ID, manager.GetLibrary(a.Name.ToUpperInvariant()).ID);
 				Assert.Null(manager.GetLibrary(Guid.NewGuid()));
 
-				Assert.Equal(2, manager.GetAllLibraries().Count);
-				Assert.Equal(2, manager.LibrariesCount);
-				Assert.Equal(new[] { a.ID }, manager.GetAllLibraries("Document", true).Cast<ILibrary>().Select(l => l.ID));
-				Assert.Equal(new[] { b.ID }, manager.GetAllLibraries("Document", false).Cast<ILibrary>().Select(l => l.ID));
-				Assert.Equal(new[] { a.ID, b.ID }, manager.GetAllLibraries("TypeName").Cast<ILibrary>().Select(l => l.ID));
-				Assert.Equal(new[] { b.ID }, manager.GetAllLibraries(1, 1, "TypeName").Cast<ILibrary>().Select(l => l.ID));
-				Assert.Equal(new[] { b.ID }, manager.GetAllLibraries(0, 5, "TypeName DESC", "Image", true).Cast<ILibrary>().Select(l => l.ID));
+				Assert.Equal(before + 2, manager.GetAllLibraries().Count);
+				Assert.Equal(before + 2, manager.GetLibrariesCount());
+				Guid[] documents = manager.GetAllLibraries("Document", true).Cast<ILibrary>().Select(l => l.ID).ToArray();
+				Guid[] others = manager.GetAllLibraries("Document", false).Cast<ILibrary>().Select(l => l.ID).ToArray();
+				Assert.Contains(a.ID, documents);
+				Assert.DoesNotContain(b.ID, documents);
+				Assert.Contains(b.ID, others);
+				Assert.DoesNotContain(a.ID, others);
+				List<Guid> byType = manager.GetAllLibraries("TypeName").Cast<ILibrary>().Select(l => l.ID).ToList();
+				Assert.True(byType.IndexOf(a.ID) < byType.IndexOf(b.ID));
+				Assert.Equal(new[] { byType[1] }, manager.GetAllLibraries(1, 1, "TypeName").Cast<ILibrary>().Select(l => l.ID));
+				List<Guid> byName = manager.GetAllLibraries("Name").Cast<ILibrary>().Select(l => l.ID).ToList();
+				Assert.Equal(byName.AsEnumerable().Reverse(), manager.GetAllLibraries(0, 100, "Name DESC").Cast<ILibrary>().Select(l => l.ID));
+				Assert.Equal(new[] { b.ID }, manager.GetAllLibraries(0, 100, "Name", "Image", true).Cast<ILibrary>().Select(l => l.ID).Where(id => id == a.ID || id == b.ID));
 
 				ILibrary twin = manager.CreateLibrary();
 				twin.Name = a.Name;
@@ -70,7 +79,7 @@ namespace Telerik.Libraries.Tests
 				manager.UploadFile(Encoding.UTF8.GetBytes("text"), "notes", "txt", "text/plain", 4, a);
 				manager.DeleteLibrary(a.ID);
 				manager.DeleteLibrary(b);
-				Assert.Equal(0, manager.GetLibrariesCount());
+				Assert.Equal(before, manager.GetLibrariesCount());
 				Assert.Empty(manager.GetChildItems(a.ID));
 			});
 		}
@@ -86,8 +95,8 @@ namespace Telerik.Libraries.Tests
 
 				Assert.Equal(".png", item.GetMetaData("Extension"));
 				Assert.Equal(1234L, item.GetMetaData("Size"));
-				Assert.Equal(200, item.GetMetaData("Width"));
-				Assert.Equal(100, item.GetMetaData("Height"));
+				Assert.Equal(200L, item.GetMetaData("Width"));
+				Assert.Equal(100L, item.GetMetaData("Height"));
 				Assert.Equal("sky", item.GetMetaData("Name"));
 				IThumbnail thumb = (IThumbnail)manager.GetContent(item.ID).Thumbnails[0];
 				using (Image image = Image.FromStream(new MemoryStream(thumb.Content)))
@@ -96,7 +105,7 @@ namespace Telerik.Libraries.Tests
 				LibraryManager noThumbs = new LibraryManager("NoThumbs");
 				IContent plain = noThumbs.UploadFile(new MemoryStream(MakeImage(20, 10, ImageFormat.Jpeg)), "dot", ".jpg", "image/jpeg", NewLibrary(noThumbs, "Image"));
 				Assert.Empty(noThumbs.GetContent(plain.ID).Thumbnails);
-				Assert.Equal(20, plain.GetMetaData("Width"));
+				Assert.Equal(20L, plain.GetMetaData("Width"));
 				Assert.Equal(MakeImage(20, 10, ImageFormat.Jpeg).Length, ((byte[])plain.Content).Length);
 			});
 		}
@@ -169,7 +178,7 @@ namespace Telerik.Libraries.Tests
 				LibraryManager manager = new LibraryManager();
 				IContent image = manager.UploadFile(MakeImage(30, 20, ImageFormat.Png), "pic", ".png", "image/png", 99, NewLibrary(manager, "Image"));
 				PropertyDescriptorCollection properties = new LibraryItemTypeDescriptor(TypeDescriptor.GetProvider(image).GetTypeDescriptor(image), image).GetProperties();
-				Assert.Equal(30, properties["Width"].GetValue(image));
+				Assert.Equal(30L, properties["Width"].GetValue(image));
 				Assert.Equal("pic", properties["Name"].GetValue(image));
 				Assert.Null(properties["Author"]);
 

@@ -6,49 +6,116 @@ using System.Web.Hosting;
 namespace Telerik.Libraries.Tests
 {
 	/// <summary>
-	/// Runs test code inside an ASP.NET application whose web.config is the tests' App.config,
-	/// the way the module runs in the host's site; each test runs as if in a request.
-	/// The Viddler stand-in answers beside it.
+	/// Runs test code inside an ASP.NET application, the way the module runs in the host's site: the tests' own
+	/// (web.config = the tests' App.config), or the example site. Code runs as if in a request; pages are
+	/// requested through HttpRuntime. The Viddler stand-in answers beside them.
 	/// </summary>
 	public class Site : MarshalByRefObject
 	{
-		/// <summary>Where the Viddler stand-in answers, as the tests' config says.</summary>
+		/// <summary>Where the Viddler stand-in answers, as both configs say.</summary>
 		public const string ViddlerUrl = "http://127.0.0.1:8790/";
 
-		private static Site instance;
+		private static Site tests;
+		private static Site example;
 
+		/// <summary>Gets the example site (example/), with the test assembly in its bin.</summary>
+		public static Site Example
+		{
+			get
+			{
+				lock (typeof(Site))
+				{
+					if (example == null)
+						example = Start(Path.GetFullPath(Path.Combine(Bin, "../../../../../example")), null);
+					return example;
+				}
+			}
+		}
+
+		private static string Bin
+		{
+			get { return Path.GetDirectoryName(typeof(Site).Assembly.Location); }
+		}
+
+		/// <summary>Runs the test in the tests' own site.</summary>
 		public static void Run(Action test)
 		{
 			lock (typeof(Site))
 			{
-				if (instance == null)
-					instance = Start();
+				if (tests == null)
+					tests = Start(Path.Combine(Bin, "site"), Path.Combine(Bin, "Telerik.Libraries.Tests.dll.config"));
 			}
-			instance.Invoke(test);
+			tests.Invoke(test);
 		}
 
-		private static Site Start()
+		private static Site Start(string root, string config)
 		{
-			string bin = Path.GetDirectoryName(typeof(Site).Assembly.Location);
-			string root = Path.Combine(bin, "site");
 			Directory.CreateDirectory(Path.Combine(root, "bin"));
-			foreach (string file in Directory.GetFiles(bin, "*.dll"))
+			foreach (string file in Directory.GetFiles(Bin, "*.dll"))
 				File.Copy(file, Path.Combine(root, "bin", Path.GetFileName(file)), true);
-			File.Copy(Path.Combine(bin, "Telerik.Libraries.Tests.dll.config"), Path.Combine(root, "web.config"), true);
-			new ViddlerApi.ViddlerServer(ViddlerUrl, "test-key", new[] { "demo:secret", "other:pass" }).Start();
+			if (config != null)
+				File.Copy(config, Path.Combine(root, "web.config"), true);
+			if (tests == null && example == null)
+				new ViddlerApi.ViddlerServer(ViddlerUrl, "example-key", new[] { "demo:secret", "other:pass" }).Start();
 			return (Site)ApplicationHost.CreateApplicationHost(typeof(Site), "/", root);
 		}
 
+		/// <summary>Runs the code in this site, as if in a request.</summary>
 		public void Invoke(Action test)
+		{
+			this.Call<object>(() => { test(); return null; });
+		}
+
+		/// <summary>Runs the code in this site, as if in a request, and gives back what it returns.</summary>
+		public T Call<T>(Func<T> code)
 		{
 			try
 			{
 				HttpContext.Current = new HttpContext(new SimpleWorkerRequest("default.aspx", string.Empty, new StringWriter()));
-				test();
+				return code();
 			}
 			catch (Exception error)
 			{
 				throw new Exception(error.ToString());
+			}
+			finally
+			{
+				HttpContext.Current = null;
+			}
+		}
+
+		/// <summary>Requests a page (or any path) of this site and gives back what it answers.</summary>
+		public string Get(string path, string query)
+		{
+			StringWriter output = new StringWriter();
+			HttpRuntime.ProcessRequest(new Request(path, query ?? string.Empty, output));
+			return output.ToString();
+		}
+
+		/// <summary>A request for a path under the site's root, not only a page beside it.</summary>
+		private class Request : SimpleWorkerRequest
+		{
+			private readonly string path;
+
+			public Request(string path, string query, TextWriter output)
+				: base(path, query, output)
+			{
+				this.path = "/" + path;
+			}
+
+			public override string GetUriPath()
+			{
+				return this.path;
+			}
+
+			public override string GetFilePath()
+			{
+				return this.path;
+			}
+
+			public override string GetPathInfo()
+			{
+				return string.Empty;
 			}
 		}
 

@@ -11,15 +11,12 @@ using System.Web.UI.WebControls;
 using Telerik.Cms.Engine;
 using Telerik.Cms.Engine.ContentViewFiltering;
 using Telerik.Cms.Engine.WebControls;
-using Telerik.Cms.Package;
 using Telerik.Cms.Web.UI;
-using Telerik.Framework.Reflection;
 using Telerik.Framework.Web;
 using Telerik.Framework.Web.Design;
 using Telerik.Libraries.Configuration;
 using Telerik.Libraries.Resources;
 using Telerik.Libraries.WebControls;
-using Telerik.Libraries.WebControls.Design;
 using Telerik.Web;
 
 namespace Telerik.Libraries
@@ -418,7 +415,7 @@ namespace Telerik.Libraries
 
             if (size != null)
             {
-                size.Text = contentItem.GetMetaData("Size").ToString();
+                size.Text = Convert.ToString(contentItem.GetMetaData("Size"));
 
                 long l;
                 long.TryParse(size.Text, out l);

@@ -13,7 +13,7 @@ namespace Telerik.Libraries.Data
 	/// <summary>
 	/// The content provider of the libraries: libraries are kept with the provider's content, in memory.
 	/// </summary>
-	public class DefaultLibraryProvider : ContentProvider, ILibraryProvider
+	public class DefaultLibraryProvider : ContentProviderBase, ILibraryProvider
 	{
 		private readonly Dictionary<Guid, Library> libraries = new Dictionary<Guid, Library>();
 

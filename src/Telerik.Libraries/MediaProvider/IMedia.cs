@@ -45,6 +45,6 @@ namespace Telerik.Libraries.MediaProvider
         Simple,
 
         /// <summary>The full player.</summary>
-        Full
+        Player
     }
 }

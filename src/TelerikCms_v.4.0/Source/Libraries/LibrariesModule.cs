@@ -67,6 +67,7 @@ namespace Telerik.Libraries
                             {
                                 new DownloadListToolboxItem()
                                 ,new GalleryToolboxItem()
+                                ,new ViddlerVideoToolboxItem()
                             });
             }
         }

@@ -9,11 +9,8 @@ using System.Web.UI.WebControls;
 using Telerik.Cms.Engine;
 using Telerik.Cms.Engine.ContentViewFiltering;
 using Telerik.Cms.Engine.WebControls;
-using Telerik.Cms.Package;
-using Telerik.Framework.Reflection;
 using Telerik.Framework.Web;
 using Telerik.Libraries.Resources;
-using Telerik.Libraries.WebControls.Design;
 using Telerik.Web;
 
 namespace Telerik.Libraries.WebControls

@@ -13,7 +13,7 @@ namespace Telerik.Cms.Engine
 	{
 		private static ContentProviderCollection providers;
 		private static readonly object sync = new object();
-		private ContentProvider provider;
+		private ContentProviderBase provider;
 
 		public ContentManager()
 		{
@@ -36,7 +36,7 @@ namespace Telerik.Cms.Engine
 					if (providers == null)
 					{
 						ContentProviderCollection list = new ContentProviderCollection();
-						ProvidersHelper.InstantiateProviders(ContentEngineSection.Current.Providers, list, typeof(ContentProvider));
+						ProvidersHelper.InstantiateProviders(ContentEngineSection.Current.Providers, list, typeof(ContentProviderBase));
 						providers = list;
 					}
 					return providers;
@@ -49,7 +49,7 @@ namespace Telerik.Cms.Engine
 			get { return ContentEngineSection.Current.DefaultProvider; }
 		}
 
-		public ContentProvider Provider { get { return this.provider; } }
+		public ContentProviderBase Provider { get { return this.provider; } }
 
 		public IDictionary<string, IMetaInfo> MetaKeys { get { return this.provider.MetaKeys; } }
 
@@ -76,10 +76,19 @@ namespace Telerik.Cms.Engine
 		/// <summary>The item as it is being edited; saving it makes it the item's current state.</summary>
 		public IContent GetStagedContent(Guid id) { return this.provider.GetContent(id); }
 
+		/// <summary>The item as it is now; the stand-in keeps one state, so both flags give the same item.</summary>
+		public IContent GetCurrentState(Guid id, bool staged) { return this.provider.GetContent(id); }
+
 		public IList GetChildItems(Guid parentId)
 		{
 			return this.provider.GetContent(0, 0, null, new Guid[] { parentId });
 		}
+
+		public ITag GetTag(Guid tagId) { return this.provider.GetTag(tagId); }
+
+		public IList<string> GetTags(Guid contentId) { return this.provider.GetTags(contentId); }
+
+		public void SaveTags(Guid contentId, List<string> tags) { this.provider.SaveTags(contentId, tags); }
 
 		public IThumbnail AddThumbnail(IContent content, byte[] data, string mimeType, string extension, string name, bool replace)
 		{

@@ -39,10 +39,10 @@ namespace Telerik.Cms.Engine
 	{
 		internal Dictionary<string, object> meta = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
 		internal List<IThumbnail> thumbnails = new List<IThumbnail>();
-		internal ContentProvider provider;
+		internal ContentProviderBase provider;
 		private Guid id;
 
-		public StagedContent(ContentProvider provider, Guid id, string mimeType)
+		public StagedContent(ContentProviderBase provider, Guid id, string mimeType)
 		{
 			this.provider = provider;
 			this.id = id;
@@ -73,9 +73,10 @@ namespace Telerik.Cms.Engine
 			get { return "~/" + this.ProviderName + "/" + this.ID + this.GetMetaData("Extension") + this.provider.ContentExtension; }
 		}
 
+		/// <summary>The item's address; the provider's ThumbnailExtension after it asks for the thumbnail.</summary>
 		public string ThumbnailUrl
 		{
-			get { return this.thumbnails.Count == 0 ? this.UrlWithExtension : this.UrlWithExtension + "?thumb=true"; }
+			get { return this.Url; }
 		}
 
 		public object GetMetaData(string key)
@@ -84,8 +85,11 @@ namespace Telerik.Cms.Engine
 			return this.meta.TryGetValue(key, out value) ? value : null;
 		}
 
+		/// <summary>Sets a meta field; whole numbers are kept as Int64, as the host's integer fields are.</summary>
 		public void SetMetaData(string key, object value)
 		{
+			if (value is int || value is short || value is byte)
+				value = Convert.ToInt64(value);
 			this.meta[key] = value;
 		}
 

@@ -6,7 +6,6 @@ using System.ComponentModel;
 using Telerik.Cms;
 using Telerik.Cms.Engine;
 using Telerik.Cms.Engine.WebControls;
-using Telerik.Cms.Engine.WebControls.ContentView;
 
 using Telerik.Framework.Web;
 using Telerik.Framework.Web.Design;
@@ -15,7 +14,6 @@ using Telerik.Cms.Engine.ContentViewFiltering;
 using Telerik.Cms.Web.UI;
 
 using Telerik.Web;
-using Telerik.Web.UI;
 
 namespace Telerik.Libraries.WebControls
 {

@@ -33,7 +33,7 @@ namespace Telerik.Cms.Engine.Streaming
 		}
 
 		/// <summary>Copies the source into the target, from the source's start when <paramref name="rewind"/> is set.</summary>
-		public static void CopyStream(Stream source, Stream target, bool rewind, ContentProvider provider)
+		public static void CopyStream(Stream source, Stream target, bool rewind, ContentProviderBase provider)
 		{
 			if (rewind && source.CanSeek)
 				source.Position = 0;

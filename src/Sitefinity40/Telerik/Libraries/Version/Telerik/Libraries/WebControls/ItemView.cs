@@ -10,14 +10,10 @@ using System.Web.UI.SilverlightControls;
 using System.Web.UI.WebControls;
 
 using Telerik.Framework;
-using Telerik.Framework.Configuration;
-using Telerik.Framework.Data;
-using Telerik.Framework.Localization;
 using Telerik.Framework.Web;
 using Telerik.Cms.Engine;
 using Telerik.Cms.Engine.WebControls;
 using Telerik.Cms.Web.UI;
-using Telerik.Cms.Web.UI.Personalization;
 
 namespace Telerik.Libraries.WebControls
 {

@@ -7,8 +7,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 
 using Telerik.Framework;
-using Telerik.Framework.Configuration;
-using Telerik.Framework.Localization;
 using Telerik.Cms.Engine;
 using Telerik.Cms.Engine.ContentViewFiltering;
 using Telerik.Cms.Engine.WebControls;
@@ -18,7 +16,6 @@ using Telerik.Libraries.Resources;
 using Telerik.Web;
 using Telerik.Cms.Web.UI;
 using Telerik.Framework.Web.Design;
-using Telerik.Framework.Web.Design.Default;
 
 namespace Telerik.Libraries.WebControls
 {

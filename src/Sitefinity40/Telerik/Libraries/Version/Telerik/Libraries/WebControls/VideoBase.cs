@@ -9,8 +9,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 
 using Telerik.Framework;
-using Telerik.Framework.Configuration;
-using Telerik.Framework.Localization;
 using Telerik.Cms.Engine;
 using Telerik.Cms.Engine.ContentViewFiltering;
 using System.Xml.XPath;
@@ -521,7 +519,7 @@ namespace Telerik.Libraries.WebControls
 
 			//well we have no api support for filtering of parent by values as three library types reside in the same table user provider strings
 			//--Build TypeName filter for parent ID's
-			string parentIDs = builder.ParseParentsFilter();
+			Guid[] parentIDs = builder.ParseParentsFilter();
 			if (parentIDs.Length == 0)
 			{
 				Guid[] ids = GetParentIDsByTypeName(GetLibraryType(), true); // get parents with type name equal to the library type

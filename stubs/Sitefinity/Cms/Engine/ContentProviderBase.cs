@@ -11,11 +11,12 @@ using Telerik.Security.Permissions;
 namespace Telerik.Cms.Engine
 {
 	/// <summary>A generic content provider: content items, their meta fields and thumbnails, held in memory.</summary>
-	public class ContentProvider : ProviderBase, ISecured
+	public class ContentProviderBase : ProviderBase, ISecured
 	{
 		private readonly Dictionary<Guid, StagedContent> items = new Dictionary<Guid, StagedContent>();
 		private readonly Dictionary<string, string> variables = new Dictionary<string, string>();
 		private readonly Dictionary<Guid, List<string>> tags = new Dictionary<Guid, List<string>>();
+		private readonly Dictionary<string, Guid> tagIds = new Dictionary<string, Guid>(StringComparer.OrdinalIgnoreCase);
 		private string contentExtension = ".sflb";
 
 		protected object SyncRoot { get { return this.items; } }
@@ -29,6 +30,12 @@ namespace Telerik.Cms.Engine
 
 		/// <summary>The extension the host serves this provider's items under.</summary>
 		public string ContentExtension { get { return this.contentExtension; } }
+
+		/// <summary>The extension that, after an item's address, asks for its thumbnail.</summary>
+		public string ThumbnailExtension { get { return ".tmb"; } }
+
+		/// <summary>-1: no url format is configured.</summary>
+		public int UrlFormatQueryStringIndex { get { return -1; } }
 
 		/// <summary>Null: the stand-in keeps content as bytes.</summary>
 		public StreamingProvider StreamingProvider { get { return null; } }
@@ -117,7 +124,40 @@ namespace Telerik.Cms.Engine
 		public void SaveTags(Guid contentId, List<string> tags)
 		{
 			lock (this.SyncRoot)
+			{
 				this.tags[contentId] = new List<string>(tags);
+				foreach (string tag in tags)
+				{
+					if (!this.tagIds.ContainsKey(tag))
+						this.tagIds[tag] = Guid.NewGuid();
+				}
+			}
+		}
+
+		/// <summary>The tag with the id, and the items that carry it; null when there is none.</summary>
+		public ITag GetTag(Guid tagId)
+		{
+			lock (this.SyncRoot)
+			{
+				string name = this.tagIds.Where(t => t.Value == tagId).Select(t => t.Key).FirstOrDefault();
+				if (name == null)
+					return null;
+				return this.GetTag(name);
+			}
+		}
+
+		/// <summary>The tag with the name; null when no item carries it.</summary>
+		public ITag GetTag(string name)
+		{
+			lock (this.SyncRoot)
+			{
+				Guid id;
+				if (!this.tagIds.TryGetValue(name, out id))
+					return null;
+				List<ITaggedContent> tagged = this.tags.Where(t => t.Value.Contains(name, StringComparer.OrdinalIgnoreCase))
+					.Select(t => (ITaggedContent)new TaggedContent { ContentID = t.Key }).ToList();
+				return new Tag { ID = id, TagName = name, TaggedContent = tagged };
+			}
 		}
 
 		public virtual IThumbnail AddThumbnail(IContent content, byte[] data, string mimeType, string extension, string name, bool replace)
@@ -143,11 +183,35 @@ namespace Telerik.Cms.Engine
 		}
 	}
 
+	public interface ITag
+	{
+		Guid ID { get; }
+		string TagName { get; }
+		IList TaggedContent { get; }
+	}
+
+	public interface ITaggedContent
+	{
+		Guid ContentID { get; }
+	}
+
+	internal class Tag : ITag
+	{
+		public Guid ID { get; set; }
+		public string TagName { get; set; }
+		public IList TaggedContent { get; set; }
+	}
+
+	internal class TaggedContent : ITaggedContent
+	{
+		public Guid ContentID { get; set; }
+	}
+
 	public class ContentProviderCollection : ProviderCollection
 	{
-		public new ContentProvider this[string name]
+		public new ContentProviderBase this[string name]
 		{
-			get { return (ContentProvider)base[name]; }
+			get { return (ContentProviderBase)base[name]; }
 		}
 	}
 }
