@@ -26,6 +26,9 @@ namespace Telerik.Libraries
 		/// <summary>Gets the number of items in the library.</summary>
 		int ItemsCount { get; }
 
+		/// <summary>Gets the bytes the library's items take.</summary>
+		long Size { get; }
+
 		/// <summary>Gets or sets the most items the library holds; 0 for no limit.</summary>
 		int MaxFiles { get; set; }
 

@@ -81,14 +81,7 @@ namespace Telerik.Libraries
 		{
 			if (library.MaxFiles > 0 && library.ItemsCount >= library.MaxFiles)
 				return true;
-			if (library.MaxSize > 0)
-			{
-				long size = 0;
-				foreach (IContent item in library.GetItems())
-					size += Convert.ToInt64(item.GetMetaData("Size") ?? 0L);
-				return size >= library.MaxSize;
-			}
-			return false;
+			return library.MaxSize > 0 && library.Size >= library.MaxSize;
 		}
 	}
 }

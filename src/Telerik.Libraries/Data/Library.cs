@@ -4,6 +4,7 @@ namespace Telerik.Libraries.Data
 	using System.Collections;
 
 	using Telerik.Caching;
+	using Telerik.Cms.Engine;
 
 	/// <summary>
 	/// A library kept by a <see cref="DefaultLibraryProvider"/>.
@@ -44,6 +45,17 @@ namespace Telerik.Libraries.Data
 		public int ItemsCount
 		{
 			get { return this.provider.RawContentCount(this.id); }
+		}
+
+		public long Size
+		{
+			get
+			{
+				long size = 0;
+				foreach (IContent item in this.GetItems())
+					size += Convert.ToInt64(item.GetMetaData("Size") ?? 0L);
+				return size;
+			}
 		}
 
 		public int MaxFiles { get; set; }

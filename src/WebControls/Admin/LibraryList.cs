@@ -333,15 +333,6 @@ namespace Telerik.Libraries.WebControls.Admin
             AllTags
         }
 
-        /// <summary>
-        /// Enum which shows which view mode is chosen.
-        /// </summary>
-        public enum LibrariesViewMode
-        {
-            Boxes,
-            List
-        }
-
         #region Constructor
 
         public LibraryList()

@@ -11,6 +11,12 @@ namespace Telerik.Security
 		/// <summary>Rights (CrudRights flags) the current user is refused; none by default.</summary>
 		public static int DeniedRights { get; set; }
 
+		/// <summary>Whether the current user may do anything: when no right is denied.</summary>
+		public static bool IsCurrentUserUnrestricted()
+		{
+			return DeniedRights == 0;
+		}
+
 		public static string GetCurrentUserName()
 		{
 			HttpContext context = HttpContext.Current;

@@ -3,10 +3,8 @@ using System.Web.UI.WebControls;
 using Telerik.Libraries.Configuration;
 using Telerik.Cms.Web.UI.Backend;
 using Telerik.Cms.Web.UI;
-using Telerik.Cms.Engine.Security;
 using Telerik.Cms.Engine.WebControls;
 using Telerik.Cms.Engine.WebControls.Admin;
-using Telerik.Cms.Web.WebControls;
 
 namespace Telerik.Libraries.WebControls.Admin
 {

@@ -7,7 +7,6 @@ using Telerik.Cms.Engine.WebControls.Admin;
 using Telerik.Cms.Web.UI.Backend;
 using Telerik.Libraries.Configuration;
 using Telerik.Libraries.Resources;
-using Telerik.Cms.Engine.Security;
 using Telerik.Security.Permissions;
 using Telerik.Web;
 using Telerik.Framework.Web;

@@ -3,10 +3,8 @@ using System.Web.UI.WebControls;
 using Telerik.Cms.Engine.ContentViewFiltering;
 using Telerik.Cms.Web.UI.Backend;
 using Telerik.Cms.Engine;
-using Telerik.Cms.Web.WebControls;
 using System.Web.Security;
 using Telerik.Cms.Web.UI;
-using Telerik.Cms.Engine.Security;
 using Telerik.Cms.Engine.WebControls.Admin;
 using System.Configuration.Provider;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Web.UI;
 using Telerik.Cms.Engine;
-using Telerik.Cms.Package;
 using Telerik.Framework;
 using Telerik.Libraries.Configuration;
 using Telerik.Libraries.WebControls;

@@ -6,14 +6,11 @@ using Telerik.Cms.Web.UI;
 using Telerik.Web.UI;
 using System.Web.UI.WebControls;
 using System.Collections;
-using Telerik.Framework.Web.Templates;
 using Telerik.Libraries.MediaProvider;
-using Telerik.Cms.Web.Utilities;
 using Telerik.Cms.Engine.WebControls;
 using Telerik.Cms;
 using Telerik.Cms.Engine;
 using Telerik.Framework;
-using Telerik.Libraries.WebControls.Design;
 using Telerik.Libraries.MediaProvider.Configuration;
 namespace Telerik.Libraries.WebControls.Admin
 {

@@ -51,6 +51,8 @@ namespace Telerik.Cms.Engine
 
 		public ContentProviderBase Provider { get { return this.provider; } }
 
+		public Streaming.StreamingProvider StreamingProvider { get { return this.provider.StreamingProvider; } }
+
 		public IDictionary<string, IMetaInfo> MetaKeys { get { return this.provider.MetaKeys; } }
 
 		public IContent CreateContent(string mimeType) { return this.provider.CreateContent(mimeType); }
@@ -101,6 +103,58 @@ namespace Telerik.Cms.Engine
 		public GlobalPermission GetPermission(int rights)
 		{
 			return new GlobalPermission(this.provider.Permissions, rights);
+		}
+
+		public GlobalPermission GetPermission()
+		{
+			return this.GetPermission(CrudRights.View);
+		}
+
+		/// <summary>The current user's permission on an item: the provider's.</summary>
+		public GlobalPermission GetPermission(IContent content)
+		{
+			return this.GetPermission(CrudRights.View);
+		}
+
+		public GlobalPermission GetPermission(IContent content, int rights)
+		{
+			return this.GetPermission(rights);
+		}
+
+		public GlobalPermission GetPermission(Guid ownerId, int rights)
+		{
+			return this.GetPermission(rights);
+		}
+
+		public StagedContent GetCurrentState(Guid id, bool staged, bool includeLocked)
+		{
+			return (StagedContent)this.provider.GetContent(id);
+		}
+
+		public IContent GetCurrentState(Guid id)
+		{
+			return this.provider.GetContent(id);
+		}
+
+		public int ContentCount(Guid parentId)
+		{
+			return this.GetChildItems(parentId).Count;
+		}
+
+		public IList GetChildItems(Guid parentId, int from, int max)
+		{
+			return this.provider.GetContent(from, max, null, new Guid[] { parentId });
+		}
+
+		/// <summary>The meta fields of the item: the provider's.</summary>
+		public IDictionary<string, IMetaInfo> GetMetaKeys(IContent content)
+		{
+			return this.provider.MetaKeys;
+		}
+
+		/// <summary>The stand-in counts categories when asked, so there is no cache to clear.</summary>
+		public void InvalidateCategoryCountCache(string category)
+		{
 		}
 	}
 }

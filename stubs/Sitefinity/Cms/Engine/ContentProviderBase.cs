@@ -17,6 +17,9 @@ namespace Telerik.Cms.Engine
 		private readonly Dictionary<string, string> variables = new Dictionary<string, string>();
 		private readonly Dictionary<Guid, List<string>> tags = new Dictionary<Guid, List<string>>();
 		private readonly Dictionary<string, Guid> tagIds = new Dictionary<string, Guid>(StringComparer.OrdinalIgnoreCase);
+		private readonly Dictionary<Guid, string> categories = new Dictionary<Guid, string>();
+		private readonly Dictionary<Guid, List<ContentVersion>> versions = new Dictionary<Guid, List<ContentVersion>>();
+		private readonly Dictionary<Guid, Comment> comments = new Dictionary<Guid, Comment>();
 		private string contentExtension = ".sflb";
 
 		protected object SyncRoot { get { return this.items; } }
@@ -33,6 +36,16 @@ namespace Telerik.Cms.Engine
 
 		/// <summary>The extension that, after an item's address, asks for its thumbnail.</summary>
 		public string ThumbnailExtension { get { return ".tmb"; } }
+
+		/// <summary>The meta field that names an item.</summary>
+		public string DefaultMetaField { get { return "Name"; } }
+
+		public bool AllowLocalization { get { return false; } }
+
+		public bool AllowWorkflow { get { return false; } }
+
+		/// <summary>The provider's default cache settings: none.</summary>
+		public Telerik.Caching.ICacheSettings Cache { get { return null; } }
 
 		/// <summary>-1: no url format is configured.</summary>
 		public int UrlFormatQueryStringIndex { get { return -1; } }
@@ -77,12 +90,88 @@ namespace Telerik.Cms.Engine
 			return new StagedContent(this, Guid.NewGuid(), mimeType);
 		}
 
+		/// <summary>Saves the item as its current state, keeping the former state as a version.</summary>
 		public virtual void SaveContent(IContent content)
 		{
 			StagedContent copy = ((StagedContent)content).Copy();
 			copy.DateModified = DateTime.Now;
+			copy.Modifier = Telerik.Security.SecurityManager.GetCurrentUserName();
 			lock (this.SyncRoot)
+			{
+				List<ContentVersion> list;
+				if (!this.versions.TryGetValue(content.ID, out list))
+					this.versions[content.ID] = list = new List<ContentVersion>();
+				list.Add(new ContentVersion(list.Count + 1, copy.Copy()));
 				this.items[content.ID] = copy;
+			}
+		}
+
+		/// <summary>The states the item was saved in, the first one first.</summary>
+		public IList<ContentVersion> GetVersions(Guid id)
+		{
+			List<ContentVersion> list;
+			lock (this.SyncRoot)
+				return this.versions.TryGetValue(id, out list) ? list.ToArray() : new ContentVersion[0];
+		}
+
+		public IList<ICategory> GetCategories()
+		{
+			lock (this.SyncRoot)
+				return this.categories.OrderBy(c => c.Value).Select(c => (ICategory)new Category { ID = c.Key, CategoryName = c.Value }).ToList();
+		}
+
+		public ICategory CreateCategory(string name)
+		{
+			lock (this.SyncRoot)
+			{
+				Category category = new Category { ID = Guid.NewGuid(), CategoryName = name };
+				this.categories[category.ID] = name;
+				return category;
+			}
+		}
+
+		public void DeleteCategory(Guid id)
+		{
+			lock (this.SyncRoot)
+				this.categories.Remove(id);
+		}
+
+		public ICategory GetCategory(Guid id)
+		{
+			string name;
+			lock (this.SyncRoot)
+				return this.categories.TryGetValue(id, out name) ? new Category { ID = id, CategoryName = name } : null;
+		}
+
+		/// <summary>The comments on the items under the parents (on all items when none is given).</summary>
+		public IList<Comment> GetComments(Guid[] parentIDs)
+		{
+			List<Comment> all;
+			lock (this.SyncRoot)
+				all = this.comments.Values.OrderBy(c => c.DateCreated).ToList();
+			if (parentIDs == null || parentIDs.Length == 0)
+				return all;
+			HashSet<Guid> contentIds = new HashSet<Guid>(this.GetContent(0, 0, null, parentIDs).Cast<IContent>().Select(c => c.ID));
+			return all.Where(c => contentIds.Contains(c.ParentID)).ToList();
+		}
+
+		public Comment GetComment(Guid id)
+		{
+			Comment comment;
+			lock (this.SyncRoot)
+				return this.comments.TryGetValue(id, out comment) ? comment : null;
+		}
+
+		public void SaveComment(Comment comment)
+		{
+			lock (this.SyncRoot)
+				this.comments[comment.ID] = comment;
+		}
+
+		public void DeleteComment(Guid id)
+		{
+			lock (this.SyncRoot)
+				this.comments.Remove(id);
 		}
 
 		public virtual IContent GetContent(Guid id)
@@ -181,6 +270,53 @@ namespace Telerik.Cms.Engine
 				item.thumbnails.Add(thumbnail);
 			}
 		}
+	}
+
+	/// <summary>A saved state of an item.</summary>
+	public class ContentVersion
+	{
+		public ContentVersion(int number, StagedContent content)
+		{
+			this.Number = number;
+			this.Content = content;
+		}
+
+		public int Number { get; private set; }
+		public StagedContent Content { get; private set; }
+		public DateTime DateModified { get { return this.Content.DateModified; } }
+		public string Modifier { get { return this.Content.Modifier; } }
+		public string Name { get { return Convert.ToString(this.Content.GetMetaData("Name")); } }
+	}
+
+	public interface ICategory
+	{
+		Guid ID { get; }
+		string CategoryName { get; }
+	}
+
+	internal class Category : ICategory
+	{
+		public Guid ID { get; set; }
+		public string CategoryName { get; set; }
+	}
+
+	/// <summary>A visitor's comment on an item.</summary>
+	[Serializable]
+	public class Comment
+	{
+		public Comment(Guid parentId)
+		{
+			this.ID = Guid.NewGuid();
+			this.ParentID = parentId;
+			this.DateCreated = DateTime.Now;
+		}
+
+		public Guid ID { get; private set; }
+		public Guid ParentID { get; private set; }
+		public string Author { get; set; }
+		public string Email { get; set; }
+		public string Text { get; set; }
+		public DateTime DateCreated { get; private set; }
 	}
 
 	public interface ITag

@@ -12,6 +12,7 @@ namespace Telerik.Cms.Engine.ContentViewFiltering
 		{
 			IsEqualTo,
 			In,
+			Like,
 			Equal = IsEqualTo,
 			eq = IsEqualTo,
 			IsIn = In
@@ -52,17 +53,22 @@ namespace Telerik.Cms.Engine.ContentViewFiltering
 		public bool IsMatch(IContent content)
 		{
 			object actual = this.Field == "ParentID" ? content.ParentID : content.GetMetaData(this.Field);
+			if (this.Condition == ContentFilter.Condition.Like)
+				return actual != null && actual.ToString().IndexOf(this.Value, StringComparison.OrdinalIgnoreCase) >= 0;
 			return actual != null && this.Values.Contains(actual.ToString(), StringComparer.OrdinalIgnoreCase);
 		}
 
 		public override string ToString()
 		{
-			return this.Condition == ContentFilter.Condition.In
-				? this.Field + " IN (" + this.Value + ")"
-				: this.Field + " = " + this.Value;
+			switch (this.Condition)
+			{
+				case ContentFilter.Condition.In: return this.Field + " IN (" + this.Value + ")";
+				case ContentFilter.Condition.Like: return this.Field + " LIKE " + this.Value;
+				default: return this.Field + " = " + this.Value;
+			}
 		}
 
-		/// <summary>Reads statements written as "Field IN (a, b) AND Field = c".</summary>
+		/// <summary>Reads statements written as "Field IN (a, b) AND Field = c AND Field LIKE d".</summary>
 		public static List<ContentFilterStatement> Parse(string expression)
 		{
 			List<ContentFilterStatement> result = new List<ContentFilterStatement>();
@@ -70,7 +76,10 @@ namespace Telerik.Cms.Engine.ContentViewFiltering
 			{
 				int inAt = part.IndexOf(" IN (", StringComparison.OrdinalIgnoreCase);
 				int eqAt = part.IndexOf(" = ", StringComparison.Ordinal);
-				if (inAt > 0)
+				int likeAt = part.IndexOf(" LIKE ", StringComparison.OrdinalIgnoreCase);
+				if (likeAt > 0)
+					result.Add(new ContentFilterStatement(part.Substring(0, likeAt).Trim(), part.Substring(likeAt + 6).Trim(), ContentFilter.Condition.Like));
+				else if (inAt > 0)
 					result.Add(new ContentFilterStatement(part.Substring(0, inAt).Trim(), part.Substring(inAt + 5).TrimEnd().TrimEnd(')'), ContentFilter.Condition.In));
 				else if (eqAt > 0)
 					result.Add(new ContentFilterStatement(part.Substring(0, eqAt).Trim(), part.Substring(eqAt + 3).Trim(), ContentFilter.Condition.IsEqualTo));
@@ -79,14 +88,37 @@ namespace Telerik.Cms.Engine.ContentViewFiltering
 		}
 	}
 
-	/// <summary>Adds and removes the filters of a content view.</summary>
+	/// <summary>What keeps filters: a content view, or an admin list.</summary>
+	public interface IContentFilterHost
+	{
+		List<ContentFilterStatement> Statements { get; set; }
+		List<IMetaSearchInfo> MetaFilters { get; }
+	}
+
+	/// <summary>Adds and removes the filters of a content view or admin list.</summary>
 	public class ContentFilterBuilder
 	{
-		private readonly ContentView view;
+		private readonly IContentFilterHost view;
 
-		public ContentFilterBuilder(ContentView view)
+		public ContentFilterBuilder(IContentFilterHost view)
 		{
 			this.view = view;
+		}
+
+		/// <summary>The tag the items are filtered by ("Tag = name"); null when none.</summary>
+		public string ParseTagFilter()
+		{
+			ContentFilterStatement tag = this.view.Statements.FirstOrDefault(s => s.Field == "Tag");
+			return tag == null ? null : tag.Value;
+		}
+
+		/// <summary>The conditions on meta fields: every statement but the parents and the tag.</summary>
+		public IMetaSearchInfo[] ParseMetaFieldsFilter()
+		{
+			return this.view.Statements.Where(s => s.Field != "ParentID" && s.Field != "Tag")
+				.Select(s => (IMetaSearchInfo)new MetaSearchInfo(MetaValueTypes.String, s.Field, s.Value, s.Condition == ContentFilter.Condition.Like ? SearchCondition.Like : SearchCondition.Equal))
+				.Concat(this.view.MetaFilters)
+				.ToArray();
 		}
 
 		public void AddFilter(ContentFilterStatement statement)

@@ -2,6 +2,7 @@
 // the control's assembly (served to the page compiler by a VirtualPathProvider under ~/Sitefinity/Embedded/).
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Web;
@@ -15,6 +16,24 @@ namespace Telerik.Framework.Web
 	{
 		private const string EmbeddedRoot = "~/Sitefinity/Embedded/";
 		private static bool registered;
+
+		/// <summary>The admin route in the query string, such as "Panel.View.SubView".</summary>
+		public static string GetCurrentRoute()
+		{
+			return HttpContext.Current.Request.QueryString["route"] ?? string.Empty;
+		}
+
+		public static List<string> ParseRoute(string route)
+		{
+			return new List<string>((route ?? string.Empty).Split(new[] { '.' }, StringSplitOptions.RemoveEmptyEntries));
+		}
+
+		/// <summary>The route up to and with the segment <paramref name="name"/>.</summary>
+		public static string SliceRoute(List<string> route, string name)
+		{
+			int at = route.IndexOf(name);
+			return string.Join(".", (at < 0 ? route : route.GetRange(0, at + 1)).ToArray());
+		}
 
 		/// <summary>The template at the path when one is given, else the resource embedded in the assembly of <paramref name="assemblyInfo"/>.</summary>
 		public static ITemplate GetTemplate(string templatePath, string embeddedName, Type assemblyInfo, Type localizationAssemblyInfo, Type controlType, string cacheKey)

@@ -10,15 +10,12 @@ using System.Web.UI.WebControls;
 using Telerik.Cms.Engine;
 using Telerik.Cms.Engine.Configuration;
 using Telerik.Caching;
-using Telerik.Cms.Engine.Collections;
-using Telerik.Cms.Engine.Administration;
 using Telerik.Cms.Web.UI;
 using Telerik.Libraries.Configuration;
 using Telerik.Libraries.Resources;
 using Telerik.Personalization;
 using Telerik.Security;
 using Telerik.Security.Permissions;
-using Telerik.Web.Administration;
 using Telerik.Web.UI;
 using Telerik.Web.UI.Calendar;
 using Telerik.Libraries.MediaProvider;
@@ -687,7 +684,7 @@ namespace Telerik.Libraries.WebControls.Admin
 
                     case ExpirationOptions.When:
                         this.ExpiresOn.Checked = true;
-                        this.ExpiresOnTimer.SelectedDate = this.ExpiresOnTimer.MinDate;
+                        this.ExpiresOnTimer.SelectedDate = (DateTime)expiration.Value;
                         break;
                 }
             }
@@ -903,7 +900,7 @@ namespace Telerik.Libraries.WebControls.Admin
 
                 case "Save":
                     if (this.LibManager.GetPermission(CrudRights.Modify).CheckDemand() || this.Library.Owner.Equals(
-                        SecurityManager.GetCurrentUserName(), StringComparison.OrdinalIgnoreCase))
+                        Telerik.Security.SecurityManager.GetCurrentUserName(), StringComparison.OrdinalIgnoreCase))
                     {
                         this.SaveLibrary(e.CommandName);
                     }
@@ -921,7 +918,7 @@ namespace Telerik.Libraries.WebControls.Admin
                     if (this.Library != null)
                     {
                         if (!this.LibManager.GetPermission(CrudRights.Modify).CheckDemand() && !this.Library.Owner.Equals(
-                            SecurityManager.GetCurrentUserName(), StringComparison.OrdinalIgnoreCase))
+                            Telerik.Security.SecurityManager.GetCurrentUserName(), StringComparison.OrdinalIgnoreCase))
                         {
                             throw new SecurityException(Messages.PermDenied);
                         }

@@ -234,7 +234,7 @@ namespace Telerik.Libraries.WebControls.Admin
 
         protected override void InitializeControls(Control viewContainer)
         {
-            Guid itemId = new Guid(CmsHttpRequest.Current.QueryStirng[Host.ParameterKey]);
+            Guid itemId = new Guid(CmsHttpRequest.Current.QueryString[Host.ParameterKey]);
 
             if (itemId == Guid.Empty)
                 return;

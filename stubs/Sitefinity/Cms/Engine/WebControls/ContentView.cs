@@ -96,7 +96,7 @@ namespace Telerik.Cms.Engine.WebControls
 	}
 
 	/// <summary>Shows a list of items, or one item when its id is in the query string.</summary>
-	public class ContentView : ContentBasic
+	public class ContentView : ContentBasic, IContentFilterHost
 	{
 		public enum DisplayModes { Auto, List, Single, TaxonomyFilter, CategoryFilter }
 
@@ -237,6 +237,17 @@ namespace Telerik.Cms.Engine.WebControls
 		{
 			get { return (string)this.ViewState["FilterExpression"] ?? string.Empty; }
 			set { this.ViewState["FilterExpression"] = value; }
+		}
+
+		List<ContentFilterStatement> IContentFilterHost.Statements
+		{
+			get { return this.Statements; }
+			set { this.Statements = value; }
+		}
+
+		List<IMetaSearchInfo> IContentFilterHost.MetaFilters
+		{
+			get { return this.metaFilters; }
 		}
 
 		internal List<ContentFilterStatement> Statements

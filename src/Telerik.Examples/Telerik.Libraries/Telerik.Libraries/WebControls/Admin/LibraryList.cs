@@ -4,12 +4,10 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Collections.Generic;
-using Telerik.Licensing;
 using Telerik.Web.UI;
 using Telerik.Security.Permissions;
 using Telerik.Cms.Engine;
 using Telerik.Cms.Web.UI;
-using Telerik.Localization;
 using Telerik.Personalization;
 
 namespace Telerik.Libraries.WebControls.Admin
