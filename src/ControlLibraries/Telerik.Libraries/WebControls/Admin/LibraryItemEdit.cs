@@ -493,7 +493,7 @@ namespace Telerik.Libraries.WebControls.Admin
 
         protected override string GetListCommand()
         {
-            return CreateHostViewCommand<LibraryItemList>();
+            return CreateHostViewCommand<LibraryItemList>(null, this.ParentId.ToString());
         }
 
         protected override string GetHistoryCommand(Guid itemId)

@@ -48,7 +48,7 @@ namespace Telerik.Libraries.WebControls.Admin
 
         protected override string GetListCommand()
         {
-            return CreateHostViewCommand<LibraryItemList>();
+            return CreateHostViewCommand<LibraryItemList>(null, this.ParentId.ToString());
         }
 
         protected override string GetPreviewCommand(System.Guid itemId)

@@ -381,7 +381,7 @@ namespace Telerik.Libraries.WebControls.Admin
             }
             if (Manager.GetPermission(CrudRights.Modify).CheckDemand())
             {
-                BatchEditButton.NavigateUrl = CreateHostViewCommand<LibraryItemBatchEdit<LibraryItemsView>>(LibraryId.ToString());
+                BatchEditButton.NavigateUrl = CreateHostViewCommand<LibraryItemBatchEdit<LibraryItemsView>>(null, LibraryId.ToString());
             }
             else
             {

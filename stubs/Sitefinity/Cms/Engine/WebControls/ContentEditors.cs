@@ -22,12 +22,21 @@ namespace Telerik.Cms.Engine.WebControls
 
 		public string Fields { get; set; }
 
-		public Guid ContentID { get; set; }
+		public Guid ContentID
+		{
+			get { return (Guid)(this.ViewState["ContentID"] ?? Guid.Empty); }
+			set
+			{
+				if (value != this.ContentID)
+					this.ChildControlsCreated = false;
+				this.ViewState["ContentID"] = value;
+			}
+		}
 
 		public IContent Content
 		{
 			get { return this.content; }
-			set { this.content = value; this.ContentID = value == null ? Guid.Empty : value.ID; this.ChildControlsCreated = false; }
+			set { this.content = value; this.ContentID = value == null ? Guid.Empty : value.ID; }
 		}
 
 		private ContentManager Manager
@@ -71,7 +80,7 @@ namespace Telerik.Cms.Engine.WebControls
 					editor = new TextBox { ID = key.Key, Text = Convert.ToString(value), TextMode = key.ValueType == MetaValueTypes.LongText ? TextBoxMode.MultiLine : TextBoxMode.SingleLine };
 				}
 				this.editors[key.Key] = editor;
-				this.Controls.Add(new LiteralControl("<dt><label for=\"" + editor.ClientID + "\">" + key.Key + "</label></dt><dd>"));
+				this.Controls.Add(new LiteralControl("<dt>" + key.Key + "</dt><dd>"));
 				this.Controls.Add(editor);
 				this.Controls.Add(new LiteralControl("</dd>"));
 			}

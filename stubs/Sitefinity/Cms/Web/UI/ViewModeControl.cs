@@ -161,8 +161,8 @@ namespace Telerik.Cms.Web.UI
 			{
 				this.Container = new GenericContainer();
 				ControlUtils.GetTemplate(this.LayoutTemplatePath, templateName, this.GetType(), this.GetType(), this.GetType(), this.AdditionalTemplateKey).InstantiateIn(this.Container);
-				this.Controls.Add(this.Container);
 				this.InitializeControls(this.Container);
+				this.Controls.Add(this.Container);
 			}
 			if (this.Views.Count > 0)
 			{

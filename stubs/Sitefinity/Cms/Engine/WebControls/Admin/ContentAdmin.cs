@@ -23,7 +23,10 @@ namespace Telerik.Cms.Engine.WebControls.Admin
 		ContentManager Manager { get; }
 	}
 
-	/// <summary>A view of the items of the library (ParentId), filtered by the param ("Field = value AND ...").</summary>
+	/// <summary>
+	/// A view of the items of the library (ParentId), filtered by the param ("Field = value AND ..."). Unless
+	/// something else binds it, the grid "ItemsGrid" lists them, and hides "emptyWindow" when there are some.
+	/// </summary>
 	public abstract class ContentItemsList<THost> : ViewModeControl<THost>, IContentFilterHost where THost : Control, IGenericContentHost
 	{
 		private List<ContentFilterStatement> statements;
@@ -129,8 +132,12 @@ namespace Telerik.Cms.Engine.WebControls.Admin
 				return;
 			grid.ItemDataBound += this.ItemsGridItemDataBound;
 			grid.ItemCommand += this.ItemsGridItemCommand;
-			grid.DataSource = this.SelectItems();
+			IList<IContent> items = this.SelectItems();
+			grid.DataSource = items;
 			grid.DataBind();
+			Control empty = this.Container.GetControl<Control>("emptyWindow", false);
+			if (empty != null && items.Count > 0)
+				empty.Visible = false;
 		}
 
 		/// <summary>Fills a row: itemName, viewLink, editLink, deleteItem and selectItemCB.</summary>
