@@ -43,13 +43,14 @@ namespace Telerik.Libraries.Tests
 				Assert.Equal(uploaded.Id, media.GetByUrl(uploaded.Url).Id);
 				Assert.Null(media.Get("missing"));
 
-				MediaElement saved = media.Save(uploaded.Id, "Sea", "Calm sea", "sea");
-				Assert.Equal("Calm sea", media.Get(uploaded.Id).Description);
+				string token = library.ToString("N");
+				MediaElement saved = media.Save(uploaded.Id, "Sea", "Calm sea " + token, "sea");
+				Assert.Equal("Calm sea " + token, media.Get(uploaded.Id).Description);
 				Assert.Equal("Sea", saved.Title);
 
-				media.Upload("other.flv", "Mountains", "Snow", "hills", new byte[] { 1 });
-				Assert.Equal(new[] { "Sea" }, media.GetMyVideos("calm").Select(v => v.Title));
-				Assert.Equal(2, media.GetMyVideos(null).Length);
+				MediaElement other = media.Upload("other.flv", "Mountains", "Snow", "hills", new byte[] { 1 });
+				Assert.Equal(new[] { "Sea" }, media.GetMyVideos(token).Select(v => v.Title));
+				Assert.Contains(other.Id, media.GetMyVideos(null).Select(v => v.Id));
 
 				string embed = media.GetOembed(uploaded.Url, Player.Simple, "300", null);
 				Assert.Contains("width=\"300\"", embed);

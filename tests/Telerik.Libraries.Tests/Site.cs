@@ -56,7 +56,16 @@ namespace Telerik.Libraries.Tests
 			if (config != null)
 				File.Copy(config, Path.Combine(root, "web.config"), true);
 			if (tests == null && example == null)
-				new ViddlerApi.ViddlerServer(ViddlerUrl, "example-key", new[] { "demo:secret", "other:pass" }).Start();
+			{
+				try
+				{
+					new ViddlerApi.ViddlerServer(ViddlerUrl, "example-key", new[] { "demo:secret", "other:pass" }).Start();
+				}
+				catch (System.Net.Sockets.SocketException)
+				{
+					// the example's start script runs one already, for the same users
+				}
+			}
 			return (Site)ApplicationHost.CreateApplicationHost(typeof(Site), "/", root);
 		}
 
