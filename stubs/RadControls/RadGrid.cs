@@ -107,11 +107,13 @@ namespace Telerik.Web.UI
 
 	/// <summary>
 	/// A grid of data rows with template columns. Commands of its rows are raised as ItemCommand and not handled
-	/// by the GridView itself; with no data source set, NeedDataSource asks for one.
+	/// by the GridView itself. A data source set and not bound is bound before rendering; with none set,
+	/// NeedDataSource asks for one.
 	/// </summary>
 	public class RadGrid : GridView
 	{
 		private GridTableView masterTableView;
+		private bool bound;
 
 		public RadGrid()
 		{
@@ -145,6 +147,34 @@ namespace Telerik.Web.UI
 			if (this.NeedDataSource != null)
 				this.NeedDataSource(this, new GridNeedDataSourceEventArgs());
 			this.DataBind();
+		}
+
+		protected override void OnDataBinding(EventArgs e)
+		{
+			this.bound = true;
+			base.OnDataBinding(e);
+		}
+
+		/// <summary>Makes the rows from the data source when one is set and not bound yet, else from the view state.</summary>
+		protected override void CreateChildControls()
+		{
+			if (!this.bound && string.IsNullOrEmpty(this.DataSourceID) && this.DataSource != null)
+				this.DataBind();
+			else
+				base.CreateChildControls();
+		}
+
+		/// <summary>Binds a data source that was set but not bound, asking NeedDataSource for one when none is set.</summary>
+		protected override void OnPreRender(EventArgs e)
+		{
+			if (!this.bound && string.IsNullOrEmpty(this.DataSourceID))
+			{
+				if (this.DataSource == null && this.NeedDataSource != null && !this.Page.IsPostBack)
+					this.NeedDataSource(this, new GridNeedDataSourceEventArgs());
+				if (this.DataSource != null)
+					this.DataBind();
+			}
+			base.OnPreRender(e);
 		}
 
 		protected override void OnRowCreated(GridViewRowEventArgs e)

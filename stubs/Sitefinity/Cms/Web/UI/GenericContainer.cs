@@ -53,6 +53,7 @@ namespace Telerik.Cms.Web.UI
 			return found;
 		}
 
+		/// <summary>Finds a descendant by id, looking only into controls that already have children (so that none is made to create them).</summary>
 		internal static Control Find(Control root, string id, TraverseMethod method)
 		{
 			if (method == TraverseMethod.BreadthFirst)
@@ -66,7 +67,8 @@ namespace Telerik.Cms.Web.UI
 					{
 						if (child.ID == id)
 							return child;
-						queue.Enqueue(child);
+						if (child.HasControls())
+							queue.Enqueue(child);
 					}
 				}
 				return null;
@@ -75,7 +77,7 @@ namespace Telerik.Cms.Web.UI
 			{
 				if (child.ID == id)
 					return child;
-				Control found = Find(child, id, method);
+				Control found = child.HasControls() ? Find(child, id, method) : null;
 				if (found != null)
 					return found;
 			}

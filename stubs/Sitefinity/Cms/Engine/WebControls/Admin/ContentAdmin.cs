@@ -429,7 +429,7 @@ namespace Telerik.Cms.Engine.WebControls.Admin
 				this.OpenContent(new Guid((string)e.CommandArgument));
 			};
 			list.DataSource = tags.GroupBy(t => t, StringComparer.OrdinalIgnoreCase)
-				.Select(g => new { manager.GetTag(manager.Provider.GetTag(g.Key).ID).ID, TagName = g.Key, Count = g.Count() })
+				.Select(g => new { manager.Provider.GetTag(g.Key).ID, TagName = g.Key, Count = g.Count() })
 				.OrderBy(t => t.TagName)
 				.ToList();
 			list.DataBind();
