@@ -67,7 +67,7 @@ namespace Telerik.Libraries.Tests
 			Site.Example.Invoke(() =>
 			{
 				LibraryManager manager = new LibraryManager();
-				foreach (ILibrary library in manager.GetAllLibraries("Image", true))
+				foreach (ILibrary library in manager.GetAllLibraries())
 					manager.DeleteLibrary(library);
 			});
 			Assert.Contains("<p class=\"sfEmpty\">No images in gallery</p>", Site.Example.Get("default.aspx", null));
@@ -149,7 +149,7 @@ namespace Telerik.Libraries.Tests
 			string shown = Site.Example.Get("item.aspx", "item=" + ids[0]);
 			Assert.Contains("src=\"Libraries/" + ids[0] + ".sflb.tmb\"", shown);
 			Assert.Contains(">(64 x 48)</span>", shown);
-			Assert.Contains(">XLS File type, 2 KB</span>", Site.Example.Get("item.aspx", "item=" + ids[1]));
+			Assert.Contains(">XLS file, 2 KB</span>", Site.Example.Get("item.aspx", "item=" + ids[1]));
 		}
 
 		private static string Between(string text, string start, string end)

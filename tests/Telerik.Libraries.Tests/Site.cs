@@ -96,12 +96,29 @@ namespace Telerik.Libraries.Tests
 		/// <summary>Requests a page (or any path) of this site and gives back what it answers.</summary>
 		public string Get(string path, string query)
 		{
-			StringWriter output = new StringWriter();
-			HttpRuntime.ProcessRequest(new Request(path, query ?? string.Empty, output));
-			return output.ToString();
+			return this.Send("GET", path, query, null, null, null).Body;
 		}
 
-		/// <summary>A request for a path under the site's root, not only a page beside it.</summary>
+		/// <summary>Sends a request: its status, Location, cookies set and body come back.</summary>
+		public Answer Send(string verb, string path, string query, byte[] body, string contentType, string cookies)
+		{
+			StringWriter output = new StringWriter();
+			Request request = new Request(path, query ?? string.Empty, output) { Verb = verb, Body = body, ContentType = contentType, Cookies = cookies };
+			HttpRuntime.ProcessRequest(request);
+			request.Answer.Body = output.ToString();
+			return request.Answer;
+		}
+
+		[Serializable]
+		public class Answer
+		{
+			public int Status = 200;
+			public string Location;
+			public System.Collections.Generic.List<string> SetCookies = new System.Collections.Generic.List<string>();
+			public string Body;
+		}
+
+		/// <summary>A request for a path under the site's root, with a verb, a body and cookies.</summary>
 		private class Request : SimpleWorkerRequest
 		{
 			private readonly string path;
@@ -110,6 +127,62 @@ namespace Telerik.Libraries.Tests
 				: base(path, query, output)
 			{
 				this.path = "/" + path;
+				this.Answer = new Answer();
+			}
+
+			public string Verb;
+			public byte[] Body;
+			public string ContentType;
+			public string Cookies;
+			public Answer Answer;
+
+			public override string GetHttpVerbName()
+			{
+				return this.Verb ?? "GET";
+			}
+
+			public override string GetKnownRequestHeader(int index)
+			{
+				switch (index)
+				{
+					case HeaderContentType: return this.ContentType;
+					case HeaderContentLength: return this.Body == null ? null : this.Body.Length.ToString();
+					case HeaderCookie: return this.Cookies;
+					default: return base.GetKnownRequestHeader(index);
+				}
+			}
+
+			public override byte[] GetPreloadedEntityBody()
+			{
+				return this.Body;
+			}
+
+			public override bool IsEntireEntityBodyIsPreloaded()
+			{
+				return true;
+			}
+
+			public override void SendStatus(int statusCode, string statusDescription)
+			{
+				this.Answer.Status = statusCode;
+			}
+
+			public override void SendKnownResponseHeader(int index, string value)
+			{
+				if (index == HeaderLocation)
+					this.Answer.Location = value;
+				else if (index == HeaderSetCookie)
+					this.Answer.SetCookies.Add(value);
+				base.SendKnownResponseHeader(index, value);
+			}
+
+			public override void SendUnknownResponseHeader(string name, string value)
+			{
+				if (name.Equals("Set-Cookie", StringComparison.OrdinalIgnoreCase))
+					this.Answer.SetCookies.Add(value);
+				else if (name.Equals("Location", StringComparison.OrdinalIgnoreCase))
+					this.Answer.Location = value;
+				base.SendUnknownResponseHeader(name, value);
 			}
 
 			public override string GetUriPath()

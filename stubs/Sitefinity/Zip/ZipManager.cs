@@ -41,9 +41,10 @@ namespace Telerik.Zip
 				this.zip = zip;
 			}
 
+			/// <summary>The root's path: "/".</summary>
 			public string FullName
 			{
-				get { return string.Empty; }
+				get { return "/"; }
 			}
 
 			/// <summary>The files of the archive: all of them when recursive, else those at its root.</summary>
@@ -67,7 +68,8 @@ namespace Telerik.Zip
 			}
 
 			public string Name { get { return this.entry.Name; } }
-			public string FullName { get { return this.entry.FullName; } }
+			/// <summary>The path in the archive, from its root: "/folder/name.ext".</summary>
+			public string FullName { get { return "/" + this.entry.FullName; } }
 			public long Size { get { return this.entry.Length; } }
 			public IAbstractFolder RootFolder { get; private set; }
 
