@@ -2,12 +2,13 @@
 using System;
 using System.Collections;
 using System.ComponentModel;
+using System.Linq;
 
 namespace Telerik.Cms.Engine
 {
 	public enum MetaValueTypes { ShortText, LongText, String, Integer, FloatingPoint, Boolean, DateTime, Guid }
 
-	public enum SearchCondition { Equal, NotEqual, GreaterThan, GreaterThanEqual, LessThan, LessThanEqual, Like }
+	public enum SearchCondition { Equal, NotEqual, GreaterThan, GreaterThanEqual, LessThan, LessThanEqual, Like, In }
 
 	public enum JoinType { AndAlso, OrElse }
 
@@ -67,16 +68,22 @@ namespace Telerik.Cms.Engine
 		}
 
 		public JoinType Join { get; private set; }
+		public string Key { get { return this.key; } }
+		public object Value { get { return this.value; } }
+		public SearchCondition Condition { get { return this.condition; } }
 
+		/// <summary>Whether the item's field meets the condition; Like takes % as any text, In a list of values.</summary>
 		public bool IsMatch(IContent content)
 		{
-			object actual = content.GetMetaData(this.key);
+			object actual = this.key == "ParentID" ? content.ParentID : content.GetMetaData(this.key);
 			object expected = this.value;
 			if (this.valueType == MetaValueTypes.DateTime && "#now".Equals(expected))
 				expected = DateTime.Now;
 			if (this.condition == SearchCondition.Like)
-				return actual != null && expected != null
-					&& actual.ToString().IndexOf(expected.ToString().Trim('%'), StringComparison.OrdinalIgnoreCase) >= 0;
+				return actual != null && expected != null && System.Text.RegularExpressions.Regex.IsMatch(actual.ToString(),
+					"^" + System.Text.RegularExpressions.Regex.Escape(expected.ToString()).Replace("%", ".*") + "$", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+			if (this.condition == SearchCondition.In)
+				return actual != null && ((IEnumerable)expected).Cast<object>().Any(v => string.Equals(v.ToString(), actual.ToString(), StringComparison.OrdinalIgnoreCase));
 			int cmp;
 			if (actual == null || expected == null)
 				cmp = actual == expected ? 0 : (actual == null ? -1 : 1);

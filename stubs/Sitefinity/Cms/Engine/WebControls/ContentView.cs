@@ -96,7 +96,7 @@ namespace Telerik.Cms.Engine.WebControls
 	}
 
 	/// <summary>Shows a list of items, or one item when its id is in the query string.</summary>
-	public class ContentView : ContentBasic, IContentFilterHost
+	public class ContentView : ContentBasic, IFilterableContentControl
 	{
 		public enum DisplayModes { Auto, List, Single, TaxonomyFilter, CategoryFilter }
 
@@ -104,7 +104,6 @@ namespace Telerik.Cms.Engine.WebControls
 
 		protected DisplayModes displayModeImpl;
 		protected Guid itemId;
-		private readonly List<IMetaSearchInfo> metaFilters = new List<IMetaSearchInfo>();
 		private ITemplate itemListTemplate;
 		private ITemplate singleItemTemplate;
 
@@ -232,33 +231,11 @@ namespace Telerik.Cms.Engine.WebControls
 
 		public virtual int ItemsPerPage { get; set; }
 
-		/// <summary>Gets or sets the filter, as in "ParentID IN (a, b) AND Extension = .pdf".</summary>
+		/// <summary>Gets or sets the filter, as in "ParentID IN (a, b) AND Extension = .pdf"; see ContentFilterBuilder.</summary>
 		public virtual string FilterExpression
 		{
 			get { return (string)this.ViewState["FilterExpression"] ?? string.Empty; }
 			set { this.ViewState["FilterExpression"] = value; }
-		}
-
-		List<ContentFilterStatement> IContentFilterHost.Statements
-		{
-			get { return this.Statements; }
-			set { this.Statements = value; }
-		}
-
-		List<IMetaSearchInfo> IContentFilterHost.MetaFilters
-		{
-			get { return this.metaFilters; }
-		}
-
-		internal List<ContentFilterStatement> Statements
-		{
-			get { return ContentFilterStatement.Parse((string)this.ViewState["FilterExpression"]); }
-			set { this.ViewState["FilterExpression"] = string.Join(" AND ", value.Select(s => s.ToString()).ToArray()); }
-		}
-
-		internal List<IMetaSearchInfo> MetaFilters
-		{
-			get { return this.metaFilters; }
 		}
 
 		public ContentFilterBuilder GetFilterBuilder()
@@ -289,13 +266,12 @@ namespace Telerik.Cms.Engine.WebControls
 		/// <summary>A page of the items that meet the filters; all of them when <paramref name="itemsPerPage"/> is 0.</summary>
 		protected virtual IList CreateDataSource(int startIndex, int itemsPerPage)
 		{
-			List<ContentFilterStatement> statements = this.Statements;
-			ContentFilterStatement parents = statements.FirstOrDefault(s => s.Field == "ParentID");
-			Guid[] parentIds = parents == null ? null : parents.Values.Select(v => new Guid(v)).ToArray();
-			if (parentIds != null && parentIds.Length == 0)
+			ContentFilterBuilder builder = this.GetFilterBuilder();
+			bool filtered = ContentFilterStatement.Parse(this.FilterExpression).Any(s => s.Field == "ParentID");
+			Guid[] parentIds = builder.ParseParentsFilter();
+			if (filtered && parentIds.Length == 0)
 				return new List<IContent>();
-			IEnumerable<IContent> items = this.Manager.GetContent(0, 0, this.metaFilters.ToArray(), parentIds).Cast<IContent>()
-				.Where(c => statements.All(s => s.Field == "ParentID" || s.IsMatch(c)))
+			IEnumerable<IContent> items = this.Manager.GetContent(0, 0, builder.ParseMetaFieldsFilter(), filtered ? parentIds : null).Cast<IContent>()
 				.Skip(startIndex);
 			if (itemsPerPage > 0)
 				items = items.Take(itemsPerPage);

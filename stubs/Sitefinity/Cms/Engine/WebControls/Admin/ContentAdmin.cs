@@ -27,10 +27,9 @@ namespace Telerik.Cms.Engine.WebControls.Admin
 	/// A view of the items of the library (ParentId), filtered by the param ("Field = value AND ..."). Unless
 	/// something else binds it, the grid "ItemsGrid" lists them, and hides "emptyWindow" when there are some.
 	/// </summary>
-	public abstract class ContentItemsList<THost> : ViewModeControl<THost>, IContentFilterHost where THost : Control, IGenericContentHost
+	public abstract class ContentItemsList<THost> : ViewModeControl<THost>, IFilterableContentControl where THost : Control, IGenericContentHost
 	{
-		private List<ContentFilterStatement> statements;
-		private readonly List<IMetaSearchInfo> metaFilters = new List<IMetaSearchInfo>();
+		private string filterExpression;
 
 		public ContentManager Manager
 		{
@@ -49,34 +48,22 @@ namespace Telerik.Cms.Engine.WebControls.Admin
 			get { return null; }
 		}
 
-		List<ContentFilterStatement> IContentFilterHost.Statements
-		{
-			get
-			{
-				if (this.statements == null)
-				{
-					Guid id;
-					this.statements = Guid.TryParse(this.Parameter, out id) ? new List<ContentFilterStatement>() : ContentFilterStatement.Parse(this.Parameter);
-				}
-				return new List<ContentFilterStatement>(this.statements);
-			}
-			set { this.statements = value; }
-		}
-
-		List<IMetaSearchInfo> IContentFilterHost.MetaFilters
-		{
-			get { return this.metaFilters; }
-		}
-
 		public ContentFilterBuilder FilterBuilder
 		{
 			get { return new ContentFilterBuilder(this); }
 		}
 
-		/// <summary>Gets the filter the list shows, as in "Category = Travel".</summary>
+		/// <summary>Gets or sets the filter the list shows, as in "Category = Travel": at first the param, unless it is an item's id.</summary>
 		public string FilterExpression
 		{
-			get { return string.Join(" AND ", ((IContentFilterHost)this).Statements.Where(s => s.Field != "ParentID").Select(s => s.ToString()).ToArray()); }
+			get
+			{
+				Guid id;
+				if (this.filterExpression == null)
+					this.filterExpression = Guid.TryParse(this.Parameter, out id) ? string.Empty : this.Parameter ?? string.Empty;
+				return this.filterExpression;
+			}
+			set { this.filterExpression = value; }
 		}
 
 		/// <summary>Gets the control "filterExpression" that shows the filter.</summary>
@@ -99,7 +86,7 @@ namespace Telerik.Cms.Engine.WebControls.Admin
 			{
 				string filter = this.FilterExpression;
 				if (text.Text.Trim().Length > 0)
-					filter = (filter.Length > 0 ? filter + " AND " : string.Empty) + "Name LIKE " + text.Text.Trim();
+					filter = (filter.Length > 0 ? filter + " AND " : string.Empty) + "Name LIKE %" + text.Text.Trim() + "%";
 				this.Redirect(this.GetFilterListCommand(filter), null);
 			};
 		}
@@ -324,22 +311,13 @@ namespace Telerik.Cms.Engine.WebControls.Admin
 	}
 
 	/// <summary>The provider's categories (Repeater "categoriesList"), adding ("categoryName", "addCategory") and opening one.</summary>
-	public abstract class CategoriesView<THost> : ViewModeControl<THost>, IContentFilterHost where THost : Control, IGenericContentHost
+	public abstract class CategoriesView<THost> : ViewModeControl<THost>, IFilterableContentControl where THost : Control, IGenericContentHost
 	{
-		private List<ContentFilterStatement> statements = new List<ContentFilterStatement>();
 
 		public virtual Guid[] ParentIDs { get; set; }
 
-		List<ContentFilterStatement> IContentFilterHost.Statements
-		{
-			get { return new List<ContentFilterStatement>(this.statements); }
-			set { this.statements = value; }
-		}
-
-		List<IMetaSearchInfo> IContentFilterHost.MetaFilters
-		{
-			get { return new List<IMetaSearchInfo>(); }
-		}
+		/// <summary>Gets or sets the filter the opened items are shown with.</summary>
+		public string FilterExpression { get; set; }
 
 		public ContentFilterBuilder FilterBuilder
 		{
@@ -388,7 +366,7 @@ namespace Telerik.Cms.Engine.WebControls.Admin
 		{
 			ICategory category = this.Host.Manager.Provider.GetCategory(categoryId);
 			this.FilterBuilder.AddFilter(new ContentFilterStatement("Category", category == null ? string.Empty : category.CategoryName, ContentFilter.Condition.IsEqualTo));
-			this.RedirectOnOpenContent(string.Join(" AND ", this.statements.Where(s => s.Field != "ParentID").Select(s => s.ToString()).ToArray()));
+			this.RedirectOnOpenContent(this.FilterExpression);
 		}
 
 		protected virtual void RedirectOnOpenContent(string filterExpr)
@@ -397,22 +375,13 @@ namespace Telerik.Cms.Engine.WebControls.Admin
 	}
 
 	/// <summary>The tags of the items (Repeater "tagsList"), each opens the items that carry it.</summary>
-	public abstract class TagsView<THost> : ViewModeControl<THost>, IContentFilterHost where THost : Control, IGenericContentHost
+	public abstract class TagsView<THost> : ViewModeControl<THost>, IFilterableContentControl where THost : Control, IGenericContentHost
 	{
-		private List<ContentFilterStatement> statements = new List<ContentFilterStatement>();
 
 		public virtual Guid[] ParentIds { get; set; }
 
-		List<ContentFilterStatement> IContentFilterHost.Statements
-		{
-			get { return new List<ContentFilterStatement>(this.statements); }
-			set { this.statements = value; }
-		}
-
-		List<IMetaSearchInfo> IContentFilterHost.MetaFilters
-		{
-			get { return new List<IMetaSearchInfo>(); }
-		}
+		/// <summary>Gets or sets the filter the opened items are shown with.</summary>
+		public string FilterExpression { get; set; }
 
 		public ContentFilterBuilder FilterBuilder
 		{
@@ -440,7 +409,7 @@ namespace Telerik.Cms.Engine.WebControls.Admin
 		{
 			ITag tag = this.Host.Manager.GetTag(tagId);
 			this.FilterBuilder.AddFilter(new ContentFilterStatement("Tag", tag == null ? string.Empty : tag.TagName, ContentFilter.Condition.IsEqualTo));
-			this.RedirectOnOpenContent(string.Join(" AND ", this.statements.Where(s => s.Field != "ParentID").Select(s => s.ToString()).ToArray()));
+			this.RedirectOnOpenContent(this.FilterExpression);
 		}
 
 		protected virtual void RedirectOnOpenContent(string filterExpr)
