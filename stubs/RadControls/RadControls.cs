@@ -20,6 +20,7 @@ namespace Telerik.Web.UI
 		public string Text { get; set; }
 		public string Value { get; set; }
 		public string NavigateUrl { get; set; }
+		public string PageViewID { get; set; }
 		public bool Visible { get; set; }
 		public bool Enabled { get; set; }
 		public int Index { get; internal set; }
@@ -55,7 +56,18 @@ namespace Telerik.Web.UI
 
 		public bool AutoPostBack { get; set; }
 
+		/// <summary>Gets or sets the id of the multi-page whose views the tabs show.</summary>
 		public string MultiPageID { get; set; }
+
+		public RadMultiPage MultiPage
+		{
+			get { return string.IsNullOrEmpty(this.MultiPageID) ? null : this.NamingContainer.FindControl(this.MultiPageID) as RadMultiPage; }
+		}
+
+		public RadTab SelectedTab
+		{
+			get { return this.SelectedIndex >= 0 && this.SelectedIndex < this.tabs.Count ? this.tabs[this.SelectedIndex] : null; }
+		}
 
 		public event RadTabStripEventHandler TabClick;
 
@@ -94,6 +106,8 @@ namespace Telerik.Web.UI
 		{
 			int index = int.Parse(eventArgument);
 			this.SelectedIndex = index;
+			if (this.MultiPage != null)
+				this.MultiPage.SelectedIndex = index;
 			if (this.TabClick != null)
 			{
 				this.tabs[index].Index = index;
@@ -110,7 +124,11 @@ namespace Telerik.Web.UI
 	/// <summary>Shows one of its page views.</summary>
 	public class RadMultiPage : Control
 	{
-		public int SelectedIndex { get; set; }
+		public int SelectedIndex
+		{
+			get { return (int)(this.ViewState["SelectedIndex"] ?? 0); }
+			set { this.ViewState["SelectedIndex"] = value; }
+		}
 
 		protected override void Render(HtmlTextWriter writer)
 		{
@@ -184,5 +202,31 @@ namespace Telerik.Web.UI.Calendar
 
 		public DateTime? OldDate { get; private set; }
 		public DateTime? NewDate { get; private set; }
+	}
+}
+
+namespace Telerik.Web.UI
+{
+	/// <summary>A dialog window: an iframe showing NavigateUrl, opened from script by its id.</summary>
+	public class RadWindow : System.Web.UI.WebControls.WebControl
+	{
+		public RadWindow()
+			: base(System.Web.UI.HtmlTextWriterTag.Div)
+		{
+		}
+
+		public string NavigateUrl { get; set; }
+
+		protected override void AddAttributesToRender(System.Web.UI.HtmlTextWriter writer)
+		{
+			base.AddAttributesToRender(writer);
+			writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Display, "none");
+			writer.AddAttribute("data-url", this.ResolveUrl(this.NavigateUrl ?? string.Empty));
+		}
+
+		protected override void RenderContents(System.Web.UI.HtmlTextWriter writer)
+		{
+			writer.Write("<iframe style=\"width:100%;height:100%\"></iframe>");
+		}
 	}
 }

@@ -31,6 +31,12 @@ namespace Telerik.Web.UI
 		public string GetNameWithoutExtension() { return Path.GetFileNameWithoutExtension(this.GetName()); }
 
 		public void SaveAs(string fileName) { this.file.SaveAs(fileName); }
+
+		public void SaveAs(string fileName, bool overwrite)
+		{
+			if (overwrite || !File.Exists(fileName))
+				this.file.SaveAs(fileName);
+		}
 	}
 
 	/// <summary>

@@ -9,7 +9,6 @@ using Telerik.Libraries.Resources;
 using Telerik.Libraries;
 using System.Web.UI.HtmlControls;
 using Telerik.Cms.Engine;
-using Telerik.Libraries.Images;
 using Telerik.Cms.Web.UI;
 using Telerik.Cms.Engine.ContentViewFiltering;
 using Telerik.Web.UI;

@@ -41,25 +41,23 @@ namespace Telerik.Personalization
 
 		public T GetGlobalValue<T>(string key, T defaultValue)
 		{
-			return this.GetModuleValue<T>(string.Empty, key, defaultValue);
+			object value;
+			lock (this.values)
+				return this.values.TryGetValue("/" + key, out value) ? (T)value : defaultValue;
 		}
 
-		public void SetGlobalValue<T>(string key, T value)
-		{
-			this.SetModuleValue<T>(string.Empty, key, value);
-		}
-
-		public T GetModuleValue<T>(string module, string key, T defaultValue)
+		/// <summary>The user's value of a module's key; the type's default when none was saved.</summary>
+		public T GetModuleValue<T>(string userName, string key, string module)
 		{
 			object value;
 			lock (this.values)
-				return this.values.TryGetValue(module + "/" + key, out value) ? (T)value : defaultValue;
+				return this.values.TryGetValue(userName + "/" + module + "/" + key, out value) ? (T)value : default(T);
 		}
 
-		public void SetModuleValue<T>(string module, string key, T value)
+		public void SaveModuleValue(string userName, string key, string module, object value)
 		{
 			lock (this.values)
-				this.values[module + "/" + key] = value;
+				this.values[userName + "/" + module + "/" + key] = value;
 		}
 	}
 }

@@ -27,6 +27,17 @@ namespace Telerik.Security
 	}
 }
 
+namespace Telerik.Security
+{
+	public static class UserManager
+	{
+		public static string GetCurrentUserName()
+		{
+			return SecurityManager.GetCurrentUserName();
+		}
+	}
+}
+
 namespace Telerik.Security.Permissions
 {
 	/// <summary>An object that permissions are granted on.</summary>

@@ -5,19 +5,12 @@ using System.Web.UI.WebControls;
 using Telerik.Libraries.WebControls;
 using Telerik.Cms.Engine;
 using Telerik.Cms.Web.UI;
-using Telerik.Cms.Web.UI.Dialogs;
 using Telerik.Cms.Engine.WebControls;
-using Telerik.Cms.Engine.StorageProvider;
 using Telerik.Framework.Web;
-using Telerik.Framework.Web.UI;
-using Telerik.Framework.Localization;
 using Telerik.Framework;
 using Telerik.Security;
-using Telerik.Security.Web.UI;
 using Telerik.Personalization;
-using Telerik.Framework.Abstractions;
 using Telerik.Web.UI;
-using Telerik.Cms.Web.UI.Extenders;
 using System.Text;
 
 namespace Telerik.Libraries.WebControls

@@ -4,11 +4,8 @@ using System.Configuration.Provider;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Telerik.Cms.Engine;
-using Telerik.Cms.Engine.Searching;
 using Telerik.Cms.Engine.WebControls.Design;
-using Telerik.Cms.Engine.WebControls.Navigation;
 using Telerik.Cms.Engine.ContentViewFiltering;
-using Telerik.Framework.Web.Templates;
 namespace Telerik.Libraries.WebControls.Design
 {
     /// <summary>

@@ -147,30 +147,3 @@ namespace Telerik.Framework.Web
 		}
 	}
 }
-
-namespace Telerik.Framework.Web.Design
-{
-	/// <summary>Names the designer the page editor opens for a control.</summary>
-	[AttributeUsage(AttributeTargets.Class)]
-	public class ControlDesignerAttribute : Attribute
-	{
-		public ControlDesignerAttribute(string designerType)
-		{
-			this.DesignerType = designerType;
-		}
-
-		public string DesignerType { get; private set; }
-	}
-
-	/// <summary>Names the editor the page editor uses for a property.</summary>
-	[AttributeUsage(AttributeTargets.Property)]
-	public class WebEditorAttribute : Attribute
-	{
-		public WebEditorAttribute(string editorType)
-		{
-			this.EditorType = editorType;
-		}
-
-		public string EditorType { get; private set; }
-	}
-}

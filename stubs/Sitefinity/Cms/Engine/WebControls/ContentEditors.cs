@@ -191,3 +191,20 @@ namespace Telerik.Cms.Engine.WebControls.Categories
 		}
 	}
 }
+
+namespace Telerik.Cms.Engine.WebControls
+{
+	/// <summary>Addresses of images that name a library item as "[Provider]ID".</summary>
+	public static class SitefinityImage
+	{
+		/// <summary>The item's address for "[Provider]ID", else the url as it is.</summary>
+		public static string ResolveImageUrl(System.Web.UI.WebControls.Image image, string url)
+		{
+			System.Text.RegularExpressions.Match match = System.Text.RegularExpressions.Regex.Match(url ?? string.Empty, @"^\[(?<provider>[^\]]+)\](?<id>[0-9a-fA-F-]{36})$");
+			if (!match.Success)
+				return url;
+			IContent item = new ContentManager(match.Groups["provider"].Value).GetContent(new Guid(match.Groups["id"].Value));
+			return item == null ? url : image.ResolveUrl(item.UrlWithExtension);
+		}
+	}
+}

@@ -195,7 +195,11 @@ namespace Telerik.Cms.Engine.WebControls
 
 		public int CurrentPage { get; private set; }
 
-		public bool AllowLinksToPrevNextItem { get; set; }
+		public bool AllowLinksToPrevNextItem
+		{
+			get { return (bool)(this.ViewState["AllowLinksToPrevNextItem"] ?? false); }
+			set { this.ViewState["AllowLinksToPrevNextItem"] = value; }
+		}
 
 		public DateTime? CurrentDate { get; set; }
 
@@ -206,7 +210,11 @@ namespace Telerik.Cms.Engine.WebControls
 		public BehaviorModes BehaviorMode { get; set; }
 
 		/// <summary>Gets or sets the id of the presentation mode a designer chose.</summary>
-		public string PresentationModeID { get; set; }
+		public string PresentationModeID
+		{
+			get { return (string)this.ViewState["PresentationModeID"]; }
+			set { this.ViewState["PresentationModeID"] = value; }
+		}
 
 		public PresentationMode SelectedPresentationMode
 		{

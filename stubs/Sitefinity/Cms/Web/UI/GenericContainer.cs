@@ -43,6 +43,28 @@ namespace Telerik.Cms.Web.UI
 			return this.GetControl<T>(id, true);
 		}
 
+		/// <summary>Shows a message in the container's MessageControl, when it has one.</summary>
+		public void ShowMessage(string message, MessageMode mode)
+		{
+			MessageControl control = FindFirst<MessageControl>(this);
+			if (control != null)
+			{
+				control.Message = message;
+				control.Mode = mode;
+			}
+		}
+
+		private static T FindFirst<T>(Control root) where T : Control
+		{
+			foreach (Control child in root.Controls)
+			{
+				T found = child as T ?? (child.HasControls() ? FindFirst<T>(child) : null);
+				if (found != null)
+					return found;
+			}
+			return null;
+		}
+
 		public Control FindControl(Type type, string id, bool required)
 		{
 			Control found = Find(this, id, TraverseMethod.DepthFirst);

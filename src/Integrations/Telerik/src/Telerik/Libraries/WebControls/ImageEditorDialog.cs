@@ -12,12 +12,9 @@ using Telerik.Cms.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Telerik.Cms.Engine.Streaming;
-using Telerik.Cms.Web.UI.Configuration;
 using Telerik.Framework.Web;
 using Telerik.Framework.Web.Design;
 using Telerik.Web.UI;
-using Telerik.Cms.Web.UI.Design.Sitemap;
-using Telerik.Framework.Web.Design.AdapterCustomizers;
 
 namespace Telerik.Libraries.WebControls
 {
