@@ -52,7 +52,11 @@ namespace Telerik.Libraries.Tests
 		{
 			Directory.CreateDirectory(Path.Combine(root, "bin"));
 			foreach (string file in Directory.GetFiles(Bin, "*.dll"))
-				File.Copy(file, Path.Combine(root, "bin", Path.GetFileName(file)), true);
+			{
+				string name = Path.GetFileName(file);
+				if (config != null || name.StartsWith("Telerik.Libraries.Tests") || name.StartsWith("xunit") || name.StartsWith("ViddlerApi"))
+					File.Copy(file, Path.Combine(root, "bin", name), true);
+			}
 			if (config != null)
 				File.Copy(config, Path.Combine(root, "web.config"), true);
 			if (tests == null && example == null)

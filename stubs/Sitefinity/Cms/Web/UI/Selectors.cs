@@ -28,10 +28,12 @@ namespace Telerik.Cms.Web.UI
 	/// Checkable items that the web service of WebServiceType lists (it also answers at WebServicePath), and
 	/// "all items"; a change of the choice raises Changed.
 	/// </summary>
-	public abstract class ValueSelector<T> : CompositeControl
+	public abstract class ValueSelector<T> : WebControl, IPostBackDataHandler
 	{
-		private CheckBox all;
-		private CheckBoxList list;
+		protected ValueSelector()
+			: base(HtmlTextWriterTag.Div)
+		{
+		}
 
 		public abstract string WebServicePath { get; set; }
 
@@ -59,26 +61,50 @@ namespace Telerik.Cms.Web.UI
 
 		public event EventHandler Changed;
 
-		protected override void CreateChildControls()
+		protected override void OnPreRender(EventArgs e)
 		{
-			this.all = new CheckBox { ID = "all", Text = "All", Checked = this.SelectAllItems };
-			this.list = new CheckBoxList { ID = "items", RepeatLayout = RepeatLayout.Flow };
-			IValueSelectorService service = (IValueSelectorService)Activator.CreateInstance(this.WebServiceType);
-			List<T> selected = this.SelectedValues;
-			foreach (ValueSelectorItem item in service.GetItems(this.ProviderName, this.SelectorTarget))
-				this.list.Items.Add(new ListItem(item.Text, item.Value) { Selected = selected.Any(v => v.ToString() == item.Value) });
-			this.all.CheckedChanged += this.OnChoiceChanged;
-			this.list.SelectedIndexChanged += this.OnChoiceChanged;
-			this.Controls.Add(this.all);
-			this.Controls.Add(this.list);
+			base.OnPreRender(e);
+			this.Page.RegisterRequiresPostBack(this);
 		}
 
-		private void OnChoiceChanged(object sender, EventArgs e)
+		protected override void RenderContents(HtmlTextWriter writer)
 		{
-			List<T> values = this.list.Items.Cast<ListItem>().Where(i => i.Selected)
-				.Select(i => (T)System.ComponentModel.TypeDescriptor.GetConverter(typeof(T)).ConvertFromInvariantString(i.Value)).ToList();
+			List<string> selected = this.SelectedValues.Select(v => v.ToString()).ToList();
+			this.RenderBox(writer, "$all", "all", "All", this.SelectAllItems);
+			IValueSelectorService service = (IValueSelectorService)Activator.CreateInstance(this.WebServiceType);
+			foreach (ValueSelectorItem item in service.GetItems(this.ProviderName, this.SelectorTarget))
+				this.RenderBox(writer, "$item", item.Value, item.Text, selected.Contains(item.Value));
+		}
+
+		private void RenderBox(HtmlTextWriter writer, string name, string value, string text, bool isChecked)
+		{
+			writer.RenderBeginTag(HtmlTextWriterTag.Label);
+			writer.AddAttribute(HtmlTextWriterAttribute.Type, "checkbox");
+			writer.AddAttribute(HtmlTextWriterAttribute.Name, this.UniqueID + name);
+			writer.AddAttribute(HtmlTextWriterAttribute.Value, value);
+			if (isChecked)
+				writer.AddAttribute(HtmlTextWriterAttribute.Checked, "checked");
+			writer.RenderBeginTag(HtmlTextWriterTag.Input);
+			writer.RenderEndTag();
+			writer.WriteEncodedText(" " + text);
+			writer.RenderEndTag();
+			writer.WriteBreak();
+		}
+
+		/// <summary>Reads the checked items; a change of the choice asks for Changed.</summary>
+		public bool LoadPostData(string postDataKey, System.Collections.Specialized.NameValueCollection postCollection)
+		{
+			System.ComponentModel.TypeConverter converter = System.ComponentModel.TypeDescriptor.GetConverter(typeof(T));
+			List<T> values = (postCollection.GetValues(this.UniqueID + "$item") ?? new string[0]).Select(v => (T)converter.ConvertFromInvariantString(v)).ToList();
+			bool all = postCollection[this.UniqueID + "$all"] != null || values.Count == 0;
+			bool changed = all != this.SelectAllItems || !values.OrderBy(v => v.ToString()).SequenceEqual(this.SelectedValues.OrderBy(v => v.ToString()));
 			this.SelectedValues = values;
-			this.ViewState["SelectAllItems"] = this.all.Checked || values.Count == 0;
+			this.ViewState["SelectAllItems"] = all;
+			return changed;
+		}
+
+		public void RaisePostDataChangedEvent()
+		{
 			if (this.Changed != null)
 				this.Changed(this, EventArgs.Empty);
 		}

@@ -11,14 +11,30 @@ using Telerik.Framework.Web.Design;
 
 namespace Telerik.Cms.Engine.WebControls.Design
 {
-	/// <summary>The settings of one presentation mode; its id is the mode's.</summary>
+	/// <summary>The settings of one presentation mode (its Settings template); its id is the mode's.</summary>
+	[ParseChildren(true)]
+	[PersistChildren(false)]
 	public class PresentationModeSettings : Control, INamingContainer
 	{
 		public string Title { get; set; }
 
+		[PersistenceMode(PersistenceMode.InnerProperty)]
+		public ITemplate Settings { get; set; }
+
+		/// <summary>Gets the control that holds the settings' controls.</summary>
 		public Control Container
 		{
-			get { return this; }
+			get
+			{
+				this.EnsureChildControls();
+				return this;
+			}
+		}
+
+		protected override void CreateChildControls()
+		{
+			if (this.Settings != null)
+				this.Settings.InstantiateIn(this);
 		}
 	}
 
@@ -67,7 +83,7 @@ namespace Telerik.Cms.Engine.WebControls.Design
 		}
 	}
 
-	/// <summary>A designer of a content view (Component); a choice of its presentation modes comes first when there are some.</summary>
+	/// <summary>A designer of a content view (Component); a choice of its presentation modes comes first when there are some, and only the chosen mode's settings show.</summary>
 	public class ContentViewDesignerBase : ControlDesigner
 	{
 		public ContentView Component
@@ -101,6 +117,8 @@ namespace Telerik.Cms.Engine.WebControls.Design
 					choice.Items.Add(new ListItem(mode.ModeSettingsControl.Title ?? mode.ModeSettingsControl.ID, mode.ModeSettingsControl.ID));
 				string current = this.Component.PresentationModeID;
 				choice.SelectedValue = modes.Any(m => m.ModeSettingsControl.ID == current) ? current : modes[0].ModeSettingsControl.ID;
+				foreach (PresentationMode mode in modes)
+					mode.ModeSettingsControl.Visible = mode.ModeSettingsControl.ID == choice.SelectedValue;
 				choice.SelectedIndexChanged += delegate
 				{
 					this.UpdateProperty(choice, this.Component);
