@@ -7,7 +7,7 @@ port="${1:-8080}"
 here="$(cd "$(dirname "$0")" && pwd)"
 top="$(dirname "$here")"
 run="$(mktemp -d)"
-mkdir -p "$here/App_Data"
+mkdir -p "$here/App_Data" "$here/Images" "$here/Files"
 mono "$top/stubs/ViddlerApi/bin/Debug/net48/ViddlerApi.exe" http://127.0.0.1:8790/ example-key demo:secret > "$run/viddler.log" 2>&1 &
 pids=$!
 MONO_IOMAP=all fastcgi-mono-server4 /applications=/:"$here" /socket=tcp:127.0.0.1:9000 > "$run/fastcgi.log" 2>&1 &

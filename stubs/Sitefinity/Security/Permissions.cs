@@ -93,3 +93,25 @@ namespace Telerik.Security.Permissions
 		}
 	}
 }
+
+namespace Telerik.Security.Web
+{
+	/// <summary>
+	/// Stand-in for the host's sign-in: every request runs as the user "admin", signed in (no sign-in page, no
+	/// passwords); SecurityManager.DeniedRights restricts what that user may do.
+	/// </summary>
+	public class SignInModule : System.Web.IHttpModule
+	{
+		public void Init(System.Web.HttpApplication application)
+		{
+			application.AuthenticateRequest += delegate
+			{
+				application.Context.User = new System.Security.Principal.GenericPrincipal(new System.Security.Principal.GenericIdentity("admin", "Forms"), new string[0]);
+			};
+		}
+
+		public void Dispose()
+		{
+		}
+	}
+}

@@ -2,6 +2,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Web.Configuration;
 using Telerik.Cms.Engine.Configuration;
 using Telerik.Security.Permissions;
@@ -68,6 +69,22 @@ namespace Telerik.Cms.Engine
 		public IList GetContent(int from, int max, IMetaSearchInfo[] filter, Guid[] parentIDs)
 		{
 			return this.provider.GetContent(from, max, filter, parentIDs);
+		}
+
+		/// <summary>A page of the items under the parents that carry the tag and meet the filter, sorted; the stand-in has no status or localization to filter by.</summary>
+		public IList GetContent(int from, int max, string sortExp, string tagName, Guid[] parentIDs, IMetaSearchInfo[] filter, object status, object itemInfo)
+		{
+			IEnumerable<IContent> items = this.provider.GetContent(0, 0, filter, parentIDs).Cast<IContent>()
+				.Where(c => string.IsNullOrEmpty(tagName) || this.provider.GetTags(c.ID).Contains(tagName, StringComparer.OrdinalIgnoreCase));
+			if (!string.IsNullOrEmpty(sortExp))
+				items = items.OrderBy(c => Convert.ToString(c.GetMetaData(sortExp.Split(' ')[0])), StringComparer.CurrentCultureIgnoreCase);
+			items = items.Skip(from);
+			return (max > 0 ? items.Take(max) : items).ToList();
+		}
+
+		public int ContentCount(Guid[] parentIDs, string tagName, IMetaSearchInfo[] filter, object status, object itemInfo)
+		{
+			return this.GetContent(0, 0, null, tagName, parentIDs, filter, status, itemInfo).Count;
 		}
 
 		public IList GetContent(IMetaSearchInfo filter)

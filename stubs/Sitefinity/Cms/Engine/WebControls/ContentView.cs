@@ -438,8 +438,8 @@ namespace Telerik.Cms.Engine.WebControls
 		#endregion
 	}
 
-	/// <summary>Shows one content item.</summary>
-	public class GenericContent : CompositeControl
+	/// <summary>Shows one content item; its controls are made before rendering, once ContentID is known.</summary>
+	public class GenericContent : WebControl, INamingContainer
 	{
 		public Guid ContentID
 		{

@@ -164,7 +164,7 @@ namespace Telerik.Cms.Engine.WebControls
 
 	/// <summary>
 	/// Items to check, each with a CheckBox "selectedCheckbox": the result of the manager's SelectedMethod with
-	/// SelectedParameters, bound on every load. Value holds the checked ids.
+	/// SelectedParameters, bound whenever the controls are made. Value holds the checked ids.
 	/// </summary>
 	public abstract class BaseGuidSelector : CompositeControl
 	{
@@ -189,9 +189,21 @@ namespace Telerik.Cms.Engine.WebControls
 
 		public string SelectAllItemsText { get; set; }
 
+		private bool binding;
+
+		/// <summary>Gets or sets the checked items' ids: once the items are shown, those of the checked CheckBoxes.</summary>
 		public Guid[] Value
 		{
-			get { return (Guid[])this.ViewState["Value"] ?? new Guid[0]; }
+			get
+			{
+				if (this.binding || this.Container == null || this.Container.RepeaterControl.Items.Count == 0)
+					return (Guid[])this.ViewState["Value"] ?? new Guid[0];
+				return this.Container.RepeaterControl.Items.Cast<RepeaterItem>()
+					.Select(item => item.FindControl("selectedCheckbox") as CheckBox)
+					.Where(box => box != null && box.Checked && box.Attributes["ParentID"] != null)
+					.Select(box => new Guid(box.Attributes["ParentID"]))
+					.ToArray();
+			}
 			set { this.ViewState["Value"] = value; }
 		}
 
@@ -207,12 +219,28 @@ namespace Telerik.Cms.Engine.WebControls
 			this.Container.RepeaterControl = repeater;
 			this.Container.Controls.Add(repeater);
 			this.Controls.Add(this.Container);
+		}
+
+		/// <summary>Binds the items once the controls are made (and whoever made them has hooked the repeater's events).</summary>
+		protected override void EnsureChildControls()
+		{
+			bool created = this.ChildControlsCreated;
+			base.EnsureChildControls();
+			if (!created && this.ChildControlsCreated)
+				this.Bind();
+		}
+
+		private void Bind()
+		{
+			Repeater repeater = this.Container.RepeaterControl;
 			object[] arguments = this.selectedParameters.Cast<Parameter>().Select(p => Convert.ChangeType(p.DefaultValue, p.Type)).ToArray();
 			System.Reflection.MethodInfo method = this.Manager.GetType().GetMethods()
 				.First(m => m.Name == this.SelectedMethod && m.GetParameters().Select(p => p.Name).SequenceEqual(this.selectedParameters.Cast<Parameter>().Select(p => p.Name)));
 			System.Collections.IList items = (System.Collections.IList)method.Invoke(this.Manager, arguments);
 			repeater.DataSource = items;
+			this.binding = true;
 			repeater.DataBind();
+			this.binding = false;
 			if (items.Count == 0 && !string.IsNullOrEmpty(this.EmptyMessage))
 				this.Container.Controls.Add(new LiteralControl("<p class=\"empty\">" + HttpUtility.HtmlEncode(this.EmptyMessage) + "</p>"));
 			if (!string.IsNullOrEmpty(this.SelectAllItemsText))
