@@ -17,7 +17,7 @@ namespace Telerik.Libraries.Tests
 		private const string V = Browser.View;
 		private const string Admin = "/admin.aspx?route=LibrariesControlPanel.";
 
-		private static Dictionary<string, string> Fields(params string[] pairs)
+		internal static Dictionary<string, string> Fields(params string[] pairs)
 		{
 			Dictionary<string, string> fields = new Dictionary<string, string>();
 			for (int i = 0; i < pairs.Length; i += 2)
@@ -26,7 +26,7 @@ namespace Telerik.Libraries.Tests
 		}
 
 		/// <summary>Creates a library through the admin's form; gives its id.</summary>
-		private static string NewLibrary(Browser browser, string type, params string[] fields)
+		internal static string NewLibrary(Browser browser, string type, params string[] fields)
 		{
 			browser.Open(Admin + "LibrariesView.LibraryNew%601");
 			Dictionary<string, string> form = Fields(fields);
@@ -36,7 +36,7 @@ namespace Telerik.Libraries.Tests
 			return Regex.Match(browser.Url, "parentId=([0-9a-f-]{36})").Groups[1].Value;
 		}
 
-		private static string Upload(Browser browser, string library, string mode, string field, params Tuple<string, byte[]>[] files)
+		internal static string Upload(Browser browser, string library, string mode, string field, params Tuple<string, byte[]>[] files)
 		{
 			browser.Open(Admin + "LibraryItemsView.LibraryItemUpload%601&parentId=" + library);
 			Dictionary<string, Tuple<string, byte[]>> posted = new Dictionary<string, Tuple<string, byte[]>>();
@@ -45,7 +45,7 @@ namespace Telerik.Libraries.Tests
 			return browser.Post(Fields(V + "libraryList", library, V + "serverInfo", mode, V + "uploadButton", "Upload"), null, "", posted);
 		}
 
-		private static Tuple<string, byte[]> Png(string name, int width, int height)
+		internal static Tuple<string, byte[]> Png(string name, int width, int height)
 		{
 			return Tuple.Create(name, LibraryManagerTests.MakeImage(width, height, ImageFormat.Png));
 		}

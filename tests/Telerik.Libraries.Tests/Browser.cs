@@ -55,7 +55,9 @@ namespace Telerik.Libraries.Tests
 				Write(body, "\r\n");
 			}
 			Write(body, "--" + boundary + "--\r\n");
-			return this.Send("POST", "/" + action.TrimStart('/'), body.ToArray(), "multipart/form-data; boundary=" + boundary);
+			string current = this.Url.Split('?')[0];
+			string target = action.StartsWith("/") ? action : current.Substring(0, current.LastIndexOf('/') + 1) + action;
+			return this.Send("POST", target, body.ToArray(), "multipart/form-data; boundary=" + boundary);
 		}
 
 		/// <summary>The name of a control that posts back, found by the end of its name.</summary>

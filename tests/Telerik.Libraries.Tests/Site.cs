@@ -51,6 +51,8 @@ namespace Telerik.Libraries.Tests
 		private static Site Start(string root, string config)
 		{
 			Directory.CreateDirectory(Path.Combine(root, "bin"));
+			Directory.CreateDirectory(Path.Combine(root, "Images"));
+			Directory.CreateDirectory(Path.Combine(root, "Files"));
 			foreach (string file in Directory.GetFiles(Bin, "*.dll"))
 			{
 				string name = Path.GetFileName(file);
@@ -194,14 +196,16 @@ namespace Telerik.Libraries.Tests
 				return this.path;
 			}
 
+			/// <summary>The path up to the file (as in "/Service.asmx" of "/Service.asmx/Method").</summary>
 			public override string GetFilePath()
 			{
-				return this.path;
+				int at = this.path.IndexOf(".asmx/", StringComparison.OrdinalIgnoreCase);
+				return at < 0 ? this.path : this.path.Substring(0, at + 5);
 			}
 
 			public override string GetPathInfo()
 			{
-				return string.Empty;
+				return this.path.Substring(this.GetFilePath().Length);
 			}
 		}
 
