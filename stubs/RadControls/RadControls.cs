@@ -149,6 +149,15 @@ namespace Telerik.Web.UI
 	{
 	}
 
+	/// <summary>A rich text editor: a multi-line box of HTML.</summary>
+	public class RadEditor : TextBox
+	{
+		public RadEditor()
+		{
+			this.TextMode = TextBoxMode.MultiLine;
+		}
+	}
+
 	/// <summary>A date and time box.</summary>
 	public class RadDateTimePicker : TextBox
 	{

@@ -15,6 +15,7 @@ using Telerik.Framework.Web;
 using Telerik.Cms.Engine;
 using Telerik.Cms.Engine.Configuration;
 using Telerik.Cms.Web.UI;
+using Telerik.Caching;
 
 using Telerik.Libraries.MediaProvider;
 
@@ -637,7 +638,7 @@ namespace Telerik.Libraries.WebControls
 
         private void SetDefaultUseModificationDate()
         {
-            container.LastModificationEnabled.Checked = Telerik.Cms.Engine.Configuration.ConfigHelper.Handler.BrowserCacheSettings.LastModifiedDateEnabled;
+            container.LastModificationEnabled.Checked = Telerik.Libraries.Configuration.ConfigHelper.Handler.BrowserCacheSettings.LastModifiedDateEnabled;
         }
 
         private void ResetToDefaults_Command(object sender, CommandEventArgs e)

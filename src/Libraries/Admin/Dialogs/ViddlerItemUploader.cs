@@ -3,10 +3,8 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 
 using Telerik.Framework;
-using Telerik.Framework.Diagnostics;
 using Telerik.Cms.Engine;
 using Telerik.Cms.Web.UI;
-using Telerik.Cms.Engine.StorageProvider;
 using Telerik.Libraries.WebControls;
 using Telerik.Security;
 using Telerik.Framework.Web;

@@ -3,17 +3,13 @@ using System.ComponentModel;
 using System.Web.UI;
 using System.Web.UI.Design;
 using System.Web.UI.WebControls;
-using Telerik.Cms.Web.UI.Extenders;
-using Telerik.Framework.Localization;
 using Telerik.Cms.Engine;
 using Telerik.Framework.Web.Design;
 using Telerik.Libraries.Resources;
 using System.Web.UI.HtmlControls;
 using Telerik.Cms.Web.UI;
 using Telerik.Cms.Engine.WebControls;
-using Telerik.Cms.Web.UI.Design;
 using Telerik.Security;
-using Telerik.Security.Web.UI;
 using Telerik.Framework;
 
 namespace Telerik.Libraries.WebControls.Design

@@ -5,18 +5,13 @@ using System.Web.UI.Design;
 using System.Web.UI.WebControls;
 using Telerik.Cms.Engine;
 using Telerik.Framework.Web.Design;
-using Telerik.Framework.Localization;
-using Telerik.Cms.Web.UI.Extenders;
 using System.Web.UI.HtmlControls;
 using Telerik.Cms.Web.UI;
 using Telerik.Cms.Engine.WebControls;
-using Telerik.Cms.Web.UI.Design;
 using Telerik.Libraries.Resources;
 using Telerik.Framework.Web;
 using Telerik.Security;
-using Telerik.Security.Web.UI;
 using Telerik.Framework;
-using Telerik.Cms.Web.UI.Projections;
 
 namespace Telerik.Libraries.WebControls.Design
 {

@@ -4,20 +4,16 @@ using System.ComponentModel;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
-using Telerik.Framework.Localization;
 using Telerik.Cms.Engine;
 using Telerik.Framework.Web;
 using Telerik.Framework.Web.Design;
 using Telerik.Libraries.Resources;
 using Telerik.Web.UI;
 using Telerik.Cms.Web.UI;
-using Telerik.Cms.Web.UI.Extenders;
 using Telerik.Cms.Engine.WebControls;
-using Telerik.Security.Web.UI;
 using Telerik.Security;
 using Telerik.Framework;
 using Telerik.Cms.Engine.ContentViewFiltering;
-using Telerik.Cms.Engine.StorageProvider;
 
 namespace Telerik.Libraries.WebControls.Design
 {

@@ -12,7 +12,6 @@ using Telerik.Security;
 using Telerik.Web.UI;
 using System.Drawing;
 using Telerik.Cms.Engine;
-using Telerik.Cms.Engine.Security;
 using LibraryManager = Telerik.Libraries.LibraryManager;
 using Telerik.Libraries.MediaProvider;
 using Telerik.Security.Permissions;

@@ -11,7 +11,6 @@ using Telerik.Cms.Web.UI;
 using Telerik.Framework.Web;
 using Telerik.Security.Permissions;
 using Telerik.Web.UI;
-using Telerik.Web.UI.Upload;
 using Telerik.Zip;
 using Telerik.Personalization;
 using System.Web.Configuration;

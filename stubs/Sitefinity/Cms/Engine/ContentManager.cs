@@ -148,14 +148,25 @@ namespace Telerik.Cms.Engine
 			return (StagedContent)this.provider.GetContent(id);
 		}
 
-		public IContent GetCurrentState(Guid id)
+		public StagedContent GetCurrentState(Guid id)
 		{
-			return this.provider.GetContent(id);
+			return (StagedContent)this.provider.GetContent(id);
 		}
 
 		public int ContentCount(Guid parentId)
 		{
 			return this.GetChildItems(parentId).Count;
+		}
+
+		/// <summary>The number of the parent's items that meet the filter expression.</summary>
+		public int ContentCount(Guid parentId, string filterExpression)
+		{
+			return this.ContentCount(new Guid[] { parentId }, null, ContentViewFiltering.ContentFilterStatement.Parse(filterExpression).Select(s => s.ToSearch()).ToArray(), null, null);
+		}
+
+		public int TaggedContentCount(Guid[] parentIDs, string tagName)
+		{
+			return this.ContentCount(parentIDs, tagName, null, null, null);
 		}
 
 		public IList GetChildItems(Guid parentId, int from, int max)

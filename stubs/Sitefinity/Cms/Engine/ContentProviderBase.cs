@@ -21,6 +21,7 @@ namespace Telerik.Cms.Engine
 		private readonly Dictionary<Guid, List<ContentVersion>> versions = new Dictionary<Guid, List<ContentVersion>>();
 		private readonly Dictionary<Guid, Comment> comments = new Dictionary<Guid, Comment>();
 		private string contentExtension = ".sflb";
+		private string editTemplate = "~/Sitefinity/Admin/ControlTemplates/Generic_Content/EditTemplate.ascx";
 
 		protected object SyncRoot { get { return this.items; } }
 
@@ -29,7 +30,12 @@ namespace Telerik.Cms.Engine
 			base.Initialize(name, config);
 			if (!string.IsNullOrEmpty(config["contentExtension"]))
 				this.contentExtension = config["contentExtension"];
+			if (!string.IsNullOrEmpty(config["editTemplate"]))
+				this.editTemplate = config["editTemplate"];
 		}
+
+		/// <summary>The item editor's template of the older content admin.</summary>
+		public string EditTemplate { get { return this.editTemplate; } }
 
 		/// <summary>The extension the host serves this provider's items under.</summary>
 		public string ContentExtension { get { return this.contentExtension; } }

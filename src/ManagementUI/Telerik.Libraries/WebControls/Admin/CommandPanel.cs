@@ -4,7 +4,6 @@ namespace Telerik.Libraries.WebControls.Admin
     using System.Web.UI;
     using System.Web.UI.WebControls;
 
-    using Telerik.Cms.Engine.Security;
     using Telerik.Cms.Web.UI;
     using Telerik.Framework.Web;
     using Telerik.Libraries.Configuration;
@@ -22,7 +21,7 @@ namespace Telerik.Libraries.WebControls.Admin
 
         private string providerName;
 
-        private Telerik.Libraries.WebControls.Admin.LibraryManager manager;
+        private Telerik.Libraries.LibraryManager manager;
         #endregion
 
         public CommandPanel(ControlPanel ctrlPnl)

@@ -11,7 +11,6 @@ using System.Web;
 using Telerik.Libraries.WebControls;
 using Telerik.Cms.Engine;
 using Telerik.Cms.Engine.WebControls;
-using Telerik.Framework.Web.UI;
 using Telerik.Cms.Web.UI;
 using Telerik.Cms.Engine.WebControls.Tags;
 using Telerik.Security.Permissions; using System.Configuration.Provider;

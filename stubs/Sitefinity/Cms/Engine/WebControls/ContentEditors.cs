@@ -165,6 +165,26 @@ namespace Telerik.Cms.Engine.WebControls
 	}
 }
 
+namespace Telerik.Cms.Engine.WebControls.Tags
+{
+	/// <summary>The older tag editor: the tag box, saved to an item when asked.</summary>
+	public class TagEditor : ContentTagEditor
+	{
+		private List<string> tags;
+
+		public TagEditor()
+		{
+			this.Changed += delegate(object sender, TagEditorChangedEventArgs e) { this.tags = e.selectedTags; };
+		}
+
+		public void SaveTags(Guid contentId)
+		{
+			if (this.tags != null)
+				new ContentManager(this.ProviderName).SaveTags(contentId, this.tags);
+		}
+	}
+}
+
 namespace Telerik.Cms.Engine.WebControls.Categories
 {
 	/// <summary>A choice of one of the provider's categories.</summary>

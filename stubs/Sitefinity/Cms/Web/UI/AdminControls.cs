@@ -13,7 +13,9 @@ namespace Telerik.Cms.Web.UI
 	{
 		Success,
 		Error,
-		Warning
+		Warning,
+		Info,
+		SuccessOrNone = Success
 	}
 
 	/// <summary>Shows a message, or a message given in the query string's "message".</summary>

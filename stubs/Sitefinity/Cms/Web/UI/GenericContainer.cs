@@ -65,6 +65,25 @@ namespace Telerik.Cms.Web.UI
 			return null;
 		}
 
+		/// <summary>The container's controls of a type that have an id, by id.</summary>
+		public Dictionary<string, Control> FindControls<T>() where T : Control
+		{
+			Dictionary<string, Control> found = new Dictionary<string, Control>();
+			Collect<T>(this, found);
+			return found;
+		}
+
+		private static void Collect<T>(Control root, Dictionary<string, Control> found) where T : Control
+		{
+			foreach (Control child in root.Controls)
+			{
+				if (child is T && !string.IsNullOrEmpty(child.ID))
+					found[child.ID] = child;
+				if (child.HasControls())
+					Collect<T>(child, found);
+			}
+		}
+
 		public Control FindControl(Type type, string id, bool required)
 		{
 			Control found = Find(this, id, TraverseMethod.DepthFirst);
