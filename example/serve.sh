@@ -25,6 +25,7 @@ http {
   server {
     listen 127.0.0.1:$port;
     root $here;
+    charset utf-8;
     index default.aspx;
     location / {
       fastcgi_index default.aspx;
