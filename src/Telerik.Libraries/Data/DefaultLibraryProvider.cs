@@ -112,7 +112,7 @@ namespace Telerik.Libraries.Data
 
 		public int ImagesCount(Guid parentID)
 		{
-			return this.Select(null, new Guid[] { parentID }, null).Count(IsImage);
+			return this.GetContent(null, new Guid[] { parentID }, null).Count(IsImage);
 		}
 
 		public IList GetImages(int from, int max, string sortExpression, Guid[] parentIDs)
@@ -122,12 +122,12 @@ namespace Telerik.Libraries.Data
 
 		public IList GetImages(int from, int max, string sortExpression, string tagName, Guid[] parentIDs, IMetaSearchInfo[] filter)
 		{
-			return Page(Sort(this.Select(tagName, parentIDs, filter).Where(IsImage).ToList(), sortExpression), from, max);
+			return Page(Sort(this.GetContent(tagName, parentIDs, filter).Where(IsImage).ToList(), sortExpression), from, max);
 		}
 
 		public int DocumentsCount(Guid parentID)
 		{
-			return this.Select(null, new Guid[] { parentID }, null).Count(c => !IsImage(c));
+			return this.GetContent(null, new Guid[] { parentID }, null).Count(c => !IsImage(c));
 		}
 
 		public IList GetDocuments(int from, int max, string sortExpression, Guid[] parentIDs)
@@ -137,12 +137,12 @@ namespace Telerik.Libraries.Data
 
 		public IList GetDocuments(int from, int max, string sortExpression, string tagName, Guid[] parentIDs, IMetaSearchInfo[] filter)
 		{
-			return Page(Sort(this.Select(tagName, parentIDs, filter).Where(c => !IsImage(c)).ToList(), sortExpression), from, max);
+			return Page(Sort(this.GetContent(tagName, parentIDs, filter).Where(c => !IsImage(c)).ToList(), sortExpression), from, max);
 		}
 
 		public int RawContentCount(Guid parentID)
 		{
-			return this.Select(null, new Guid[] { parentID }, null).Count;
+			return this.GetContent(null, new Guid[] { parentID }, null).Count;
 		}
 
 		public IList GetRawContent(int from, int max, string sortExpression, Guid[] parentIDs)
@@ -152,14 +152,7 @@ namespace Telerik.Libraries.Data
 
 		public IList GetRawContent(int from, int max, string sortExpression, string tagName, Guid[] parentIDs, IMetaSearchInfo[] filter)
 		{
-			return Page(Sort(this.Select(tagName, parentIDs, filter), sortExpression), from, max);
-		}
-
-		private List<IContent> Select(string tagName, Guid[] parentIDs, IMetaSearchInfo[] filter)
-		{
-			return this.GetContent(0, 0, filter, parentIDs).Cast<IContent>()
-				.Where(c => string.IsNullOrEmpty(tagName) || this.GetTags(c.ID).Contains(tagName, StringComparer.OrdinalIgnoreCase))
-				.ToList();
+			return Page(Sort(this.GetContent(tagName, parentIDs, filter), sortExpression), from, max);
 		}
 
 		private static bool IsImage(IContent content)

@@ -74,8 +74,7 @@ namespace Telerik.Cms.Engine
 		/// <summary>A page of the items under the parents that carry the tag and meet the filter, sorted; the stand-in has no status or localization to filter by.</summary>
 		public IList GetContent(int from, int max, string sortExp, string tagName, Guid[] parentIDs, IMetaSearchInfo[] filter, object status, object itemInfo)
 		{
-			IEnumerable<IContent> items = this.provider.GetContent(0, 0, filter, parentIDs).Cast<IContent>()
-				.Where(c => string.IsNullOrEmpty(tagName) || this.provider.GetTags(c.ID).Contains(tagName, StringComparer.OrdinalIgnoreCase));
+			IEnumerable<IContent> items = this.provider.GetContent(tagName, parentIDs, filter);
 			if (!string.IsNullOrEmpty(sortExp))
 				items = items.OrderBy(c => Convert.ToString(c.GetMetaData(sortExp.Split(' ')[0])), StringComparer.CurrentCultureIgnoreCase);
 			items = items.Skip(from);

@@ -209,6 +209,14 @@ namespace Telerik.Cms.Engine
 			return found.Select(c => c.Copy()).ToList();
 		}
 
+		/// <summary>Items under the given parents that carry the tag (any, when none is given) and meet the filter.</summary>
+		public List<IContent> GetContent(string tagName, Guid[] parentIDs, IMetaSearchInfo[] filter)
+		{
+			return this.GetContent(0, 0, filter, parentIDs).Cast<IContent>()
+				.Where(c => string.IsNullOrEmpty(tagName) || this.GetTags(c.ID).Contains(tagName, StringComparer.OrdinalIgnoreCase))
+				.ToList();
+		}
+
 		public IList<string> GetTags(Guid contentId)
 		{
 			List<string> list;
