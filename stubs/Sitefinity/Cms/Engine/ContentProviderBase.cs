@@ -224,8 +224,11 @@ namespace Telerik.Cms.Engine
 				return this.tags.TryGetValue(contentId, out list) ? list.ToArray() : new string[0];
 		}
 
+		/// <summary>Sets the item's tags; with none given (null) they stay as they are.</summary>
 		public void SaveTags(Guid contentId, List<string> tags)
 		{
+			if (tags == null)
+				return;
 			lock (this.SyncRoot)
 			{
 				this.tags[contentId] = new List<string>(tags);

@@ -417,6 +417,7 @@ namespace Telerik.Libraries.WebControls.Admin
 
         private void ods_Selecting(object sender, ObjectDataSourceSelectingEventArgs e)
         {
+            e.InputParameters["parentId"] = this.SelectedLibraryID;
             e.Arguments.StartRowIndex = this.ItemsPerPage * currentPage - this.ItemsPerPage;
             e.Arguments.MaximumRows = this.ItemsPerPage;
         }
