@@ -396,6 +396,14 @@ namespace Telerik.Libraries.WebControls.Admin
                 DeleteGroupButton.CommandName = "GroupDelete";
                 (DeleteGroupButton as WebControl).Attributes["onclick"] = "return confirm('" + Messages.AreYouSure + "');";
                 DeleteGroupButton.Command += new CommandEventHandler(Button_Command);
+
+                GroupOperationsMoveButton1.CommandName = "GroupMove";
+                GroupOperationsMoveButton1.Command += new CommandEventHandler(Button_Command);
+                (GroupOperationsMoveButton1 as WebControl).Attributes["onclick"] = "return confirm('" + Messages.AreYouSure_Move + "');";
+
+                GroupOperationsDeleteButton1.CommandName = "GroupDelete";
+                (GroupOperationsDeleteButton1 as WebControl).Attributes["onclick"] = "return confirm('" + Messages.AreYouSure + "');";
+                GroupOperationsDeleteButton1.Command += new CommandEventHandler(Button_Command);
             }
 
             if (EmptyWindow != null)
@@ -628,7 +636,7 @@ namespace Telerik.Libraries.WebControls.Admin
                     }
                     break;
                 case "GroupMove":
-                    Guid destLibId = new Guid(DestinationLibrariesRepeater.SelectedValue);
+                    Guid destLibId = new Guid((GroupOperationsGrid.Visible ? DestinationLibrariesGrid : DestinationLibrariesRepeater).SelectedValue);
                     foreach (String id in GroupIDs)
                     {
                         IContent cnt = this.Manager.GetContent(new Guid(id));

@@ -64,7 +64,7 @@
         <asp:TemplateField HeaderText="Name"><ItemTemplate><asp:HyperLink ID="viewLink" runat="server"><asp:Label ID="itemName" runat="server" /></asp:HyperLink></ItemTemplate></asp:TemplateField>
         <asp:TemplateField HeaderText="Type"><ItemTemplate><%# Eval("MimeType") %></ItemTemplate></asp:TemplateField>
         <asp:TemplateField HeaderText="Uploaded"><ItemTemplate><%# Eval("DateCreated") %></ItemTemplate></asp:TemplateField>
-        <asp:TemplateField><ItemTemplate><asp:HyperLink ID="editLink" runat="server" Text="Edit" /> <asp:LinkButton ID="deleteItem" runat="server" Text="Delete" /></ItemTemplate></asp:TemplateField>
+        <asp:TemplateField><ItemTemplate><asp:HyperLink ID="editLink" runat="server" Text="Edit" /> <asp:LinkButton ID="deleteItem" runat="server" Text="Delete" OnClientClick="return confirm('Are you sure you want to delete this item?');" /></ItemTemplate></asp:TemplateField>
     </Columns>
 </telerik:RadGrid>
 <sf:Pager ID="pager1" runat="server" />

@@ -5,6 +5,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Web;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
@@ -110,15 +111,28 @@ namespace Telerik.Cms.Engine.WebControls.Admin
 				.ToList();
 		}
 
+		/// <summary>Gets the grid "ItemsGrid" of the layout template, if it has one.</summary>
+		private RadGrid ItemsGrid
+		{
+			get { return this.Container == null ? null : this.Container.GetControl<RadGrid>("ItemsGrid", false); }
+		}
+
+		/// <summary>Handles the commands of the grid's rows, from the postback on.</summary>
+		protected override void CreateChildControls()
+		{
+			base.CreateChildControls();
+			if (this.ItemsGrid != null)
+				this.ItemsGrid.ItemCommand += this.ItemsGridItemCommand;
+		}
+
 		/// <summary>Binds the grid "ItemsGrid" when it is shown and nothing else bound it.</summary>
 		protected override void OnPreRender(EventArgs e)
 		{
 			base.OnPreRender(e);
-			RadGrid grid = this.Container == null ? null : this.Container.GetControl<RadGrid>("ItemsGrid", false);
+			RadGrid grid = this.ItemsGrid;
 			if (grid == null || !grid.Visible || !string.IsNullOrEmpty(grid.DataSourceID))
 				return;
 			grid.ItemDataBound += this.ItemsGridItemDataBound;
-			grid.ItemCommand += this.ItemsGridItemCommand;
 			IList<IContent> items = this.SelectItems();
 			grid.DataSource = items;
 			grid.DataBind();
@@ -138,10 +152,10 @@ namespace Telerik.Cms.Engine.WebControls.Admin
 				name.Text = Convert.ToString(item.GetMetaData("Name"));
 			HyperLink view = e.Item.FindControl("viewLink") as HyperLink;
 			if (view != null && this.ItemViewUrl != null)
-				view.NavigateUrl = this.ItemViewUrl.Replace("{#ID#}", item.ID.ToString());
+				view.NavigateUrl = ItemUrl(this.ItemViewUrl, item);
 			HyperLink edit = e.Item.FindControl("editLink") as HyperLink;
 			if (edit != null && this.ItemEditUrl != null)
-				edit.NavigateUrl = this.ItemEditUrl.Replace("{#ID#}", item.ID.ToString());
+				edit.NavigateUrl = ItemUrl(this.ItemEditUrl, item);
 			IButtonControl delete = e.Item.FindControl("deleteItem") as IButtonControl;
 			if (delete != null)
 			{
@@ -152,6 +166,12 @@ namespace Telerik.Cms.Engine.WebControls.Admin
 			CheckBox select = e.Item.FindControl("selectItemCB") as CheckBox;
 			if (select != null)
 				select.Attributes["onclick"] = "SelectSingleItem('" + select.ClientID + "', '" + item.ID + "');";
+		}
+
+		/// <summary>The item's address: "{#ID#}" in the pattern, as it is or URL-encoded, becomes the item's id.</summary>
+		private static string ItemUrl(string pattern, IContent item)
+		{
+			return pattern.Replace("{#ID#}", item.ID.ToString()).Replace(HttpUtility.UrlEncode("{#ID#}"), item.ID.ToString());
 		}
 
 		private void ItemsGridItemCommand(object sender, GridCommandEventArgs e)
