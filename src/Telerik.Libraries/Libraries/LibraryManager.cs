@@ -15,6 +15,7 @@ namespace Telerik.Libraries
 	using Telerik.Cms.Engine;
 	using Telerik.Cms.Engine.Streaming;
 	using Telerik.Libraries.Configuration;
+	using Telerik.Libraries.MediaProvider;
 	using Telerik.Security.Permissions;
 
 	public class LibraryManager : ContentManager
@@ -338,10 +339,22 @@ namespace Telerik.Libraries
                         currentItem.SetMetaData("Height", image.Height);
 						break;
 					}
+				case LibraryInfo.Library_Viddler_Name:
+					{
+						using (Media media = new Media(currentLibrary.ID, this.Provider.Name))
+						{
+							MediaElement element = media.Upload(fileName + fileExtension, fileName, string.Empty, string.Empty, buffer);
+							if (element == null)
+								throw new InvalidOperationException(Telerik.Libraries.Resources.Messages.ViddlerLoginRefused);
+							media.SetVideo(currentItem, element);
+						}
+						break;
+					}
 			}
             #endregion
 
-            currentItem.Content = buffer;
+            if (currentItem.Content == null)
+                currentItem.Content = buffer;
 			if(this.items == null)
 				this.items = library.GetItems();
 			bool check = true;

@@ -46,12 +46,18 @@ namespace Telerik.Libraries.ViddlerDotNet.DataContracts
     }
 
     /// <summary>
-    /// The tags of a video.
+    /// The tags of a video; none when the video has none.
     /// </summary>
     public class VideoTags
     {
+        private string[] global = new string[0];
+
         [XmlElement("global")]
-        public string[] Global { get; set; }
+        public string[] Global
+        {
+            get { return this.global; }
+            set { this.global = value ?? new string[0]; }
+        }
     }
 
     /// <summary>

@@ -292,43 +292,7 @@ namespace Telerik.Libraries.WebControls.Admin
                                 //make it dependant to the current category, so it will show in list
                                 content.ParentID = ParentId;
                             }
-                            //create a new videoelement from the search
-                            VideoElement videoElement = new VideoElement();
-                            videoElement.Id = element.Id;
-                            videoElement.VideoUrl = element.Url;
-                            videoElement.ThumbUrl = element.ThumbUrl;
-                            videoElement.Oembed = new Media(ParentId, Manager.Provider.Name).GetOembed(element.Url, Player.Simple, "437", null);
-                            videoElement.LengthInSeconds = Convert.ToInt32(element.Metas["length"]);
-                            videoElement.ViewCount = Convert.ToInt32(element.Metas["viewcount"]);
-                            //set the general metadata for the videocontent , this is the base
-                            content.SetMetaData("Name", element.Title);
-                            //get added ContentProvider configuration provider type
-                            ContentProviderBase provider = ContentManager.Providers[content.ProviderName];
-                            //make sure that the metafields has the key we are looking for
-                            //as the other cms may have added other fields
-                            if (provider.MetaKeys.ContainsKey("PermaLink"))
-                            {
-                                //use the url as the permalink,we can use this to get the exact library
-                                //when looking for match
-                                content.SetMetaData("PermaLink", element.Url);
-                            }
-                            else
-                            {
-                                throw new Exception("Failed to set Libraries.PermaLink please verify the key under metaFields section in web.config");
-                            }
-                            //set the author
-                            content.SetMetaData("Author", Convert.ToString(element.Metas["author"]));
-                            content.SetMetaData("Description", element.Description);
-                            //make sure to set the parentid for the libraries content
-                            //without the parendID the library will not show
-                            content.SetMetaData("ParentID", ParentId);
-                            //the extension should always be flv for libraries type video, maybe in the future we may add 
-                            //a choice for other video types, but for now, it should be flv
-                            content.SetMetaData("Extension", ".flv");
-                            //serialize the content into an xml
-                            content.Content = XmlToObject<VideoElement>.Serialize(videoElement);
-                            //set the published date for the video                            
-                            content.SetMetaData("Publication_Date", MediaElement.GetDate(Convert.ToString(element.Metas["uploadtime"])));
+                            videoMedia.SetVideo(content, element);
                             //save the content to database
                             Manager.SaveContent(content);
                             //set control message to be shown for the user

@@ -5297,6 +5297,12 @@ namespace Telerik.Libraries.Resources {
             }
         }
         
+        internal static string ViddlerLoginRefused {
+            get {
+                return ResourceManager.GetString("ViddlerLoginRefused", resourceCulture);
+            }
+        }
+        
         internal static string ViddlerVideoNotFound {
             get {
                 return ResourceManager.GetString("ViddlerVideoNotFound", resourceCulture);
