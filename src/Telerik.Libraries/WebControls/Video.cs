@@ -15,10 +15,10 @@ namespace Telerik.Libraries.WebControls
 			set { base.ItemListTemplateName = value; }
 		}
 
-		/// <summary>Gets or sets the single item template; the video details' template by default.</summary>
+		/// <summary>Gets or sets the single item template; the video player's template by default.</summary>
 		public override string SingleItemTemplateName
 		{
-			get { return base.SingleItemTemplateName ?? "Telerik.Libraries.Resources.ControlTemplates.Frontend.ListViddlerVideoDetails.ascx"; }
+			get { return base.SingleItemTemplateName ?? "Telerik.Libraries.Resources.ControlTemplates.Frontend.VideoDetails.ascx"; }
 			set { base.SingleItemTemplateName = value; }
 		}
 

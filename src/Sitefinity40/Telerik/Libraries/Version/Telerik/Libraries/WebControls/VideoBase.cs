@@ -165,12 +165,17 @@ namespace Telerik.Libraries.WebControls
 
 		#region Private Methods
 		/// <summary>
-		/// Sets the meta data for a single item
+		/// Sets the meta data for a single item: the Silverlight player "playerHost" gets the item's address, name and description.
 		/// </summary>
 		/// <param name="itemContainer"></param>
 		/// <param name="contentItem"></param>
 		protected virtual void SetSingleItemMetadata(Control itemContainer, IContent contentItem)
 		{
+			Silverlight videoPlayer = this.FindContentViewControl("playerHost", itemContainer) as Silverlight;
+			if (videoPlayer != null)
+			{
+				videoPlayer.InitParameters = string.Format(videoPlayer.InitParameters, GetContentUrl(contentItem), contentItem.GetMetaData("Name"), contentItem.GetMetaData("Description"));
+			}
 		}
 
 		/// <summary>
