@@ -4,6 +4,7 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
 using Telerik.Cms.Engine;
@@ -218,6 +219,65 @@ namespace Telerik.Libraries.Tests
 		}
 
 		[Fact]
+		public void WholeLibraryIsBatchEditedPageByPage()
+		{
+			Browser browser = new Browser();
+			string library = NewLibrary(browser, "Document");
+			MemoryStream zip = new MemoryStream();
+			using (ZipArchive archive = new ZipArchive(zip, ZipArchiveMode.Create, true))
+			{
+				for (int i = 0; i < 26; i++)
+					using (StreamWriter writer = new StreamWriter(archive.CreateEntry("f" + i.ToString("00") + ".txt").Open()))
+						writer.Write(i);
+			}
+			Upload(browser, library, "uploadSingle", "archiveUpload", Tuple.Create("many.zip", zip.ToArray()));
+			browser.Post(Fields(), V + "cancelButton1");
+			browser.Open(WebUtility.HtmlDecode(Regex.Match(browser.Page, "id=\"[^\"]*batchEditButton\" href=\"([^\"]+)\"").Groups[1].Value));
+
+			Assert.Equal(25, Regex.Matches(browser.Page, "name=\"[^\"]*Default\\$Name\"").Count);
+			browser.Post(Fields(), browser.Target("pager1"), "2");
+			Assert.Contains("value=\"f25\" name=\"" + V + "itemList$ctl00$Default$Name\"", browser.Page);
+			browser.Post(Fields(V + "itemList$ctl00$Default$Description", "The last one"), V + "saveButton1");
+
+			Assert.Contains("LibraryItemList&parentId=" + library, browser.Url);
+			Assert.Equal("The last one|", Site.Example.Call(() =>
+			{
+				IContent last = new LibraryManager().GetContent(new Guid(ItemIdOf("f25")));
+				return last.GetMetaData("Description") + "|" + string.Join(",", new LibraryManager().GetTags(last.ID));
+			}));
+		}
+
+		[Fact]
+		public void ListModeRowsLinkTheItemAndAreDeletedOrMovedAsAGroup()
+		{
+			Browser browser = new Browser();
+			string other = NewLibrary(browser, "Document");
+			string library = NewLibrary(browser, "Document");
+			foreach (string name in new[] { "d1.txt", "d2.txt", "d3.txt", "d4.txt" })
+				Upload(browser, library, "uploadMultiple", "filesUpload", Tuple.Create(name, new byte[10]));
+			browser.Open(Admin + "LibraryItemsView.LibraryItemList&parentId=" + library);
+			string[] ids = ItemIds(browser);
+
+			string list = browser.Url;
+			browser.Open(WebUtility.HtmlDecode(Regex.Match(browser.Page, "viewLink_0\" href=\"([^\"]+)\"").Groups[1].Value));
+			Assert.Contains("LibraryItemPreview&param=" + ids[0], browser.Url);
+			Assert.Contains("TXT file, 10 B", browser.Text);
+			browser.Open(list);
+			browser.Open(WebUtility.HtmlDecode(Regex.Match(browser.Page, "editLink_1\" href=\"([^\"]+)\"").Groups[1].Value));
+			Assert.Contains("value=\"d2\" name=\"" + V + "Name\"", browser.Page);
+
+			browser.Open(list);
+			Assert.Contains("onclick=\"return confirm(", Regex.Match(browser.Page, "<a [^>]*deleteItem_0[^>]*>").Value);
+			browser.Post(Fields(), browser.Target("deleteItem"));
+			Assert.Equal(ids.Skip(1), ItemIds(browser));
+			browser.Post(Fields(V + "listOfIDs", ids[1]), V + "btnDeleteGroupGrid");
+			browser.Post(Fields(V + "listOfIDs", ids[2] + "," + ids[3], V + "cmbDestinationLibrariesGrid", other), V + "moveGroupGridExpander");
+			Assert.Empty(ItemIds(browser));
+			browser.Open(Admin + "LibraryItemsView.LibraryItemList&parentId=" + other);
+			Assert.Equal(ids.Skip(2), ItemIds(browser));
+		}
+
+		[Fact]
 		public void ItemsAreMovedAndDeletedOneOrAsAGroup()
 		{
 			Browser browser = new Browser();
@@ -317,6 +377,33 @@ namespace Telerik.Libraries.Tests
 			browser.Post(Fields("controlPanel$view$view$ctl00$ctl00$text", "Great clip", "controlPanel$view$view$ctl00$ctl00$saveButton", "Save"));
 			Assert.Contains("LibraryCommentsListView&parentId=" + library, browser.Url);
 			Assert.Contains("Great clip", browser.Text);
+		}
+
+		[Fact]
+		public void FileUploadedIntoAViddlerLibraryGoesToItsAccount()
+		{
+			Browser browser = new Browser();
+			string library = NewLibrary(browser, "Viddler", V + "txtUsername", "demo", V + "txtPassword", "secret");
+			string name = "reel" + Guid.NewGuid().ToString("N").Substring(0, 6);
+			Upload(browser, library, "uploadMultiple", "filesUpload", Tuple.Create(name + ".mp4", new byte[1500]));
+			Assert.Contains("LibraryItemEdit&param=", browser.Url);
+			string item = Regex.Match(browser.Url, "param=([0-9a-f-]{36})").Groups[1].Value;
+			string video = Site.Example.Call(() =>
+			{
+				IContent uploaded = (IContent)new LibraryManager().GetChildItems(new Guid(LastLibraryId()))[0];
+				MediaProvider.VideoElement element = MediaProvider.XmlToObject<MediaProvider.VideoElement>.Deserialize((string)uploaded.Content);
+				MediaProvider.MediaElement found = new MediaProvider.Media(new Guid(LastLibraryId()), null).GetMyVideos((string)uploaded.GetMetaData("Name")).Single();
+				return element.Id == found.Id ? found.Url : null;
+			});
+			Assert.NotNull(video);
+			browser.Open(Admin + "LibraryItemsView.LibraryItemPreview&param=" + item + "&parentId=" + library);
+			Assert.Contains("<object class=\"viddler-simple\" width=\"437\" height=\"370\" data=\"" + video + "\"", browser.Page);
+			browser.Open(Admin + "ViddlerSynchronizerView&parentId=" + library);
+			Assert.Contains(name + " In the library", browser.Text);
+
+			string refused = NewLibrary(browser, "Viddler", V + "txtUsername", "demo", V + "txtPassword", "wrong");
+			Upload(browser, refused, "uploadMultiple", "filesUpload", Tuple.Create("clip.mp4", new byte[10]));
+			Assert.Contains("clip.mp4: InvalidOperationException: The Viddler account refused the user name or password.", browser.Text);
 		}
 
 		[Fact]

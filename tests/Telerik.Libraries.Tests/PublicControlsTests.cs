@@ -124,16 +124,25 @@ namespace Telerik.Libraries.Tests
 		}
 
 		[Fact]
-		public void VideoListsVideoLibraryItems()
+		public void VideoListsVideoLibraryItemsAndPlaysOne()
 		{
-			string name = Site.Example.Call(() =>
+			string[] video = Site.Example.Call(() =>
 			{
 				LibraryManager manager = new LibraryManager();
 				ILibrary library = LibraryManagerTests.NewLibrary(manager, "Video");
-				return (string)manager.UploadFile(new byte[64], "clip" + library.ID.ToString("N"), ".wmv", "video/x-ms-wmv", 64, library).GetMetaData("Name");
+				IContent item = manager.UploadFile(Encoding.ASCII.GetBytes("the video"), "clip" + library.ID.ToString("N"), ".wmv", "video/x-ms-wmv", 9, library);
+				item.SetMetaData("Description", "At sea");
+				manager.SaveContent(item);
+				return new[] { item.ID.ToString(), (string)item.GetMetaData("Name") };
 			});
 			string videos = Between(Site.Example.Get("default.aspx", null), "<h1>Videos</h1>", "</form>");
-			Assert.Contains("<h3>" + name + "</h3>", videos);
+			Assert.Contains("<h3>" + video[1] + "</h3>", videos);
+
+			string link = Regex.Match(videos, "href=\"(/default/Libraries/" + video[0] + ".aspx\\?[^\"]*)\"").Groups[1].Value.Replace("&amp;", "&");
+			string single = Between(Site.Example.Get("default.aspx", link.Substring(link.IndexOf('?') + 1)), "<h1>Videos</h1>", "</form>");
+			Match player = Regex.Match(single, "<param name=\"initParams\" value=\"url=http://[^/]+/(Libraries/" + video[0] + ".wmv.sflb),name=" + video[1] + ",description=At sea\" />");
+			Assert.True(player.Success, single);
+			Assert.Equal("the video", Site.Example.Get(player.Groups[1].Value, null));
 		}
 
 		[Fact]
