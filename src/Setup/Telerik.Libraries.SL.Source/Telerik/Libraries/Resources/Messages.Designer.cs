@@ -5279,6 +5279,12 @@ namespace Telerik.Libraries.Resources {
             }
         }
         
+        internal static string ViddlerLoginRefused {
+            get {
+                return ResourceManager.GetString("ViddlerLoginRefused", resourceCulture);
+            }
+        }
+        
         internal static string ViddlerSynchronizerView_Template_Desc {
             get {
                 return ResourceManager.GetString("ViddlerSynchronizerView_Template_Desc", resourceCulture);
@@ -5294,12 +5300,6 @@ namespace Telerik.Libraries.Resources {
         internal static string ViddlerVideoDesigner_Template_Desc {
             get {
                 return ResourceManager.GetString("ViddlerVideoDesigner_Template_Desc", resourceCulture);
-            }
-        }
-        
-        internal static string ViddlerLoginRefused {
-            get {
-                return ResourceManager.GetString("ViddlerLoginRefused", resourceCulture);
             }
         }
         
