@@ -11,7 +11,7 @@
     <h1>Viddler videos</h1>
     <lib:ViddlerVideo ID="viddlerVideos" runat="server" />
     <h1>Videos</h1>
-    <lib:Video ID="videos" runat="server" />
+    <lib:Video ID="videos" runat="server" ContentItemKey="VideoFileItem" />
 </form>
 </body>
 </html>
