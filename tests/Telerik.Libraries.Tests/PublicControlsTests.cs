@@ -136,9 +136,8 @@ namespace Telerik.Libraries.Tests
 				return new[] { item.ID.ToString(), (string)item.GetMetaData("Name") };
 			});
 			string videos = Between(Site.Example.Get("default.aspx", null), "<h1>Videos</h1>", "</form>");
-			Assert.Contains("<h3>" + video[1] + "</h3>", videos);
-
-			string link = Regex.Match(videos, "href=\"(/default/Libraries/" + video[0] + ".aspx\\?[^\"]*)\"").Groups[1].Value.Replace("&amp;", "&");
+			string link = Regex.Match(videos, "href=\"(/default/Libraries/" + video[0] + ".aspx\\?[^\"]*)\"><img [^>]*>\\s*<h3>" + video[1] + "</h3></a>").Groups[1].Value.Replace("&amp;", "&");
+			Assert.NotEmpty(link);
 			string single = Between(Site.Example.Get("default.aspx", link.Substring(link.IndexOf('?') + 1)), "<h1>Videos</h1>", "</form>");
 			Match player = Regex.Match(single, "<param name=\"initParams\" value=\"url=http://[^/]+/(Libraries/" + video[0] + ".wmv.sflb),name=" + video[1] + ",description=At sea\" />");
 			Assert.True(player.Success, single);

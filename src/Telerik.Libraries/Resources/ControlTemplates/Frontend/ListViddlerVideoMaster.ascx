@@ -3,8 +3,8 @@
     <HeaderTemplate><ul class="sf_videoList"></HeaderTemplate>
     <ItemTemplate>
         <li>
-            <asp:HyperLink ID="SingleItemLink" runat="server"><asp:Image ID="img" runat="server" /></asp:HyperLink>
-            <h3><asp:Literal ID="title" runat="server" /></h3>
+            <asp:HyperLink ID="SingleItemLink" runat="server"><asp:Image ID="img" runat="server" />
+            <h3><asp:Literal ID="title" runat="server" /></h3></asp:HyperLink>
             <asp:Label ID="videoLength" runat="server" /> min
             <asp:Label ID="UploadDate" runat="server" />
             <asp:Label ID="Author" runat="server" />
