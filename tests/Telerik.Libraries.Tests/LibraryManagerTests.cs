@@ -143,6 +143,9 @@ namespace Telerik.Libraries.Tests
 				Assert.Null(next.GetContent(second.ID));
 				Assert.Equal("report (1)", replaced.GetMetaData("Name"));
 				Assert.Equal(3, next.DocumentsCount(library.ID));
+				IContent streamed = next.UploadFile(new MemoryStream(data), "report", "PDF", "application/pdf", library);
+				Assert.Null(next.GetContent(first.ID));
+				Assert.Equal("report", streamed.GetMetaData("Name"));
 				Assert.Equal(new[] { "report", "report (1)", "report (2)" },
 					next.GetDocuments(0, 0, "Name", new[] { library.ID }).Cast<IContent>().Select(c => (string)c.GetMetaData("Name")));
 			});

@@ -35,6 +35,9 @@ namespace Telerik.Libraries.Tests
 				Guid library = Guid.NewGuid();
 				new Media(library, null).CreateCredential("demo", "secret");
 				Media media = new Media(library, null);
+				Guid otherLibrary = Guid.NewGuid();
+				new Media(otherLibrary, null).CreateCredential("other", "pass");
+				new Media(otherLibrary, null);
 
 				MediaElement uploaded = media.Upload("clip.flv", "Sea waves", "Waves at dusk", "sea, dusk", Encoding.UTF8.GetBytes("video bytes"));
 				Assert.Equal("Sea waves", uploaded.Title);

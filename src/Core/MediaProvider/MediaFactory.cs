@@ -21,8 +21,12 @@ namespace Telerik.Libraries.MediaProvider
         {
             if (_mediaProvider != null)
             {
-                _mediaProvider.Username = username;
-                _mediaProvider.Password = password;
+                IMedia media = Activator.CreateInstance(_mediaProvider.GetType()) as IMedia;
+                media.ApiKey = _mediaProvider.ApiKey;
+                media.BaseUrl = _mediaProvider.BaseUrl;
+                media.Username = username;
+                media.Password = password;
+                return media;
             }
             return _mediaProvider;
         }

@@ -83,12 +83,13 @@ namespace Telerik.Libraries
 		{
 			get
 			{
-				securityRoots = new Dictionary<string, ISecured>(ContentManager.Providers.Count);
+				Dictionary<string, ISecured> roots = new Dictionary<string, ISecured>(ContentManager.Providers.Count);
 				foreach (string providerName in contentSettings.Keys)
 				{
-					securityRoots.Add(providerName, (ISecured)ContentManager.Providers[providerName].Permissions);
+					roots.Add(providerName, (ISecured)ContentManager.Providers[providerName].Permissions);
 				}
-				return securityRoots;
+				securityRoots = roots;
+				return roots;
 			}
 		}
 		public static string DefaultContentProvider
@@ -281,6 +282,8 @@ namespace Telerik.Libraries
 
 		IList items = null;
 
+		Guid itemsLibraryID;
+
 		ILibraryProvider libraryProvider = null;
 
 		public static readonly string FileStreamingProviderName = "Files";
@@ -306,6 +309,7 @@ namespace Telerik.Libraries
                 {
                     IContent existingContent = (IContent)contents[0];
                     base.DeleteContent(existingContent);                    
+                    this.items = null;
                 }
             }
 
@@ -330,13 +334,15 @@ namespace Telerik.Libraries
 					}
 				case LibraryInfo.Library_Image_Name:
 					{
-						Image image = Image.FromStream(new MemoryStream(buffer));
-						if (image.RawFormat.Guid != ImageFormat.Gif.Guid && image.RawFormat.Guid != ImageFormat.Jpeg.Guid && image.RawFormat.Guid != ImageFormat.Png.Guid)
+						using (Image image = Image.FromStream(new MemoryStream(buffer)))
 						{
-							throw new ArgumentException(Telerik.Libraries.Resources.Messages.NotBrowserImage);
+							if (image.RawFormat.Guid != ImageFormat.Gif.Guid && image.RawFormat.Guid != ImageFormat.Jpeg.Guid && image.RawFormat.Guid != ImageFormat.Png.Guid)
+							{
+								throw new ArgumentException(Telerik.Libraries.Resources.Messages.NotBrowserImage);
+							}
+							currentItem.SetMetaData("Width", image.Width);
+							currentItem.SetMetaData("Height", image.Height);
 						}
-                        currentItem.SetMetaData("Width", image.Width);
-                        currentItem.SetMetaData("Height", image.Height);
 						break;
 					}
 				case LibraryInfo.Library_Viddler_Name:
@@ -355,8 +361,11 @@ namespace Telerik.Libraries
 
             if (currentItem.Content == null)
                 currentItem.Content = buffer;
-			if(this.items == null)
+			if(this.items == null || this.itemsLibraryID != library.ID)
+			{
 				this.items = library.GetItems();
+				this.itemsLibraryID = library.ID;
+			}
 			bool check = true;
 			string name = fileName;
 			int i = 0;
@@ -381,11 +390,14 @@ namespace Telerik.Libraries
 				{
 					if (GenerateThumbsOnUpload)
 					{
-						Image image = Image.FromStream(new MemoryStream(buffer));
-						Image thumb = ImagesHelper.GenerateThumbnail(DefaultThumbnailWidth, DefaultThumbnailHeight, image, true, true);
-						MemoryStream stream = new MemoryStream(); ;
-						ImagesHelper.SaveImageToStream(thumb, stream, mimeType);
-						byte[] thumbdata = stream.GetBuffer();
+						byte[] thumbdata;
+						using (Image image = Image.FromStream(new MemoryStream(buffer)))
+						using (Image thumb = ImagesHelper.GenerateThumbnail(DefaultThumbnailWidth, DefaultThumbnailHeight, image, true, true))
+						using (MemoryStream stream = new MemoryStream())
+						{
+							ImagesHelper.SaveImageToStream(thumb, stream, mimeType);
+							thumbdata = stream.ToArray();
+						}
 						if (ImagesHelper.IsBrowserImage(currentItem))
 						{
 							mimeType = currentItem.MimeType;
@@ -481,7 +493,7 @@ namespace Telerik.Libraries
 			if (overwrite)
 			{
 				MetaSearchInfo nameSearch = new MetaSearchInfo(MetaValueTypes.String, "Name", fileName, SearchCondition.Equal, JoinType.AndAlso);
-				MetaSearchInfo extensionSearch = new MetaSearchInfo(MetaValueTypes.String, "Extension", fileName, SearchCondition.Equal, JoinType.AndAlso);
+				MetaSearchInfo extensionSearch = new MetaSearchInfo(MetaValueTypes.String, "Extension", (fileExtension.StartsWith(".") ? fileExtension : "." + fileExtension).ToLower(), SearchCondition.Equal, JoinType.AndAlso);
 				IMetaSearchInfo[] searches = new IMetaSearchInfo[] { nameSearch, extensionSearch };
 				Guid[] parentIDs = new Guid[] { currentLibrary.ID };
 				IList contents = base.GetContent(0, 0, searches, parentIDs);
@@ -490,6 +502,7 @@ namespace Telerik.Libraries
 				{
 					IContent existingContent = (IContent)contents[0];
 					base.DeleteContent(existingContent);                    
+					this.items = null;
 				}
 			}
 
@@ -523,6 +536,7 @@ namespace Telerik.Libraries
 						&& image.RawFormat.Guid != ImageFormat.Jpeg.Guid
 						&& image.RawFormat.Guid != ImageFormat.Png.Guid)
 					{
+						image.Dispose();
 						throw new ArgumentException(Telerik.Libraries.Resources.Messages.NotBrowserImage);
 					}
                     currentItem.SetMetaData("Width", image.Width);
@@ -532,8 +546,11 @@ namespace Telerik.Libraries
 			}
             #endregion
 
-			if (this.items == null)
+			if (this.items == null || this.itemsLibraryID != library.ID)
+			{
 				this.items = library.GetItems();
+				this.itemsLibraryID = library.ID;
+			}
 			bool check = true;
 			string name = fileName;
 			int i = 0;
@@ -578,12 +595,12 @@ namespace Telerik.Libraries
 							image = Image.FromStream(data);
 							data.Position = position;
 						}
-						Image thumb = ImagesHelper.GenerateThumbnail(DefaultThumbnailWidth, DefaultThumbnailHeight, image, true, true);
 						byte[] thumbdata;
+						using (Image thumb = ImagesHelper.GenerateThumbnail(DefaultThumbnailWidth, DefaultThumbnailHeight, image, true, true))
 						using (MemoryStream stream = new MemoryStream())
 						{
 							ImagesHelper.SaveImageToStream(thumb, stream, mimeType);
-							thumbdata = stream.GetBuffer();
+							thumbdata = stream.ToArray();
 						}
 					
 						if (ImagesHelper.IsBrowserImage(currentItem))
@@ -659,6 +676,8 @@ namespace Telerik.Libraries
 				}
 				if (currentItem != null && this.items != null)
 					this.items.Add(currentItem);
+				if (image != null)
+					image.Dispose();
 				return currentItem;
 			
         }
