@@ -11,7 +11,7 @@
     <h1>Lightbox</h1>
     <lib:ImageGallery ID="lightbox" runat="server" PresentationModeID="Lightbox" />
     <h1>Big image and list</h1>
-    <lib:ImageGallery ID="bigImage" runat="server" PresentationModeID="BigImageAndList" />
+    <lib:ImageGallery ID="bigImage" runat="server" PresentationModeID="BigImageAndList" ContentItemKeyPersistance="Cookie" ReturnUrlPersistance="Cookie" />
 </form>
 </body>
 </html>

@@ -94,6 +94,16 @@ namespace Telerik.Libraries.Tests
 			Assert.Contains("takes only files with these extensions: .jpg,.jpeg,.gif,.png", browser.Text);
 
 			Assert.Equal("/Images/folder.png", UploadThroughDialog(browser, "ImageEditorDialog.aspx", false, AdminTests.Png("folder.png", 4, 4)));
+			try
+			{
+				Site.Example.Invoke(() => Telerik.Security.SecurityManager.DeniedRights = Telerik.Security.Permissions.CrudRights.Create);
+				Assert.Equal(string.Empty, UploadThroughDialog(browser, "ImageEditorDialog.aspx", false, AdminTests.Png("denied.png", 4, 4)));
+				Assert.False(Site.Example.Call(() => System.IO.File.Exists(System.Web.Hosting.HostingEnvironment.MapPath("~/Images/denied.png"))));
+			}
+			finally
+			{
+				Site.Example.Invoke(() => Telerik.Security.SecurityManager.DeniedRights = 0);
+			}
 		}
 
 		[Fact]
@@ -113,6 +123,7 @@ namespace Telerik.Libraries.Tests
 			string library = AdminTests.NewLibrary(browser, "Image");
 			AdminTests.Upload(browser, library, "uploadMultiple", "filesUpload", AdminTests.Png("sky.png", 30, 20));
 			string item = Regex.Match(browser.Url, "param=([0-9a-f-]{36})").Groups[1].Value;
+			browser.Post(AdminTests.Fields(Browser.View + "imageMetaFields$AlternateText", "sky\\' at dusk"), Browser.View + "saveButton1");
 
 			browser.Open("/admin.aspx?route=LibrariesControlPanel.LibraryItemsView.LibraryItemList&parentId=" + library);
 			string name = Regex.Match(browser.Page, "_libraryName\">([^<]+)<").Groups[1].Value;
@@ -120,7 +131,7 @@ namespace Telerik.Libraries.Tests
 			browser.Open("/Sitefinity/UserControls/Dialogs/ImageDialog.aspx?selector=ImageSelector");
 			Assert.DoesNotContain("A page", browser.Text);
 			browser.Post(AdminTests.Fields(), Regex.Match(browser.Page, "__doPostBack\\(&#39;([^&]*librarySelector)&#39;,&#39;&#39;\\)\">" + name + "<").Groups[1].Value);
-			Assert.Contains("setSelected(&#39;[Libraries]" + item + "&#39;, &#39;/Libraries/" + item + ".png.sflb&#39;", browser.Page);
+			Assert.Contains("setSelected(&#39;[Libraries]" + item + "&#39;, &#39;/Libraries/" + item + ".png.sflb&#39;, this, &#39;sky\\\\\\u0027 at dusk&#39;", browser.Page);
 		}
 
 		[Fact]

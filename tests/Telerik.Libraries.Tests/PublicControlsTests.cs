@@ -50,7 +50,7 @@ namespace Telerik.Libraries.Tests
 		public void GalleryModesShowImagesLinksAndOnePerPage()
 		{
 			string[] images = AddImages();
-			string page = Site.Example.Get("gallery.aspx", null);
+			string page = Site.Example.Get("gallery.aspx", "from=it's");
 			string simple = Between(page, "<h1>Simple</h1>", "<h1>One per page</h1>");
 			Assert.Contains("<img id=\"simple_ctl00_ctl00_ListRepeater_ctl", simple);
 			Assert.Contains(images[0] + ".png.sflb", simple);
@@ -59,6 +59,8 @@ namespace Telerik.Libraries.Tests
 			Assert.Contains("href=\"/gallery.aspx?Page=2\"", onePerPage);
 			string lightbox = Between(page, "<h1>Lightbox</h1>", "<h1>Big image and list</h1>");
 			Assert.Matches("href=\"[^\"]*" + images[0] + ".png.sflb[^\"]*\"><img title=\"" + images[1] + "\" src=\"/Libraries/" + images[0] + ".sflb.tmb", lightbox);
+			string bigImage = page.Substring(page.IndexOf("<h1>Big image and list</h1>"));
+			Assert.Matches("onclick=\"document.cookie = &#39;Libraries=GalleryItem;[^\"]*;path=/&#39;;document.cookie = &#39;ReturnUrl=%2fgallery.aspx%3ffrom%3dit%27s;", bigImage);
 		}
 
 		[Fact]
@@ -142,6 +144,8 @@ namespace Telerik.Libraries.Tests
 			Match player = Regex.Match(single, "<param name=\"initParams\" value=\"url=http://[^/]+/(Libraries/" + video[0] + ".wmv.sflb),name=" + video[1] + ",description=At sea\" />");
 			Assert.True(player.Success, single);
 			Assert.Equal("the video", Site.Example.Get(player.Groups[1].Value, null));
+			string secure = Site.Example.Send("GET", "default.aspx", link.Substring(link.IndexOf('?') + 1), null, null, null, true).Body;
+			Assert.Matches("url=https://[^/:]+/Libraries/" + video[0] + ".wmv.sflb,", secure);
 		}
 
 		[Fact]
@@ -152,12 +156,15 @@ namespace Telerik.Libraries.Tests
 				LibraryManager manager = new LibraryManager();
 				IContent image = manager.UploadFile(LibraryManagerTests.MakeImage(64, 48, ImageFormat.Gif), "icon", ".gif", "image/gif", 99, LibraryManagerTests.NewLibrary(manager, "Image"));
 				IContent file = manager.UploadFile(new byte[2048], "sheet", ".xls", "application/vnd.ms-excel", 2048, LibraryManagerTests.NewLibrary(manager, "Document"));
-				return new[] { image.ID.ToString(), file.ID.ToString() };
+				IContent video = manager.UploadFile(new byte[8], "clip", ".wmv", "video/x-ms-wmv", 8, LibraryManagerTests.NewLibrary(manager, "Video"));
+				return new[] { image.ID.ToString(), file.ID.ToString(), video.ID.ToString() };
 			});
 			string shown = Site.Example.Get("item.aspx", "item=" + ids[0]);
 			Assert.Contains("src=\"Libraries/" + ids[0] + ".sflb.tmb\"", shown);
 			Assert.Contains(">(64 x 48)</span>", shown);
 			Assert.Contains(">XLS file, 2 KB</span>", Site.Example.Get("item.aspx", "item=" + ids[1]));
+			Assert.Matches("url=https://[^/:]+/Libraries/" + ids[2] + ".wmv.sflb,", Site.Example.Send("GET", "item.aspx", "item=" + ids[2], null, null, null, true).Body);
+			Assert.Equal(200, Site.Example.Send("GET", "item.aspx", "item=" + Guid.NewGuid(), null, null, null).Status);
 		}
 
 		private static string Between(string text, string start, string end)

@@ -106,10 +106,10 @@ namespace Telerik.Libraries.Tests
 		}
 
 		/// <summary>Sends a request: its status, Location, cookies set and body come back.</summary>
-		public Answer Send(string verb, string path, string query, byte[] body, string contentType, string cookies)
+		public Answer Send(string verb, string path, string query, byte[] body, string contentType, string cookies, bool secure = false)
 		{
 			StringWriter output = new StringWriter();
-			Request request = new Request(path, query ?? string.Empty, output) { Verb = verb, Body = body, ContentType = contentType, Cookies = cookies };
+			Request request = new Request(path, query ?? string.Empty, output) { Verb = verb, Body = body, ContentType = contentType, Cookies = cookies, Secure = secure };
 			HttpRuntime.ProcessRequest(request);
 			request.Answer.Body = output.ToString();
 			return request.Answer;
@@ -140,7 +140,18 @@ namespace Telerik.Libraries.Tests
 			public byte[] Body;
 			public string ContentType;
 			public string Cookies;
+			public bool Secure;
 			public Answer Answer;
+
+			public override bool IsSecure()
+			{
+				return this.Secure;
+			}
+
+			public override int GetLocalPort()
+			{
+				return this.Secure ? 443 : base.GetLocalPort();
+			}
 
 			public override string GetHttpVerbName()
 			{

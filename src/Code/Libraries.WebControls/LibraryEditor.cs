@@ -630,7 +630,7 @@ namespace Telerik.Libraries.WebControls
                     case ExpirationOptions.ExpiresOn:
                         container.ExpiresOn.Checked = true;
 
-                        container.ExpiresOnTimer.SelectedDate = container.ExpiresOnTimer.MinDate;
+                        container.ExpiresOnTimer.SelectedDate = (DateTime)expiration.Value;
                         break;
                 }
             }

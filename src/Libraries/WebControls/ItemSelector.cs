@@ -794,9 +794,9 @@ namespace Telerik.Libraries.WebControls
 
 
 					if (width > 0 && height > 0)
-						li.Attributes["onclick"] = "setSelected('" + value.Replace("'", "\\'") + "', '" + value1.Replace("\'", "\\'") + "', this, '" + alternateText.Replace("'", "\\'") + "', '" + name.Replace("'", "\\'") + "', '" + width.ToString() + "', '" + height.ToString() + "');";
+						li.Attributes["onclick"] = "setSelected('" + HttpUtility.JavaScriptStringEncode(value) + "', '" + HttpUtility.JavaScriptStringEncode(value1) + "', this, '" + HttpUtility.JavaScriptStringEncode(alternateText) + "', '" + HttpUtility.JavaScriptStringEncode(name) + "', '" + width.ToString() + "', '" + height.ToString() + "');";
 					else
-						li.Attributes["onclick"] = "setSelected('" + value.Replace("'", "\\'") + "', '" + value1.Replace("\'", "\\'") + "', this, '" + alternateText.Replace("'", "\\'") + "', '" + name.Replace("'", "\\'") + "', '', '');";
+						li.Attributes["onclick"] = "setSelected('" + HttpUtility.JavaScriptStringEncode(value) + "', '" + HttpUtility.JavaScriptStringEncode(value1) + "', this, '" + HttpUtility.JavaScriptStringEncode(alternateText) + "', '" + HttpUtility.JavaScriptStringEncode(name) + "', '', '');";
 				}
 			}
 		}

@@ -108,7 +108,7 @@ namespace Telerik.Libraries.WebControls.Design
         {
             get 
             { 
-                if (String.IsNullOrEmpty(this.component.ProviderName))
+                if (this.component == null || String.IsNullOrEmpty(this.component.ProviderName))
             	{
             		return LibraryManager.DefaultContentProvider;
             	}

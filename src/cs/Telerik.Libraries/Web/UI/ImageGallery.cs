@@ -686,7 +686,7 @@ namespace Telerik.Libraries.WebControls
             if (this.ContentItemKeyPersistance == ItemKeyPersistanceMode.Cookie)
             {
                 string insertCookieCommand =
-                    string.Format("document.cookie = '{0}={1};expires={2};path=/'",
+                    string.Format("document.cookie = '{0}={1};expires={2};path=/';",
                     this.ProviderNameImpl, this.ContentItemKey, (DateTime.Now.AddMinutes(1)).ToUniversalTime());
 
                 ctrl.Attributes["onclick"] = insertCookieCommand;
@@ -695,9 +695,9 @@ namespace Telerik.Libraries.WebControls
             {
                 string insertCookieCommand =
                     string.Format("document.cookie = '{0}={1};expires={2};path=/'",
-                    "ReturnUrl", this.Context.Server.UrlEncode(this.Context.Request.RawUrl), (DateTime.Now.AddMinutes(1)).ToUniversalTime());
+                    "ReturnUrl", System.Web.HttpUtility.JavaScriptStringEncode(this.Context.Server.UrlEncode(this.Context.Request.RawUrl)), (DateTime.Now.AddMinutes(1)).ToUniversalTime());
 
-                ctrl.Attributes["onclick"] = insertCookieCommand;
+                ctrl.Attributes["onclick"] += insertCookieCommand;
             }
         }
         #endregion

@@ -772,7 +772,7 @@ function compliantLinks()
 
                     if ((SelectedLibrary.MaxFileSize > 0) && (uploadedFile.ContentLength > SelectedLibrary.MaxFileSize))
                     {
-                        container.ShowMessage(String.Format(Telerik.Libraries.Resources.Messages.FileTooBig, SelectedLibrary.Name, LibraryHelper.FormatSizeString(SelectedLibrary.Size)), MessageMode.Error);
+                        container.ShowMessage(String.Format(Telerik.Libraries.Resources.Messages.FileTooBig, SelectedLibrary.Name, LibraryHelper.FormatSizeString(SelectedLibrary.MaxFileSize)), MessageMode.Error);
                         return;
                     }
 
@@ -834,6 +834,8 @@ function compliantLinks()
                             container.ShowMessage(String.Format(Telerik.Libraries.Resources.Messages.NotBrowserImageUpload, SelectedLibrary.Name), MessageMode.Error);                            
                             return;
                         }
+                        container.ShowMessage(ex.Message, MessageMode.Error);
+                        return;
                     }
                     
                     if (imageContentItem == null)
@@ -856,7 +858,8 @@ function compliantLinks()
                 {
                     try
                     {
-                        uploadPath = System.Web.VirtualPathUtility.AppendTrailingSlash(this.DefaultUploadFolder) + uploadedFile.GetName();
+                        this.Manager.GetPermission(Telerik.Security.Permissions.CrudRights.Create).Demand();
+                        uploadPath = System.Web.VirtualPathUtility.AppendTrailingSlash(this.DefaultUploadFolder) + System.IO.Path.GetFileName(uploadedFile.GetName());
                         url = uploadPath;
                         uploadedFile.SaveAs(this.Page.MapPath(uploadPath), true);
                     }
@@ -887,7 +890,7 @@ function compliantLinks()
 
                     if (container.FileUpload.MaxFileSize > 0 && uploadedFile.ContentLength > container.FileUpload.MaxFileSize)
                     {
-                        container.ShowMessage(String.Format(Telerik.Libraries.Resources.Messages.FileTooBig, SelectedLibrary.Name, LibraryHelper.FormatSizeString(SelectedLibrary.Size)), MessageMode.Error);
+                        container.ShowMessage(String.Format(Telerik.Libraries.Resources.Messages.FileTooBig, SelectedLibrary.Name, LibraryHelper.FormatSizeString(SelectedLibrary.MaxFileSize)), MessageMode.Error);
                         return;
                     }
 
@@ -897,7 +900,7 @@ function compliantLinks()
 
                         foreach (string ext in LibraryHelper.ConvertExtensionsToArray(info.Extensions))
                         {
-                            if (ext == uploadedFile.GetExtension())
+                            if (ext.Equals(uploadedFile.GetExtension(), StringComparison.OrdinalIgnoreCase))
                             {
                                 contains = true;
                             }
@@ -932,7 +935,7 @@ function compliantLinks()
                 {
                     if (container.FileUpload.MaxFileSize > 0 && uploadedFile.ContentLength > container.FileUpload.MaxFileSize)
                     {
-                        container.ShowMessage(Telerik.Libraries.Resources.Messages.FileTooBig, MessageMode.Error);
+                        container.ShowMessage(String.Format(Telerik.Libraries.Resources.Messages.MaxFileReached, container.FileUpload.MaxFileSize), MessageMode.Error);
                         return;
                     }
 

@@ -118,6 +118,8 @@ namespace Telerik.Libraries.WebControls
 		{
 			container = new ItemViewContainer(this);
 			this.ItemTemplate.InstantiateIn(container);
+			if (this.DataItem == null)
+				return;
 			ILibrary library = Manager.GetLibrary(this.DataItem.ParentID);
 
 			if (ImagesHelper.IsBrowserImage(this.DataItem) && container.ImagePlaceHolder != null)
@@ -214,7 +216,8 @@ namespace Telerik.Libraries.WebControls
 			else if (container.DocumentPlaceHolder != null)
 			{
 				//document
-				container.ImagePlaceHolder.Visible = false;
+				if (container.ImagePlaceHolder != null)
+					container.ImagePlaceHolder.Visible = false;
 				container.DocumentPlaceHolder.Visible = true;
 
 				ITextControl fileInfo = (ITextControl)container.DocumentPlaceHolder.FindControl("fileInfo");
@@ -268,9 +271,9 @@ namespace Telerik.Libraries.WebControls
 					int portNumber = Context.Request.Url.Port;
 					StringBuilder result = new StringBuilder();
 
-					result.Append(Uri.UriSchemeHttp + "://");
+					result.Append(Context.Request.Url.Scheme + "://");
 					result.Append(VirtualPathUtility.RemoveTrailingSlash(Context.Request.Url.Host));
-					if (portNumber != 80)
+					if (!Context.Request.Url.IsDefaultPort)
 					{
 						result.Append(":");
 						result.Append(portNumber);

@@ -233,7 +233,7 @@ namespace Telerik.Libraries.WebControls
 			if ((contentItem.Content is string))
 			{
 				VideoElement _videoElement = Telerik.Libraries.MediaProvider.XmlToObject<VideoElement>.Deserialize((string)contentItem.Content);
-				if (_videoElement != null)
+				if (_videoElement != null && videoImage != null)
 				{
 					videoImage.ImageUrl = _videoElement.ThumbUrl;
 				}

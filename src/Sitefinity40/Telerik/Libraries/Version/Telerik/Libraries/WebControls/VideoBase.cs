@@ -288,7 +288,7 @@ namespace Telerik.Libraries.WebControls
 		/// </returns>
 		protected override IList CreateDataSource()
 		{
-			IList list = GetDataSoruce(GetContentStartIndex(), GetPageSize(), true);
+			IList list = GetDataSoruce(GetContentStartIndex(), GetPageSize(), false);
 			ShowMessage(list);
 			return list;
 		}
@@ -304,7 +304,7 @@ namespace Telerik.Libraries.WebControls
 		/// <returns></returns>
 		protected override IList CreateDataSource(int startIndex, int itemsPerPage)
 		{
-			IList list = GetDataSoruce(startIndex, itemsPerPage, false);
+			IList list = GetDataSoruce(startIndex, itemsPerPage, true);
 			ShowMessage(list);
 			return list;
 		}
@@ -407,9 +407,9 @@ namespace Telerik.Libraries.WebControls
 		{
 			int portNumber = this.Context.Request.Url.Port;
 			StringBuilder result = new StringBuilder();
-			result.Append("http://");
+			result.Append(this.Context.Request.Url.Scheme + "://");
 			result.Append(VirtualPathUtility.RemoveTrailingSlash(this.Context.Request.Url.Host));
-			if (portNumber != 80)
+			if (!this.Context.Request.Url.IsDefaultPort)
 			{
 				result.Append(":");
 				result.Append(portNumber);
