@@ -128,7 +128,7 @@ namespace Telerik.Libraries.Tests
 			Browser browser = new Browser();
 			string library = NewLibrary(browser, "Document", V + "maxFileSize", "1");
 			Upload(browser, library, "uploadMultiple", "filesUpload",
-				Tuple.Create("big.pdf", new byte[3000]), Tuple.Create("tool.exe", new byte[10]), Tuple.Create("notes.txt", Encoding.UTF8.GetBytes("hello")));
+				Tuple.Create("big.pdf", new byte[3000]), Tuple.Create("tool.exe", new byte[10]), Tuple.Create("notes.txt", Encoding.UTF8.GetBytes("hello")), Tuple.Create("big.pdf", new byte[3000]));
 			Assert.Contains("Too big: big.pdf Not allowed in this library: tool.exe", browser.Text);
 			browser.Post(Fields(), browser.Target("proceedBtn"));
 			Assert.Contains("LibraryItemList&parentId=" + library, browser.Url);
@@ -198,6 +198,18 @@ namespace Telerik.Libraries.Tests
 			browser.Open(Admin + "LibraryItemsView.LibraryItemPreview&param=" + item + "&parentId=" + library);
 			Assert.Contains("href=\"Libraries/" + item + ".pdf.sflb?download=true\"", browser.Page);
 			Assert.Contains("PDF file, 2 KB", browser.Text);
+
+			string bare = Site.Example.Call(() =>
+			{
+				LibraryManager manager = new LibraryManager();
+				IContent content = manager.CreateContent("application/octet-stream");
+				content.ParentID = new Guid(LastLibraryId());
+				content.SetMetaData("Name", "bare");
+				manager.SaveContent(content);
+				return content.ID.ToString();
+			});
+			browser.Open(Admin + "LibraryItemsView.LibraryItemEdit&param=" + bare + "&parentId=" + library);
+			Assert.Contains("value=\"bare\" name=\"" + V + "Name\"", browser.Page);
 		}
 
 		[Fact]
@@ -362,6 +374,7 @@ namespace Telerik.Libraries.Tests
 			Browser browser = new Browser();
 			string library = NewLibrary(browser, "Video");
 			Upload(browser, library, "uploadMultiple", "filesUpload", Tuple.Create("clip.wmv", new byte[100]));
+			string clip = Regex.Match(browser.Url, "param=([0-9a-f-]{36})").Groups[1].Value;
 			string comment = Site.Example.Call(() =>
 			{
 				LibraryManager manager = new LibraryManager();
@@ -369,6 +382,10 @@ namespace Telerik.Libraries.Tests
 				manager.Provider.SaveComment(added);
 				return added.ID.ToString();
 			});
+			browser.Secure = true;
+			browser.Open(Admin + "LibraryItemsView.LibraryItemPreview&param=" + clip + "&parentId=" + library);
+			Assert.Matches("url=https://[^/:]+/Libraries/" + clip + "[.a-z]*,", browser.Page);
+			browser.Secure = false;
 			browser.Open(Admin + "LibraryCommentsView&parentId=" + library);
 			Assert.Contains("Ann on clip", browser.Text);
 			Assert.Contains("Nice clip", browser.Text);

@@ -20,6 +20,9 @@ namespace Telerik.Libraries.Tests
 		/// <summary>Gets the address of the page shown now, as "path?query".</summary>
 		public string Url { get; private set; }
 
+		/// <summary>Gets or sets whether the pages are requested over HTTPS (port 443).</summary>
+		public bool Secure { get; set; }
+
 		/// <summary>Gets the page shown now.</summary>
 		public string Page { get; private set; }
 
@@ -86,7 +89,7 @@ namespace Telerik.Libraries.Tests
 				string path = (at < 0 ? url : url.Substring(0, at)).TrimStart('/');
 				string query = at < 0 ? null : url.Substring(at + 1);
 				string cookie = string.Join("; ", this.cookies.Select(c => c.Key + "=" + c.Value).ToArray());
-				Site.Answer answer = Site.Example.Send(verb, path, query, body, contentType, cookie);
+				Site.Answer answer = Site.Example.Send(verb, path, query, body, contentType, cookie, this.Secure);
 				foreach (string set in answer.SetCookies)
 				{
 					string[] pair = set.Split(';')[0].Split(new[] { '=' }, 2);

@@ -320,7 +320,7 @@ namespace Telerik.Libraries.WebControls.Admin
                 pds.AllowPaging = true;
                 pds.PageSize = this.ItemsPerPage;
                 pds.CurrentPageIndex = currentPage - 1;
-                int pageCount = (int)Math.Ceiling(CustomDataSource.Count / (double)this.ItemsPerPage);
+                int pageCount = (int)Math.Ceiling(items.Count / (double)this.ItemsPerPage);
                 if (Pager1 != null)
                 {
                     Pager1.PageCount = pageCount;
@@ -460,7 +460,7 @@ namespace Telerik.Libraries.WebControls.Admin
                         Control itemInfo = e.Item.FindControl("itemInfo");
                         if (itemInfo != null)
                         {
-                            (itemInfo as WebControl).CssClass = ((string)item.GetMetaData("Extension")).Remove(0, 1);
+                            (itemInfo as WebControl).CssClass = Convert.ToString(item.GetMetaData("Extension")).TrimStart('.');
                         }
 
                         itemInfo = e.Item.FindControl("itemName");

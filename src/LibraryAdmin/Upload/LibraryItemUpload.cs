@@ -547,6 +547,7 @@ namespace Telerik.Libraries.WebControls.Admin
 		private void UploadFiles(ILibrary library)
 		{
 			((ApplicationPermission)this.LibManager.GetPermission(CrudRights.Create)).Demand();
+			this.FilesToUpload.Clear();
 
 			RadProgressContext progress = RadProgressContext.Current;
 			progress["PrimaryTotal"] = "0";
@@ -615,15 +616,15 @@ namespace Telerik.Libraries.WebControls.Admin
 						LibraryInfo libraryInfo = new LibraryInfo(library);
 						if (library.MaxFileSize > 0 && f.Size > library.MaxFileSize)
 						{
-							this.FilesToUpload.Add(fullPath, "maxFileSizeReached");
+							this.FilesToUpload[fullPath] = "maxFileSizeReached";
 						}
 						else if (library.MaxSize > 0 && f.Size + library.Size > library.MaxSize)
 						{
-							this.FilesToUpload.Add(fullPath, "maxLibrarySizeReached");
+							this.FilesToUpload[fullPath] = "maxLibrarySizeReached";
 						}
 						else if (library.MaxFiles > 0 && library.ItemsCount + 1 > library.MaxFiles)
 						{
-							this.FilesToUpload.Add(fullPath, "maxFilesPerLibraryReached");
+							this.FilesToUpload[fullPath] = "maxFilesPerLibraryReached";
 						}
 						else
 						{
@@ -640,7 +641,7 @@ namespace Telerik.Libraries.WebControls.Admin
 
 								if (!found)
 								{
-									this.FilesToUpload.Add(fullPath, "invalidExtension");
+									this.FilesToUpload[fullPath] = "invalidExtension";
 									continue;
 								}
 							}
@@ -669,13 +670,13 @@ namespace Telerik.Libraries.WebControls.Admin
 								}
 								catch (ArgumentException)
 								{
-									this.FilesToUpload.Add(fullPath, "notABrowserImage");
+									this.FilesToUpload[fullPath] = "notABrowserImage";
 									continue;
 								}
 
 								catch (Exception ex)
 								{
-									this.FilesToUpload.Add(fullPath, ex.GetType().Name + ": " + ex.Message);
+									this.FilesToUpload[fullPath] = ex.GetType().Name + ": " + ex.Message;
 									continue;
 								}
 
@@ -685,7 +686,7 @@ namespace Telerik.Libraries.WebControls.Admin
 								}
 								else
 								{
-									this.FilesToUpload.Add(fullPath, "Unknown");
+									this.FilesToUpload[fullPath] = "Unknown";
 								}
 							}
 						}
@@ -699,6 +700,7 @@ namespace Telerik.Libraries.WebControls.Admin
 						this.ShowMessage(Messages.NoZipFile, MessageMode.Error);
 						return;
 					}
+					this.FilesToUpload[uploadedFile.FileName] = "maxFileSizeReached";
 				}
 			}
 			else if (this.UploadMode.Value == "uploadMultiple")
@@ -721,11 +723,11 @@ namespace Telerik.Libraries.WebControls.Admin
 
 					if (library.MaxSize > 0 && (uploadedFile.ContentLength + library.Size > library.MaxSize))
 					{
-						this.FilesToUpload.Add(uploadedFile.FileName, "maxLibrarySizeReached");
+						this.FilesToUpload[uploadedFile.FileName] = "maxLibrarySizeReached";
 					}
 					else if (library.MaxFiles > 0 && library.ItemsCount + 1 > library.MaxFiles)
 					{
-						this.FilesToUpload.Add(uploadedFile.FileName, "maxFilesPerLibraryReached");
+						this.FilesToUpload[uploadedFile.FileName] = "maxFilesPerLibraryReached";
 					}
 					else
 					{
@@ -751,12 +753,12 @@ namespace Telerik.Libraries.WebControls.Admin
 						}
 						catch (ArgumentException)
 						{
-							this.FilesToUpload.Add(uploadedFile.FileName, "notABrowserImage");
+							this.FilesToUpload[uploadedFile.FileName] = "notABrowserImage";
 							continue;
 						}
 						catch (Exception ex)
 						{
-							this.FilesToUpload.Add(uploadedFile.FileName, ex.GetType().Name + ": " + ex.Message);
+							this.FilesToUpload[uploadedFile.FileName] = ex.GetType().Name + ": " + ex.Message;
 							continue;
 						}
 
@@ -766,7 +768,7 @@ namespace Telerik.Libraries.WebControls.Admin
 						}
 						else
 						{
-							this.FilesToUpload.Add(uploadedFile.GetName(), "Unknown");
+							this.FilesToUpload[uploadedFile.GetName()] = "Unknown";
 						}
 					}
 				}
@@ -776,7 +778,7 @@ namespace Telerik.Libraries.WebControls.Admin
 					LibraryInfo libraryInfo = new LibraryInfo(library);
 					if (this.FilesUpload.MaxFileSize > 0 && uploadedFile.ContentLength > this.FilesUpload.MaxFileSize)
 					{
-						this.FilesToUpload.Add(uploadedFile.FileName, "maxFileSizeReached");
+						this.FilesToUpload[uploadedFile.FileName] = "maxFileSizeReached";
 					}
 					else if (!libraryInfo.Extensions.Contains(".*") && !libraryInfo.Extensions.Contains("*"))
 					{
@@ -791,13 +793,13 @@ namespace Telerik.Libraries.WebControls.Admin
 
 						if (!found)
 						{
-							this.FilesToUpload.Add(uploadedFile.FileName, "invalidExtension");
+							this.FilesToUpload[uploadedFile.FileName] = "invalidExtension";
 						}
 					}
 					else
 					{
 						// Invalid Files
-						this.FilesToUpload.Add(uploadedFile.FileName, "Uknown");
+						this.FilesToUpload[uploadedFile.FileName] = "Uknown";
 					}
 				}
 			}

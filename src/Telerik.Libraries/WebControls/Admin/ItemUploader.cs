@@ -522,15 +522,15 @@ namespace Telerik.Libraries.WebControls.Admin
                             LibraryInfo libraryInfo = new LibraryInfo(library);
                             if ((library.MaxFileSize > 0L) && (archivedFile.Size > library.MaxFileSize))
                             {
-                                this.FilesToUpload.Add(relativeName, "maxFileSizeReached");
+                                this.FilesToUpload[relativeName] = "maxFileSizeReached";
                             }
                             else if ((library.MaxSize > 0L) && ((archivedFile.Size + library.Size) > library.MaxSize))
                             {
-                                this.FilesToUpload.Add(relativeName, "maxLibrarySizeReached");
+                                this.FilesToUpload[relativeName] = "maxLibrarySizeReached";
                             }
                             else if ((library.MaxFiles > 0) && ((library.ItemsCount + 1) > library.MaxFiles))
                             {
-                                this.FilesToUpload.Add(relativeName, "maxFilesPerLibraryReached");
+                                this.FilesToUpload[relativeName] = "maxFilesPerLibraryReached";
                             }
                             else
                             {
@@ -547,7 +547,7 @@ namespace Telerik.Libraries.WebControls.Admin
 
                                     if (!found)
                                     {
-                                        this.FilesToUpload.Add(relativeName, "invalidExtension");
+                                        this.FilesToUpload[relativeName] = "invalidExtension";
                                         continue; // skip to the next file
                                     }
                                 }
@@ -572,12 +572,12 @@ namespace Telerik.Libraries.WebControls.Admin
                                     }
                                     catch (ArgumentException)
                                     {
-                                        FilesToUpload.Add(relativeName, "notABrowserImage");
+                                        FilesToUpload[relativeName] = "notABrowserImage";
                                         continue;
                                     }
                                     catch (Exception)
                                     {
-                                        FilesToUpload.Add(relativeName, "unknownReason");
+                                        FilesToUpload[relativeName] = "unknownReason";
                                         continue;
                                     }
                                     if (id != Guid.Empty)
@@ -586,7 +586,7 @@ namespace Telerik.Libraries.WebControls.Admin
                                     }
                                     else
                                     {
-                                        FilesToUpload.Add(relativeName, "unknownReason");
+                                        FilesToUpload[relativeName] = "unknownReason";
                                     }
                                 }
                             }
@@ -620,11 +620,11 @@ namespace Telerik.Libraries.WebControls.Admin
 
                         if ((library.MaxSize > 0L) && ((file.ContentLength + library.Size) > library.MaxSize))
                         {
-                            this.FilesToUpload.Add(file.FileName, "maxLibrarySizeReached");
+                            this.FilesToUpload[file.FileName] = "maxLibrarySizeReached";
                         }
                         else if ((library.MaxFiles > 0) && ((library.ItemsCount + 1) > library.MaxFiles))
                         {
-                            this.FilesToUpload.Add(file.FileName, "maxFilesPerLibraryReached");
+                            this.FilesToUpload[file.FileName] = "maxFilesPerLibraryReached";
                         }
                         else
                         {
@@ -646,12 +646,12 @@ namespace Telerik.Libraries.WebControls.Admin
                             }
                             catch (ArgumentException)
                             {
-                                FilesToUpload.Add(file.FileName, "notABrowserImage");
+                                FilesToUpload[file.FileName] = "notABrowserImage";
                                 continue;
                             }
                             catch (Exception)
                             {
-                                FilesToUpload.Add(file.FileName, "unknownReason");
+                                FilesToUpload[file.FileName] = "unknownReason";
                                 continue;
                             }
 
@@ -661,7 +661,7 @@ namespace Telerik.Libraries.WebControls.Admin
                             }
                             else
                             {
-                                FilesToUpload.Add(file.GetName(), "unknownReason");
+                                FilesToUpload[file.GetName()] = "unknownReason";
                             }
                         }
                     }
@@ -671,7 +671,7 @@ namespace Telerik.Libraries.WebControls.Admin
 
                         if ((container.FilesUpload.MaxFileSize > 0) && (file.ContentLength > container.FilesUpload.MaxFileSize))
                         {
-                            FilesToUpload.Add(file.FileName, "maxFileSizeReached");
+                            FilesToUpload[file.FileName] = "maxFileSizeReached";
                         }
                         else if (!libraryInfo.Extensions.Contains(".*") && !libraryInfo.Extensions.Contains("*"))
                         {
@@ -686,12 +686,12 @@ namespace Telerik.Libraries.WebControls.Admin
 
                             if (!found)
                             {
-                                FilesToUpload.Add(file.FileName, "invalidExtension");
+                                FilesToUpload[file.FileName] = "invalidExtension";
                             }
                         }
                         else
                         {
-                            FilesToUpload.Add(file.FileName, "unknownReason");
+                            FilesToUpload[file.FileName] = "unknownReason";
                         }
                     }
                 }

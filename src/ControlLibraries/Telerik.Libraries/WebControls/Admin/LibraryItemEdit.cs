@@ -396,7 +396,7 @@ namespace Telerik.Libraries.WebControls.Admin
                 fileInfo = (ITextControl)ImageHolder.FindControl("fileInfo");
                 if (FileInfoLi != null)
                 {
-                    FileInfoLi.Attributes["class"] = currState.GetMetaData("Extension").ToString().Remove(0,1) + " itemExtension";
+                    FileInfoLi.Attributes["class"] = Convert.ToString(currState.GetMetaData("Extension")).TrimStart('.') + " itemExtension";
                 }
             }
             if (fileInfo != null)
@@ -612,16 +612,18 @@ namespace Telerik.Libraries.WebControls.Admin
                         try
                         {
                             MemoryStream sourceStream = new MemoryStream((byte[])currState.Content);
-                            System.Drawing.Image originalImage = System.Drawing.Image.FromStream(sourceStream);
-                            MemoryStream targetStream = new MemoryStream();
-
-                            // resize it
-                            System.Drawing.Image resultImage = ImagesHelper.GenerateThumbnail(newWidth, newHeight, originalImage, false, false);
-
-                            // reset the contents of the image
-                            ImagesHelper.SaveImageToStream(resultImage, targetStream, currState.MimeType);
-                            currState.Content = targetStream.GetBuffer();
-                            currState.SetMetaData("Size", targetStream.Length);
+                            using (System.Drawing.Image originalImage = System.Drawing.Image.FromStream(sourceStream))
+                            using (MemoryStream targetStream = new MemoryStream())
+                            {
+                                // resize it
+                                using (System.Drawing.Image resultImage = ImagesHelper.GenerateThumbnail(newWidth, newHeight, originalImage, false, false))
+                                {
+                                    // reset the contents of the image
+                                    ImagesHelper.SaveImageToStream(resultImage, targetStream, currState.MimeType);
+                                }
+                                currState.Content = targetStream.ToArray();
+                                currState.SetMetaData("Size", targetStream.Length);
+                            }
                         }
                         catch
                         {
@@ -672,15 +674,16 @@ namespace Telerik.Libraries.WebControls.Admin
                 currState.SetMetaData("Extension", uploadedFile.GetExtension());
                 currState.SetMetaData("Size", uploadedFile.ContentLength);
                 currState.MimeType = uploadedFile.ContentType;
-                byte[] file = new byte[uploadedFile.InputStream.Length];
-                uploadedFile.InputStream.Read(file, 0, (int)uploadedFile.InputStream.Length);
+                byte[] file = Telerik.Cms.Engine.Streaming.StreamHelper.ReadToEnd(uploadedFile.InputStream, true);
                 if (uploadedFile.ContentType.ToLower().StartsWith("image"))
                 {
                     try
                     {
-                        System.Drawing.Image image = System.Drawing.Image.FromStream(new MemoryStream(file));
-                        currState.SetMetaData("Width", image.Width);
-                        currState.SetMetaData("Height", image.Height);
+                        using (System.Drawing.Image image = System.Drawing.Image.FromStream(new MemoryStream(file)))
+                        {
+                            currState.SetMetaData("Width", image.Width);
+                            currState.SetMetaData("Height", image.Height);
+                        }
                     }
                     catch
                     {
@@ -694,12 +697,14 @@ namespace Telerik.Libraries.WebControls.Admin
                 {
                     if (Host.LibManager.GenerateThumbsOnUpload)
                     {
-                        System.Drawing.Image image = System.Drawing.Image.FromStream(new MemoryStream(file));
-                        System.Drawing.Image thumbImage = ImagesHelper.GenerateThumbnail(Host.LibManager.DefaultThumbnailWidth, Host.LibManager.DefaultThumbnailHeight, image, true, true);
-
-                        MemoryStream thumbStream = new MemoryStream();
-                        ImagesHelper.SaveImageToStream(thumbImage, thumbStream, uploadedFile.ContentType);
-                        byte[] thumbFile = thumbStream.GetBuffer();
+                        byte[] thumbFile;
+                        using (System.Drawing.Image image = System.Drawing.Image.FromStream(new MemoryStream(file)))
+                        using (System.Drawing.Image thumbImage = ImagesHelper.GenerateThumbnail(Host.LibManager.DefaultThumbnailWidth, Host.LibManager.DefaultThumbnailHeight, image, true, true))
+                        using (MemoryStream thumbStream = new MemoryStream())
+                        {
+                            ImagesHelper.SaveImageToStream(thumbImage, thumbStream, uploadedFile.ContentType);
+                            thumbFile = thumbStream.ToArray();
+                        }
 
                         string contentType = currState.MimeType;
                         string extension = currState.GetMetaData("Extension").ToString();
@@ -758,7 +763,7 @@ namespace Telerik.Libraries.WebControls.Admin
                                     bwRead.Read(fileBytes, 0, fileBytes.Length);
                                     bwRead.Close();
 
-                                    IThumbnail thumb = Host.LibManager.AddThumbnail(currState, fileBytes, currState.MimeType, ".jpg", currState.GetMetaData("Name").ToString(), true);
+                                    IThumbnail thumb = Host.LibManager.AddThumbnail(currState, fileBytes, "image/jpeg", ".jpg", currState.GetMetaData("Name").ToString(), true);
                                     Host.LibManager.SaveThumbnail(thumb);
                                     currState = Host.LibManager.GetContent(currState.ID);
                                     Host.LibManager.SaveContent(currState);

@@ -62,9 +62,9 @@ namespace Telerik.Libraries.WebControls.Admin
                 int port = Context.Request.Url.Port;
 
                 StringBuilder sb = new StringBuilder();
-                sb.Append("http://");
+                sb.Append(Context.Request.Url.Scheme + "://");
                 sb.Append(VirtualPathUtility.RemoveTrailingSlash(Context.Request.Url.Host));
-                if (port != 80)
+                if (!Context.Request.Url.IsDefaultPort)
                 {
                     sb.Append(":");
                     sb.Append(port);
@@ -464,16 +464,17 @@ namespace Telerik.Libraries.WebControls.Admin
                 currState.SetMetaData("Size", uploadedFile.ContentLength);
                 currState.MimeType = uploadedFile.ContentType;
                 
-                byte[] uploadedData = new byte[uploadedFile.InputStream.Length];
-                uploadedFile.InputStream.Read(uploadedData, 0, (int)uploadedFile.InputStream.Length);
+                byte[] uploadedData = Telerik.Cms.Engine.Streaming.StreamHelper.ReadToEnd(uploadedFile.InputStream, true);
 
                 if (uploadedFile.ContentType.ToLower().StartsWith("image"))
                 {
                     try
                     {
-                        System.Drawing.Image img = System.Drawing.Image.FromStream(new MemoryStream(uploadedData));
-                        currState.SetMetaData("Width", img.Width);
-                        currState.SetMetaData("Height", img.Height);
+                        using (System.Drawing.Image img = System.Drawing.Image.FromStream(new MemoryStream(uploadedData)))
+                        {
+                            currState.SetMetaData("Width", img.Width);
+                            currState.SetMetaData("Height", img.Height);
+                        }
                     }
                     catch { }
                 }
@@ -485,12 +486,14 @@ namespace Telerik.Libraries.WebControls.Admin
 
                 if (ImagesHelper.IsBrowserImage(currState) && LibManager.GenerateThumbsOnUpload)
                 {
-                    System.Drawing.Image original = System.Drawing.Image.FromStream(new MemoryStream(uploadedData));
-                    System.Drawing.Image thumb = ImagesHelper.GenerateThumbnail(LibManager.DefaultThumbnailWidth, LibManager.DefaultThumbnailHeight, original, true, true);
-                    MemoryStream thumbStream = new MemoryStream();
-                    ImagesHelper.SaveImageToStream(thumb, thumbStream, uploadedFile.ContentType);
-
-                    byte[] data = thumbStream.GetBuffer();
+                    byte[] data;
+                    using (System.Drawing.Image original = System.Drawing.Image.FromStream(new MemoryStream(uploadedData)))
+                    using (System.Drawing.Image thumb = ImagesHelper.GenerateThumbnail(LibManager.DefaultThumbnailWidth, LibManager.DefaultThumbnailHeight, original, true, true))
+                    using (MemoryStream thumbStream = new MemoryStream())
+                    {
+                        ImagesHelper.SaveImageToStream(thumb, thumbStream, uploadedFile.ContentType);
+                        data = thumbStream.ToArray();
+                    }
                     string mimeType = currState.MimeType;
                     string extension = currState.GetMetaData("Extension").ToString();
                     string name = currState.GetMetaData("Name") as string;

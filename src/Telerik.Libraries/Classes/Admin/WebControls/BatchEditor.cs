@@ -403,7 +403,7 @@ namespace Telerik.Libraries.WebControls.Admin
                 pds.PageSize = ItemsPerPage;
                 pds.CurrentPageIndex = currentPage - 1;
 
-                int pCount = (int)Math.Ceiling((double)this.dataSource.Count / (double)ItemsPerPage);
+                int pCount = (int)Math.Ceiling((double)data.Count / (double)ItemsPerPage);
                 container.Pager1.PageCount = pCount;
                 if (container.Pager2 != null)
                 {
