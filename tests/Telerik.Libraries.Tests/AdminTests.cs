@@ -299,6 +299,8 @@ namespace Telerik.Libraries.Tests
 
 			browser.Open(Admin + "LibraryItemsView.LibraryItemList&parentId=" + first);
 			string[] ids = ItemIds(browser);
+			browser.Post(Fields(V + "listOfIDs", string.Empty), V + "deleteGroupButton");
+			Assert.Equal(ids, ItemIds(browser));
 			browser.Post(Fields(V + "listOfIDs", ids[0] + "," + ids[1], V + "cmbDestinationLibrariesRepeater", second), V + "moveGroupButton");
 			Assert.Contains("together. p3 Edit Delete", browser.Text);
 			browser.Open(Admin + "LibraryItemsView.LibraryItemList&parentId=" + second);
@@ -391,9 +393,13 @@ namespace Telerik.Libraries.Tests
 			Assert.Contains("Nice clip", browser.Text);
 
 			browser.Open(Admin + "LibraryCommentsView.LibraryCommentsEditView&param=" + comment + "&parentId=" + library);
+			string parentLink = Regex.Match(browser.Page, "parentLink\" href=\"([^\"]*)\"").Groups[1].Value.Replace("&amp;", "&");
+			Assert.Contains("route=LibrariesControlPanel.LibraryItemsView.LibraryItemPreview&param=" + clip + "&parentId=" + library, parentLink);
 			browser.Post(Fields("controlPanel$view$view$ctl00$ctl00$text", "Great clip", "controlPanel$view$view$ctl00$ctl00$saveButton", "Save"));
 			Assert.Contains("LibraryCommentsListView&parentId=" + library, browser.Url);
 			Assert.Contains("Great clip", browser.Text);
+			browser.Open(parentLink);
+			Assert.Contains("playerHost", browser.Page);
 		}
 
 		[Fact]

@@ -96,7 +96,11 @@ namespace Telerik.Libraries.Tests
 			Assert.Equal("/Images/folder.png", UploadThroughDialog(browser, "ImageEditorDialog.aspx", false, AdminTests.Png("folder.png", 4, 4)));
 			try
 			{
-				Site.Example.Invoke(() => Telerik.Security.SecurityManager.DeniedRights = Telerik.Security.Permissions.CrudRights.Create);
+				Site.Example.Invoke(() =>
+				{
+					System.IO.File.Delete(System.Web.Hosting.HostingEnvironment.MapPath("~/Images/denied.png"));
+					Telerik.Security.SecurityManager.DeniedRights = Telerik.Security.Permissions.CrudRights.Create;
+				});
 				Assert.Equal(string.Empty, UploadThroughDialog(browser, "ImageEditorDialog.aspx", false, AdminTests.Png("denied.png", 4, 4)));
 				Assert.False(Site.Example.Call(() => System.IO.File.Exists(System.Web.Hosting.HostingEnvironment.MapPath("~/Images/denied.png"))));
 			}

@@ -957,7 +957,7 @@ namespace Telerik.Libraries.WebControls.Admin
                 }
             }
 
-            if (displayDeleteMessage)
+            if (displayDeleteMessage && cntLibs.Message != null)
             {
                 cntLibs.Message.Message = T.LibraryDeleted;
                 cntLibs.Message.Mode = MessageMode.SuccessOrNone;

@@ -480,11 +480,11 @@ namespace Telerik.Libraries.WebControls.Admin
             }
             if (editContainer.SizeLabel != null)
             {
-                editContainer.SizeLabel.Text = LibraryHelper.FormatSizeString((long)this.Content.GetMetaData("Size"));
+                editContainer.SizeLabel.Text = LibraryHelper.FormatSizeString(Convert.ToInt64(this.Content.GetMetaData("Size")));
             }
             if (editContainer.VideoSizeLabel != null)
             {
-                editContainer.VideoSizeLabel.Text = LibraryHelper.FormatSizeString((long)this.Content.GetMetaData("Size"));
+                editContainer.VideoSizeLabel.Text = LibraryHelper.FormatSizeString(Convert.ToInt64(this.Content.GetMetaData("Size")));
             }
 
             editContainer.ReUploadButton.Command += new CommandEventHandler(ReUploadButton_Command);
@@ -911,13 +911,14 @@ namespace Telerik.Libraries.WebControls.Admin
                 IContent content = this.Manager.GetContent(this.itemId);
                 if (ImagesHelper.IsBrowserImage(content) && this.Manager.GenerateThumbsOnUpload)
                 {
-                    System.Drawing.Image image = System.Drawing.Image.FromStream(new MemoryStream(buffer));
-
-                    System.Drawing.Image thumbNail = ImagesHelper.GenerateThumbnail(this.Manager.DefaultThumbnailWidth, this.Manager.DefaultThumbnailHeight, image, true, true);
-                    MemoryStream thumbStream = new MemoryStream();
-                    ImagesHelper.SaveImageToStream(thumbNail, thumbStream, uf.ContentType);
-
-                    byte[] thumbnailBytes = thumbStream.GetBuffer();
+                    byte[] thumbnailBytes;
+                    using (System.Drawing.Image image = System.Drawing.Image.FromStream(new MemoryStream(buffer)))
+                    using (System.Drawing.Image thumbNail = ImagesHelper.GenerateThumbnail(this.Manager.DefaultThumbnailWidth, this.Manager.DefaultThumbnailHeight, image, true, true))
+                    using (MemoryStream thumbStream = new MemoryStream())
+                    {
+                        ImagesHelper.SaveImageToStream(thumbNail, thumbStream, uf.ContentType);
+                        thumbnailBytes = thumbStream.ToArray();
+                    }
                     string outputContentType = content.MimeType;
                     string outputExtension = content.GetMetaData("Extension").ToString();
                     string outputName = (string)content.GetMetaData("Name");
@@ -982,11 +983,14 @@ namespace Telerik.Libraries.WebControls.Admin
 
                 if (ImagesHelper.IsBrowserImage(content) && this.Manager.GenerateThumbsOnUpload)
                 {
-                    System.Drawing.Image image = System.Drawing.Image.FromStream(new MemoryStream(buffer));
-                    System.Drawing.Image thumbNail = ImagesHelper.GenerateThumbnail(this.Manager.DefaultThumbnailWidth, this.Manager.DefaultThumbnailHeight, image, true, true);
-                    MemoryStream thumbStream = new MemoryStream();
-                    ImagesHelper.SaveImageToStream(thumbNail, thumbStream, uf.ContentType);
-                    byte[] thumbnailBytes = thumbStream.GetBuffer();
+                    byte[] thumbnailBytes;
+                    using (System.Drawing.Image image = System.Drawing.Image.FromStream(new MemoryStream(buffer)))
+                    using (System.Drawing.Image thumbNail = ImagesHelper.GenerateThumbnail(this.Manager.DefaultThumbnailWidth, this.Manager.DefaultThumbnailHeight, image, true, true))
+                    using (MemoryStream thumbStream = new MemoryStream())
+                    {
+                        ImagesHelper.SaveImageToStream(thumbNail, thumbStream, uf.ContentType);
+                        thumbnailBytes = thumbStream.ToArray();
+                    }
                     string outputContentType = content.MimeType;
                     string outputExtension = content.GetMetaData("Extension").ToString();
                     string outputName = (string)content.GetMetaData("Name");
@@ -1271,12 +1275,14 @@ namespace Telerik.Libraries.WebControls.Admin
                         {
                             try
                             {
-                                System.Drawing.Image image = System.Drawing.Image.FromStream(new MemoryStream((byte[])currentItem.Content));
-                                MemoryStream imageStream = new MemoryStream();
-                                System.Drawing.Image newImage = ImagesHelper.GenerateThumbnail(widthAfterSave, heightAfterSave, image, false, false);
-                                ImagesHelper.SaveImageToStream(newImage, imageStream, currentItem.MimeType);
-                                currentItem.Content = imageStream.GetBuffer();
-                                currentItem.SetMetaData("Size", imageStream.Length);
+                                using (System.Drawing.Image image = System.Drawing.Image.FromStream(new MemoryStream((byte[])currentItem.Content)))
+                                using (MemoryStream imageStream = new MemoryStream())
+                                using (System.Drawing.Image newImage = ImagesHelper.GenerateThumbnail(widthAfterSave, heightAfterSave, image, false, false))
+                                {
+                                    ImagesHelper.SaveImageToStream(newImage, imageStream, currentItem.MimeType);
+                                    currentItem.Content = imageStream.ToArray();
+                                    currentItem.SetMetaData("Size", imageStream.Length);
+                                }
                             }
                             catch (Exception)
                             {

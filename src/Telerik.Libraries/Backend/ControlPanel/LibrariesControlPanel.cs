@@ -232,6 +232,7 @@ namespace Telerik.Libraries.WebControls.Admin
         {
             base.Refresh();
             this.manager = null;
+            this.libManager = null;
         }
 
         private List<string> GetControlPanelRoute()

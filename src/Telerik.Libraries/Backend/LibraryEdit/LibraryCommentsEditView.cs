@@ -54,7 +54,7 @@ namespace Telerik.Libraries.WebControls.Admin
         /// </summary>
         protected override String GetParentItemCommand(String commentParentId)
         {
-            return CreateRootViewCommand(commentParentId, new Type[] { typeof(LibrariesControlPanel), typeof(LibraryCommentsListView), typeof(LibraryCommentsPreviewView) });
+            return CreateRootViewCommand(commentParentId, this.ParentId.ToString(), new Type[] { typeof(LibrariesControlPanel), typeof(LibraryItemsView), typeof(LibraryItemPreview) });
         }
 
         protected override string GetCancelCommand()

@@ -280,7 +280,7 @@ namespace Telerik.Libraries.WebControls.Admin
                             //if the video is already in the database we will 
                             //just be adding mediaelement, if it's not we'll create a new 
                             //content to add the element to
-                            if (contentItems.Count == 1)
+                            if (contentItems.Count > 0)
                             {
                                 //get the staged content from the database
                                 content = Manager.GetStagedContent(((IContent)contentItems[0]).ID);
@@ -323,9 +323,11 @@ namespace Telerik.Libraries.WebControls.Admin
         /// <param name="e"></param>
         private void SearchButton_Command(object sender, CommandEventArgs e)
         {
-            Media media = new Media(ParentId, Manager.Provider.Name);
-            VideoListGrid.DataSource = media.GetMyVideos(SearchBox.Text.Trim());
-            VideoListGrid.DataBind();
+            using (Media media = new Media(ParentId, Manager.Provider.Name))
+            {
+                VideoListGrid.DataSource = media.GetMyVideos(SearchBox.Text.Trim());
+                VideoListGrid.DataBind();
+            }
         }
         #endregion
         void VideoListGrid_ItemDataBound(object sender, GridItemEventArgs e)

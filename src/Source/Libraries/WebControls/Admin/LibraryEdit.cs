@@ -801,8 +801,11 @@ namespace Telerik.Libraries.WebControls.Admin
             }
             catch (ArgumentException)
             {
-                Message.Message = Messages.DuplicateLibrary;
-                Message.Mode = MessageMode.Error;
+                if (Message != null)
+                {
+                    Message.Message = Messages.DuplicateLibrary;
+                    Message.Mode = MessageMode.Error;
+                }
                 return;
             }
 

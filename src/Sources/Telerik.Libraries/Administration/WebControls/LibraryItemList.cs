@@ -612,7 +612,7 @@ namespace Telerik.Libraries.WebControls.Admin
 
         protected void Button_Command(object sender, CommandEventArgs e)
         {
-            string[] GroupIDs = GroupOperationsItemIDs.Value.Split(new char[] { ',' });
+            string[] GroupIDs = GroupOperationsItemIDs.Value.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
 
             switch (e.CommandName)
             {
@@ -636,7 +636,9 @@ namespace Telerik.Libraries.WebControls.Admin
                     }
                     break;
                 case "GroupMove":
-                    Guid destLibId = new Guid((GroupOperationsGrid.Visible ? DestinationLibrariesGrid : DestinationLibrariesRepeater).SelectedValue);
+                    Guid destLibId;
+                    if (!Guid.TryParse((GroupOperationsGrid.Visible ? DestinationLibrariesGrid : DestinationLibrariesRepeater).SelectedValue, out destLibId))
+                        break;
                     foreach (String id in GroupIDs)
                     {
                         IContent cnt = this.Manager.GetContent(new Guid(id));
@@ -683,7 +685,8 @@ namespace Telerik.Libraries.WebControls.Admin
 
             if (items != null && items.Count > 0)
             {
-                EmptyWindow.Visible = false;
+                if (EmptyWindow != null)
+                    EmptyWindow.Visible = false;
             }
             else
             {

@@ -162,13 +162,14 @@ namespace Telerik.Libraries.WebControls.Admin
 				base.LoadControlState(state[0]);
 
 				currentViewMode = (LibrariesViewMode)state[1];
+				currentPage = (int)state[2];
 			}
 		}
 
 		protected override object SaveControlState()
 		{
 			object baseState = base.SaveControlState();
-			object[] state = new object[] { baseState, currentViewMode, };
+			object[] state = new object[] { baseState, currentViewMode, currentPage };
 
 			return state;
 		}
