@@ -139,7 +139,7 @@ namespace Telerik.Libraries.WebControls
 			}
 
             if (postedIds == null || postedIds.Count == 0)
-                return true;
+                return selectedIds != null && selectedIds.Count > 0;
 
 
             foreach (Guid postedId in postedIds)
