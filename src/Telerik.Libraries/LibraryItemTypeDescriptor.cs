@@ -18,12 +18,12 @@ namespace Telerik.Libraries
 
         public override PropertyDescriptorCollection GetProperties()
         {
-            PropertyDescriptorCollection base_ret = base.GetProperties();
+            PropertyDescriptorCollection baseProperties = base.GetProperties();
             // Create a list to hold mutable property descriptors
             List<PropertyDescriptor> propertyList =
-                new List<PropertyDescriptor>(base_ret.Count);
+                new List<PropertyDescriptor>(baseProperties.Count);
             // Add the existing descriptors to our list
-            foreach (PropertyDescriptor property in base_ret)
+            foreach (PropertyDescriptor property in baseProperties)
             {
                 propertyList.Add(property);
             }
@@ -38,13 +38,13 @@ namespace Telerik.Libraries
 
             bool matched;
 
-            foreach (string s in contentManager.MetaKeys.Keys)
+            foreach (string metaKey in contentManager.MetaKeys.Keys)
             {
                 matched = false;
 
-                foreach (string l in metaKeys)
+                foreach (string libraryMetaKey in metaKeys)
                 {
-                    if (l == s)
+                    if (libraryMetaKey == metaKey)
                     {
                         matched = true;
                     }
@@ -52,7 +52,7 @@ namespace Telerik.Libraries
 
                 if (matched) // Only add the property if it is defined inside the library type
                 {
-                    propertyList.Add(new ContentPropertyDescriptor(contentManager.MetaKeys[s]));
+                    propertyList.Add(new ContentPropertyDescriptor(contentManager.MetaKeys[metaKey]));
                 }
             }
 

@@ -401,7 +401,6 @@ namespace Telerik.Libraries
 						if (ImagesHelper.IsBrowserImage(currentItem))
 						{
 							mimeType = currentItem.MimeType;
-							string extension = currentItem.GetMetaData("Extension").ToString();
 						}
 						currentItem = SaveThumbnail(mimeType, currentItem, thumbdata);
 					}
@@ -417,16 +416,16 @@ namespace Telerik.Libraries
 							if (isLibraryAccessFull)
 							{
 								string directory = AppDomain.CurrentDomain.BaseDirectory + "App_Data\\Temp\\";
-								string name2 = currentItem.ID.ToString().Replace("-", string.Empty);
-								string fileName2 = directory + name2 + ".video";
-								string bitmapName = directory + name2 + ".jpg";
+								string tempName = currentItem.ID.ToString().Replace("-", string.Empty);
+								string videoFileName = directory + tempName + ".video";
+								string bitmapName = directory + tempName + ".jpg";
 								try
 								{
 									if (!Directory.Exists(directory))
 									{
 										Directory.CreateDirectory(directory);
 									}
-										using (BinaryWriter writer = new BinaryWriter(new FileStream(fileName2, FileMode.OpenOrCreate, FileAccess.Write)))
+										using (BinaryWriter writer = new BinaryWriter(new FileStream(videoFileName, FileMode.OpenOrCreate, FileAccess.Write)))
 									{
 										writer.Write(buffer);
 										writer.Close();
@@ -435,7 +434,7 @@ namespace Telerik.Libraries
 									Type mediaDetClass = Type.GetType("DexterLib.MediaDetClass, Interop.DexterLib");
 									object mediaDetObject = Activator.CreateInstance(mediaDetClass);
 									PropertyInfo fileNameProperty = mediaDetClass.GetProperty("Filename");
-									fileNameProperty.SetValue(mediaDetObject, fileName2, null);
+									fileNameProperty.SetValue(mediaDetObject, videoFileName, null);
 									PropertyInfo currentStreamProperty = mediaDetClass.GetProperty("CurrentStream");
 									currentStreamProperty.SetValue(mediaDetObject, 0, null);
 									MethodInfo writeBitmapBitsMethod = mediaDetClass.GetMethod("WriteBitmapBits");
@@ -457,9 +456,9 @@ namespace Telerik.Libraries
 								}
 								finally
 								{
-									if (File.Exists(fileName2))
+									if (File.Exists(videoFileName))
 									{
-										File.Delete(fileName2);
+										File.Delete(videoFileName);
 									}
 									if (File.Exists(bitmapName))
 									{
@@ -577,9 +576,9 @@ namespace Telerik.Libraries
 			}
 			else
 			{
-				using (Stream str = (Stream)base.Provider.StreamingProvider.GetUploadStream((IStreamableContent)currentItem))
+				using (Stream uploadStream = base.Provider.StreamingProvider.GetUploadStream((IStreamableContent)currentItem))
 				{
-					StreamHelper.CopyStream(data, str, true, this.Provider);
+					StreamHelper.CopyStream(data, uploadStream, true, this.Provider);
 				}
 			}
 			base.SaveContent(currentItem);
@@ -606,7 +605,6 @@ namespace Telerik.Libraries
 						if (ImagesHelper.IsBrowserImage(currentItem))
 						{
 							mimeType = currentItem.MimeType;
-							string extension = currentItem.GetMetaData("Extension").ToString();
 						}
 						currentItem = SaveThumbnail(mimeType, currentItem, thumbdata);
 					}
@@ -622,9 +620,9 @@ namespace Telerik.Libraries
 							if (isLibraryAccessFull)
 							{
 								string directory = AppDomain.CurrentDomain.BaseDirectory + "App_Data\\Temp\\";
-								string name2 = currentItem.ID.ToString().Replace("-", string.Empty);
-								string fileName2 = directory + name2 + ".video";
-								string bitmapName = directory + name2 + ".jpg";
+								string tempName = currentItem.ID.ToString().Replace("-", string.Empty);
+								string videoFileName = directory + tempName + ".video";
+								string bitmapName = directory + tempName + ".jpg";
 
 								try
 								{
@@ -633,7 +631,7 @@ namespace Telerik.Libraries
 										Directory.CreateDirectory(directory);
 									}
 
-									using (Stream writer = new FileStream(fileName2, FileMode.OpenOrCreate, FileAccess.Write))
+									using (Stream writer = new FileStream(videoFileName, FileMode.OpenOrCreate, FileAccess.Write))
 									{
 										StreamHelper.CopyStream(data, writer, true, this.Provider);
 									}
@@ -641,7 +639,7 @@ namespace Telerik.Libraries
 									Type mediaDetClass = Type.GetType("DexterLib.MediaDetClass, Interop.DexterLib");
 									object mediaDetObject = Activator.CreateInstance(mediaDetClass);
 									PropertyInfo fileNameProperty = mediaDetClass.GetProperty("Filename");
-									fileNameProperty.SetValue(mediaDetObject, fileName2, null);
+									fileNameProperty.SetValue(mediaDetObject, videoFileName, null);
 									PropertyInfo currentStreamProperty = mediaDetClass.GetProperty("CurrentStream");
 									currentStreamProperty.SetValue(mediaDetObject, 0, null);
 									MethodInfo writeBitmapBitsMethod = mediaDetClass.GetMethod("WriteBitmapBits");
@@ -650,8 +648,8 @@ namespace Telerik.Libraries
 
 									using (Stream reader = new FileStream(bitmapName, FileMode.Open, FileAccess.Read))
 									{
-										byte[] re = StreamHelper.ReadToEnd(reader, false);
-										currentItem = this.SaveThumbnail(mimeType, currentItem, re);
+										byte[] bitmapData = StreamHelper.ReadToEnd(reader, false);
+										currentItem = this.SaveThumbnail(mimeType, currentItem, bitmapData);
 										reader.Close();
 									}
 								}
@@ -661,9 +659,9 @@ namespace Telerik.Libraries
 								}
 								finally
 								{
-									if (File.Exists(fileName2))
+									if (File.Exists(videoFileName))
 									{
-										File.Delete(fileName2);
+										File.Delete(videoFileName);
 									}
 									if (File.Exists(bitmapName))
 									{
@@ -683,7 +681,7 @@ namespace Telerik.Libraries
         }
 
         /// <summary>
-        /// Saves the thumbnnail and update the currentItem with the necessary meta values
+        /// Saves the thumbnail and update the currentItem with the necessary meta values
         /// </summary>
         /// <param name="mimeType">MimeType of the main artifact</param>
         /// <param name="currentItem">The current IContent object to update thumbnail meta values</param>
@@ -787,7 +785,7 @@ namespace Telerik.Libraries
 			}
 			if (libraryInfoElement != null)
 			{
-				this.extensions = libraryInfoElement.DefaultExtenstions;
+				this.extensions = libraryInfoElement.DefaultExtensions;
 				this.name = libraryName;
 				this.title = libraryInfoElement.Title;
 				this.libraryItemEditTemplatePath = libraryInfoElement.LibraryItemEditTemplatePath;
@@ -800,7 +798,7 @@ namespace Telerik.Libraries
 		}
 		public LibraryInfo(LibraryInfoElement element)
 		{
-			this.extensions = element.DefaultExtenstions;
+			this.extensions = element.DefaultExtensions;
 			this.title = element.Title;
 			this.name = element.Name;
 			this.libraryItemEditTemplatePath = element.LibraryItemEditTemplatePath;
@@ -812,7 +810,7 @@ namespace Telerik.Libraries
 			{
 				if (element.Name == library.TypeName)
 				{
-						this.extensions = element.DefaultExtenstions;
+						this.extensions = element.DefaultExtensions;
 						this.libraryItemEditTemplatePath = element.LibraryItemEditTemplatePath;
 						this.libraryItemBatchEditTemplatePath = element.LibraryItemBatchEditTemplatePath;
 

@@ -105,9 +105,9 @@ namespace Telerik.Libraries.AmazonStorage
                     if (!BucketExists(this._bucketName))
                     {
                         IThreeSharp service = CreateProxyInstance();
-                        using (BucketAddRequest request1 = new BucketAddRequest(this._bucketName))
+                        using (BucketAddRequest request = new BucketAddRequest(this._bucketName))
                         {
-                            using (BucketAddResponse response = service.BucketAdd(request1))
+                            using (BucketAddResponse response = service.BucketAdd(request))
                             {
                                 if (response.StatusCode != HttpStatusCode.OK)
                                 {
@@ -134,7 +134,7 @@ namespace Telerik.Libraries.AmazonStorage
                 string guid = libraryId.ToString().Replace("-", string.Empty);
                 string path = this.CombinePath(libraryType, guid);
 
-                IThreeSharp tack = this.CreateProxyInstance();
+                IThreeSharp service = this.CreateProxyInstance();
                 using (ObjectAddRequest request = new ObjectAddRequest(this._bucketName, path))
                 {
                     request.Headers.Add("Content-Type", contentType);
@@ -145,7 +145,7 @@ namespace Telerik.Libraries.AmazonStorage
 
                     request.LoadStreamWithBytes(content);
 
-                    using (ObjectAddResponse response = tack.ObjectAdd(request))
+                    using (ObjectAddResponse response = service.ObjectAdd(request))
                     {
                         url = string.Format(url, _bucketName, libraryType, guid);
                     }
@@ -164,11 +164,11 @@ namespace Telerik.Libraries.AmazonStorage
             try
             {
                 string path = this.CombinePath(libraryType, libraryId.ToString().Replace("-", string.Empty));
-                IThreeSharp tack = this.CreateProxyInstance();
+                IThreeSharp service = this.CreateProxyInstance();
 
                 using (ObjectDeleteRequest request = new ObjectDeleteRequest(this._bucketName, path))
                 {
-                    using (ObjectDeleteResponse response = tack.ObjectDelete(request))
+                    using (ObjectDeleteResponse response = service.ObjectDelete(request))
                     {
                         if (response.StatusCode == HttpStatusCode.NoContent)
                         {
@@ -184,18 +184,18 @@ namespace Telerik.Libraries.AmazonStorage
 
         public override byte[] GetContentByID(string libraryType, Guid libraryId)
         {
-            string str = this.CombinePath(libraryType, libraryId.ToString().Replace("-", string.Empty));
+            string path = this.CombinePath(libraryType, libraryId.ToString().Replace("-", string.Empty));
             byte[] content = null;
             int retryCount = 1;
-            IThreeSharp tack = CreateProxyInstance();
+            IThreeSharp service = CreateProxyInstance();
 
             while ((content == null || content.Length == 0) && retryCount < 3)
             {
                 try
                 {
-                    using (ObjectGetRequest request = new ObjectGetRequest(this._bucketName, str))
+                    using (ObjectGetRequest request = new ObjectGetRequest(this._bucketName, path))
                     {
-                        using (ObjectGetResponse response = tack.ObjectGet(request))
+                        using (ObjectGetResponse response = service.ObjectGet(request))
                         {
                             content = response.StreamResponseToBytes();
                         }
@@ -221,13 +221,13 @@ namespace Telerik.Libraries.AmazonStorage
         [DebuggerStepThrough]
         private IThreeSharp CreateProxyInstance()
         {
-            IThreeSharp tack = new ThreeSharpQuery(new ThreeSharpConfig
+            IThreeSharp service = new ThreeSharpQuery(new ThreeSharpConfig
             {
                 AwsAccessKeyID = _accessKey,
                 AwsSecretAccessKey = _secretAccessKey
             });
 
-            return tack;
+            return service;
         }
 
         [DebuggerStepThrough]

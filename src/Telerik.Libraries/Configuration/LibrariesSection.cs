@@ -131,7 +131,7 @@ namespace Telerik.Libraries.Configuration
 
 		/// <summary>Gets the extensions, such as ".jpg,.png"; "*" or ".*" takes any.</summary>
 		[ConfigurationProperty("extensions", DefaultValue = "*")]
-		public string DefaultExtenstions
+		public string DefaultExtensions
 		{
 			get { return (string)this["extensions"]; }
 		}

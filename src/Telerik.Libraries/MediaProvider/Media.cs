@@ -20,14 +20,14 @@ namespace Telerik.Libraries.MediaProvider
             providerName = prov ?? LibraryManager.DefaultProviderName;
             this.selectedLib = selectedLib;
             this.CreateLibraryIfNecessary();
-            var video = this.GetContent(selectedLib);
+            var credentialContent = this.GetContent(selectedLib);
 
             var username = string.Empty;
             var password = string.Empty;
 
-            if (video != null)
+            if (credentialContent != null)
             {
-                var profile = XmlToObject<VideoCredential>.Deserialize((string)video.Content);
+                var profile = XmlToObject<VideoCredential>.Deserialize((string)credentialContent.Content);
                 username = profile.Username;
                 password = profile.Password;
             }
@@ -190,9 +190,9 @@ namespace Telerik.Libraries.MediaProvider
             content.SetMetaData("Publication_Date", MediaElement.GetDate(Convert.ToString(element.Metas["uploadtime"])));
         }
 
-        public MediaElement Save(string Id, string title, string descirption, string tags)
+        public MediaElement Save(string Id, string title, string description, string tags)
         {
-            return media.Save(Id, title, descirption, tags);
+            return media.Save(Id, title, description, tags);
         }
 
         public bool Delete(string Id)

@@ -88,13 +88,13 @@ namespace Telerik.Libraries.MediaProvider
             return null;
         }
 
-        public MediaElement Save(string Id, string title, string descirption, string tags)
+        public MediaElement Save(string Id, string title, string description, string tags)
         {
             try
             {
                 Viddler viddler = new Viddler(apiKey, this.baseUrl);
                 viddler.AuthenticateUser(username, password);
-                VideoDetails details = viddler.SetDetails(Id, title, descirption, tags);
+                VideoDetails details = viddler.SetDetails(Id, title, description, tags);
                 return FillStorage(details);
             }
             catch
