@@ -508,11 +508,11 @@ namespace Telerik.Libraries.WebControls
             {
                 case GalleryViewMode.Simple:
                 case GalleryViewMode.SimpleOnePerPage:
-                    Image img1 = itemContainer.FindControl("Img") as Image;
-                    if (img1 != null)
+                    Image img = itemContainer.FindControl("Img") as Image;
+                    if (img != null)
                     {
-                        img1.ImageUrl = base.GetItemUrl(contentItem, null);
-                        img1.AlternateText = img1.AlternateText = contentItem.GetMetaData("AlternateText") as string;
+                        img.ImageUrl = base.GetItemUrl(contentItem, null);
+                        img.AlternateText = contentItem.GetMetaData("AlternateText") as string;
                     }
                     break;
 

@@ -752,7 +752,7 @@ namespace Telerik.Libraries.WebControls
 
 				if (item != null && item is ItemView)
 				{
-					((ItemView)item).ContentID = ((IContent)e.Item.DataItem).ID;
+					((ItemView)item).ContentID = file.ID;
 				}
 
 				item = e.Item.FindControl("itemLi");
@@ -762,19 +762,19 @@ namespace Telerik.Libraries.WebControls
 					long width = 0, height = 0;
 					string alternateText = string.Empty, name = string.Empty;
 
-					object dimensions;
+					object metaValue;
 
-					dimensions = file.GetMetaData("Width");
-					if (dimensions != null) width = (long)dimensions;
+					metaValue = file.GetMetaData("Width");
+					if (metaValue != null) width = (long)metaValue;
 
-					dimensions = file.GetMetaData("Height");
-					if (dimensions != null) height = (long)dimensions;
+					metaValue = file.GetMetaData("Height");
+					if (metaValue != null) height = (long)metaValue;
 
-					dimensions = file.GetMetaData("AlternateText");
-					if (dimensions != null) alternateText = (string)dimensions;
+					metaValue = file.GetMetaData("AlternateText");
+					if (metaValue != null) alternateText = (string)metaValue;
 
-					dimensions = file.GetMetaData("Name");
-					if (dimensions != null) name = (string)dimensions;
+					metaValue = file.GetMetaData("Name");
+					if (metaValue != null) name = (string)metaValue;
 
 
 
@@ -786,17 +786,17 @@ namespace Telerik.Libraries.WebControls
 					// [ProviderName]Identity
 					string value = "[" + file.ProviderName + "]" + file.ID;
 					// UrlWithExtension
-					string value1 = this.Page.ResolveUrl(file.UrlWithExtension);
+					string url = this.Page.ResolveUrl(file.UrlWithExtension);
 
 					//if the dialog need url accellerator don't use the [provider]Guid
 					if (ControlNeedsResolvedUrl(this.TypeContainer))
-						value = value1;
+						value = url;
 
 
 					if (width > 0 && height > 0)
-						li.Attributes["onclick"] = "setSelected('" + HttpUtility.JavaScriptStringEncode(value) + "', '" + HttpUtility.JavaScriptStringEncode(value1) + "', this, '" + HttpUtility.JavaScriptStringEncode(alternateText) + "', '" + HttpUtility.JavaScriptStringEncode(name) + "', '" + width.ToString() + "', '" + height.ToString() + "');";
+						li.Attributes["onclick"] = "setSelected('" + HttpUtility.JavaScriptStringEncode(value) + "', '" + HttpUtility.JavaScriptStringEncode(url) + "', this, '" + HttpUtility.JavaScriptStringEncode(alternateText) + "', '" + HttpUtility.JavaScriptStringEncode(name) + "', '" + width.ToString() + "', '" + height.ToString() + "');";
 					else
-						li.Attributes["onclick"] = "setSelected('" + HttpUtility.JavaScriptStringEncode(value) + "', '" + HttpUtility.JavaScriptStringEncode(value1) + "', this, '" + HttpUtility.JavaScriptStringEncode(alternateText) + "', '" + HttpUtility.JavaScriptStringEncode(name) + "', '', '');";
+						li.Attributes["onclick"] = "setSelected('" + HttpUtility.JavaScriptStringEncode(value) + "', '" + HttpUtility.JavaScriptStringEncode(url) + "', this, '" + HttpUtility.JavaScriptStringEncode(alternateText) + "', '" + HttpUtility.JavaScriptStringEncode(name) + "', '', '');";
 				}
 			}
 		}
