@@ -29,12 +29,12 @@ namespace Telerik.Libraries.WebControls.Admin
         {
             get
             {
-                object obj2 = this.ViewState["ProviderName"];
-                if (obj2 == null)
+                object value = this.ViewState["ProviderName"];
+                if (value == null)
                 {
                     return null;
                 }
-                return (string)obj2;
+                return (string)value;
             }
             set
             {
@@ -62,12 +62,12 @@ namespace Telerik.Libraries.WebControls.Admin
         {
             get
             {
-                object obj2 = this.ViewState["ControlTemplatePath"];
-                if (obj2 == null)
+                object value = this.ViewState["ControlTemplatePath"];
+                if (value == null)
                 {
                     return "~/Sitefinity/Admin/ControlTemplates/Libraries/ItemUploader.ascx";
                 }
-                return (string)obj2;
+                return (string)value;
             }
             set
             {
@@ -79,10 +79,10 @@ namespace Telerik.Libraries.WebControls.Admin
         {
             get
             {
-                object obj2 = this.ViewState["LibraryID"];
-                if (obj2 != null)
+                object value = this.ViewState["LibraryID"];
+                if (value != null)
                 {
-                    return (Guid)obj2;
+                    return (Guid)value;
                 }
                 return Guid.Empty;
             }
@@ -133,9 +133,9 @@ namespace Telerik.Libraries.WebControls.Admin
         {
             if (savedState != null)
             {
-                object[] objArray = (object[])savedState;
-                base.LoadControlState(objArray[0]);
-                this.filesToUpload = (Dictionary<string, string>)objArray[1];
+                object[] state = (object[])savedState;
+                base.LoadControlState(state[0]);
+                this.filesToUpload = (Dictionary<string, string>)state[1];
             }
         }
 
@@ -322,14 +322,14 @@ namespace Telerik.Libraries.WebControls.Admin
             ListItemCollection items = this.container.LibraryList.Items;
             items.Add(new ListItem("Select a library", Guid.Empty.ToString()));
             System.Collections.IList libraries = this.Manager.GetAllLibraries("TypeName");
-            string str = string.Empty;
+            string lastTypeName = string.Empty;
             foreach (ILibrary library in libraries)
             {
-                if (library.TypeName != str)
+                if (library.TypeName != lastTypeName)
                 {
                     ((OptgroupDropDownList)this.container.LibraryList).AddGroup(library.TypeName);
                 }
-                str = library.TypeName;
+                lastTypeName = library.TypeName;
                 ListItem item = new ListItem(library.Name, library.ID.ToString());
                 this.container.LibraryList.Items.Add(item);
             }
@@ -341,7 +341,7 @@ namespace Telerik.Libraries.WebControls.Admin
 
         private bool ShowErrors()
         {
-            bool flag = false;
+            bool hasErrors = false;
             if ((((this.container.MaxFileSize != null) && (this.container.MaxLibrarySize != null)) && ((this.container.MaxFilesPerLibrary != null) && (this.container.InvalidExtension != null))) && (this.container.UnknownReason != null))
             {
                 List<string> sourceMaxFileSize = new List<string>();
@@ -354,7 +354,7 @@ namespace Telerik.Libraries.WebControls.Admin
                 {
                     if (pair.Value != "uploadedSuccessfully")
                     {
-                        flag = true;
+                        hasErrors = true;
                         switch (pair.Value)
                         {
                             case "maxFileSizeReached":
@@ -449,7 +449,7 @@ namespace Telerik.Libraries.WebControls.Admin
                     this.container.NotBrowseableImages.Visible = false;
                 }
             }
-            return flag;
+            return hasErrors;
         }
 
         private void UploadFiles(ILibrary library)
@@ -748,9 +748,9 @@ namespace Telerik.Libraries.WebControls.Admin
                     list.Add(pair.Key);
                 }
             }
-            foreach (string str in list)
+            foreach (string itemId in list)
             {
-                this.FilesToUpload.Remove(str);
+                this.FilesToUpload.Remove(itemId);
             }
             this.OnUploadFinished(new LibrarySelectedEventArgs(this.SelectedLibraryID, new List<Guid>(0)));
         }
@@ -780,11 +780,11 @@ namespace Telerik.Libraries.WebControls.Admin
             }
         }
 
-        private void OnUploadFinished(LibrarySelectedEventArgs e2)
+        private void OnUploadFinished(LibrarySelectedEventArgs e)
         {
             LibrarySelectedEventArgs args;
 
-            if (e2.UploadedItems == null || e2.UploadedItems.Count == 0)
+            if (e.UploadedItems == null || e.UploadedItems.Count == 0)
             {
                 List<Guid> itemsIds = new List<Guid>();
                 foreach (KeyValuePair<string, string> pair in this.FilesToUpload)
@@ -794,11 +794,11 @@ namespace Telerik.Libraries.WebControls.Admin
                         itemsIds.Add(new Guid(pair.Key));
                     }
                 }
-                args = new LibrarySelectedEventArgs(e2.LibraryID, itemsIds);
+                args = new LibrarySelectedEventArgs(e.LibraryID, itemsIds);
             }
             else
             {
-                args = e2;
+                args = e;
             }
 
             EventHandler<LibrarySelectedEventArgs> handler = (EventHandler<LibrarySelectedEventArgs>)this.Events[EventUploadFinishedKey];

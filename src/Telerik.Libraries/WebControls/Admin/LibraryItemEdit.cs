@@ -559,7 +559,7 @@ namespace Telerik.Libraries.WebControls.Admin
             IDictionary<string,IMetaInfo> metaInfoFields = Host.LibManager.GetMetaKeys(currState);
             foreach (IMetaInfo item in metaInfoFields.Values)
             {
-                bool flag = false;
+                bool isNameOrTitle = false;
                 if ((item.Key == "Name") || (item.Key == "Title"))
                 {
                     Control control = Container.GetControl<Control>(item.Key, item.Mandatory);
@@ -568,9 +568,9 @@ namespace Telerik.Libraries.WebControls.Admin
                     {
                         currState.SetMetaData(item.Key, tc.Text);
                     }
-                    flag = true;
+                    isNameOrTitle = true;
                 }
-                if (flag)
+                if (isNameOrTitle)
                 {
                     break;
                 }

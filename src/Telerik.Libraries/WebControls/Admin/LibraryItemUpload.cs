@@ -966,11 +966,11 @@ namespace Telerik.Libraries.WebControls.Admin
 
 		public static object EventUploadFinishedKey = new object();
 
-		private void OnUploadFinished(LibrarySelectedEventArgs e2)
+		private void OnUploadFinished(LibrarySelectedEventArgs e)
 		{
-			LibrarySelectedEventArgs e = null;
+			LibrarySelectedEventArgs args = null;
 
-			if (e2.UploadedItems == null || e2.UploadedItems.Count == 0)
+			if (e.UploadedItems == null || e.UploadedItems.Count == 0)
 			{
 				List<Guid> items = new List<Guid>();
 				foreach (KeyValuePair<string, string> pair in this.FilesToUpload)
@@ -981,17 +981,17 @@ namespace Telerik.Libraries.WebControls.Admin
 					}
 				}
 
-				e = new LibrarySelectedEventArgs(e2.LibraryID, items);
+				args = new LibrarySelectedEventArgs(e.LibraryID, items);
 			}
 			else
 			{
-				e = e2;
+				args = e;
 			}
 
 			EventHandler<LibrarySelectedEventArgs> uploadFinishedEvent = (EventHandler<LibrarySelectedEventArgs>)this.Events[LibraryItemUpload<THost>.EventUploadFinishedKey];
 			if (uploadFinishedEvent != null)
 			{
-				uploadFinishedEvent(this, e);
+				uploadFinishedEvent(this, args);
 			}
 		}
 		#endregion
