@@ -112,12 +112,12 @@ namespace Telerik.Libraries.WebControls
 
             if (!string.IsNullOrEmpty(this.AssociatedControls))
             { 
-                string[] controleIds = this.AssociatedControls.Split(new char[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                string[] controlIds = this.AssociatedControls.Split(new char[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries);
                 StringBuilder controlsIds = new StringBuilder();
 
-                for (int i = 0; i < controleIds.Length; i++)
+                for (int i = 0; i < controlIds.Length; i++)
                 {
-                    Control c = this.NamingContainer.FindControl(controleIds[i].Trim());
+                    Control c = this.NamingContainer.FindControl(controlIds[i].Trim());
                     
                     if (c != null)
                     {
