@@ -698,12 +698,12 @@ namespace Telerik.Libraries.WebControls.Admin
                 if (currentdefinition != null)
                 {
                     currentdefinition.Visible = true;
-                    Control but1 = this.FindControl(changeSettingsButton, currentdefinition.Controls);
-                    Control lbl1 = this.FindControl(orLabel, currentdefinition.Controls);
-                    Control but2 = this.FindControl(managePermissionsButton, currentdefinition.Controls);
-                    Control but3 = this.FindControl(createNewButton, currentdefinition.Controls);
+                    Control changeSettingsControl = this.FindControl(changeSettingsButton, currentdefinition.Controls);
+                    Control orControl = this.FindControl(orLabel, currentdefinition.Controls);
+                    Control managePermissionsControl = this.FindControl(managePermissionsButton, currentdefinition.Controls);
+                    Control createNewControl = this.FindControl(createNewButton, currentdefinition.Controls);
 
-                    if (but1 != null && lbl1 != null)
+                    if (changeSettingsControl != null && orControl != null)
                     {
                         //it's very important to call GetPermission() method without specifying CrudRights, because GetPermission(CrudRights rights) overload returns only a ReadOnlyPermission instead of GlobalPermission instance. 
                         //ReadOnlyPermission cannot be used to retrieve Grants
@@ -711,51 +711,51 @@ namespace Telerik.Libraries.WebControls.Admin
                         {
                             if (this.GetPermission().CheckDemand(CrudRights.Create) || this.GetPermission().CheckDemand(CrudRights.Modify))
                             {
-                                but1.Visible = true;
-                                lbl1.Visible = true;
+                                changeSettingsControl.Visible = true;
+                                orControl.Visible = true;
 
-                                if (but1 is IButtonControl)
+                                if (changeSettingsControl is IButtonControl)
                                 {
-                                    (but1 as IButtonControl).Command += new CommandEventHandler(ControlPanel_Command);
-                                    (but1 as IButtonControl).CommandName = "ChangeSettings";
+                                    (changeSettingsControl as IButtonControl).Command += new CommandEventHandler(ControlPanel_Command);
+                                    (changeSettingsControl as IButtonControl).CommandName = "ChangeSettings";
                                 }
                             }
                             else
                             {
-                                but1.Visible = false;
-                                lbl1.Visible = false;
+                                changeSettingsControl.Visible = false;
+                                orControl.Visible = false;
                             }
                         }
                         else
                         {
-                            but1.Visible = false;
-                            lbl1.Visible = false;
+                            changeSettingsControl.Visible = false;
+                            orControl.Visible = false;
                         }
                     }
 
-                    if (but2 != null)
+                    if (managePermissionsControl != null)
                     {
                         if (!this.GetPermission(CrudRights.ChangePermissions).CheckDemand())
                         {
-                            but2.Visible = false;
+                            managePermissionsControl.Visible = false;
                         }
                         else
                         {
-                            (but2 as IButtonControl).CommandName = "SetPermissions";
-                            (but2 as IButtonControl).Command += new CommandEventHandler(ControlPanel_Command);
+                            (managePermissionsControl as IButtonControl).CommandName = "SetPermissions";
+                            (managePermissionsControl as IButtonControl).Command += new CommandEventHandler(ControlPanel_Command);
                         }
                     }
 
-                    if (but3 != null)
+                    if (createNewControl != null)
                     {
                         if (!this.GetPermission(CrudRights.Create).CheckDemand())
                         {
-                            but3.Visible = false;
+                            createNewControl.Visible = false;
                         }
                         else
                         {
-                            (but3 as IButtonControl).CommandName = "CreateNew";
-                            (but3 as IButtonControl).Command += new CommandEventHandler(ControlPanel_Command);
+                            (createNewControl as IButtonControl).CommandName = "CreateNew";
+                            (createNewControl as IButtonControl).Command += new CommandEventHandler(ControlPanel_Command);
                         }
                     }
                 }
@@ -1233,7 +1233,7 @@ namespace Telerik.Libraries.WebControls.Admin
 
                             if (info.Key == "Name" || info.Key == "Title")
                             {
-                                Control field = editContainer.GetField((string)info.Key, info.Mandatory);
+                                Control field = editContainer.GetField(info.Key, info.Mandatory);
                                 ITextControl textControl = field as ITextControl;
                                 if (textControl != null)
                                 {

@@ -38,7 +38,7 @@ namespace Telerik.Libraries.WebControls.Admin
         /// <summary>
         /// The search box for searching libraries
         /// </summary>
-        IEditableTextControl searhBox;
+        IEditableTextControl searchBox;
 
         /// <summary>
         /// The synchronize button for the videos
@@ -56,7 +56,7 @@ namespace Telerik.Libraries.WebControls.Admin
 
         ICheckBoxControl headerCheckBox;
 
-        public const String librariesTagsTemplateName = "Telerik.Libraries.Resources.ControlTemplates.Backend.ViddlerVideoSynchronizer.ascx";
+        public const String ViddlerSynchronizerTemplateName = "Telerik.Libraries.Resources.ControlTemplates.Backend.ViddlerVideoSynchronizer.ascx";
 
         /// <summary>
         /// Gets the name of the layout template to be used if the template name is not specified.
@@ -64,7 +64,7 @@ namespace Telerik.Libraries.WebControls.Admin
         /// <value>The name of the layout template.</value>
         protected override string LayoutTemplateName
         {
-            get { return librariesTagsTemplateName; }
+            get { return ViddlerSynchronizerTemplateName; }
         }
 
         /// <summary>
@@ -73,7 +73,7 @@ namespace Telerik.Libraries.WebControls.Admin
         /// </summary>
         /// <value>The layout template path.</value>
         [WebSysTemplateAttribute(
-           librariesTagsTemplateName,
+           ViddlerSynchronizerTemplateName,
            "ViddlerSynchronizerView_Template_Desc",
             "/Libraries/",
            false,
@@ -187,12 +187,12 @@ namespace Telerik.Libraries.WebControls.Admin
         {
             get
             {
-                if (this.searhBox == null)
+                if (this.searchBox == null)
                 {
-                    this.searhBox = this.Container.GetControl<IEditableTextControl>("searchWords", false);
+                    this.searchBox = this.Container.GetControl<IEditableTextControl>("searchWords", false);
 
                 }
-                return this.searhBox;
+                return this.searchBox;
 
 
             }
