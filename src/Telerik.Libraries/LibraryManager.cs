@@ -772,7 +772,7 @@ namespace Telerik.Libraries
 		//****************************************************************************************************************
 		//*********************************************PUBLIC METHODS******************************************************
 		//****************************************************************************************************************
-		//Contructor needs as param the Type name
+		//Constructor needs as param the Type name
 		public LibraryInfo(string libraryName)
 		{
 			LibraryInfoElement libraryInfoElement = null;

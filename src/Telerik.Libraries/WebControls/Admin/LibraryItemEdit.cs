@@ -58,7 +58,7 @@ namespace Telerik.Libraries.WebControls.Admin
 
                 if (library != null)
                 {
-                    //use propert templete for the library type
+                    //use the proper template for the library type
 
                     LibraryInfo libinfo = new LibraryInfo(library);
 
