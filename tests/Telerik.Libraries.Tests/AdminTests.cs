@@ -198,6 +198,12 @@ namespace Telerik.Libraries.Tests
 			browser.Open(Admin + "LibraryItemsView.LibraryItemPreview&param=" + item + "&parentId=" + library);
 			Assert.Contains("href=\"Libraries/" + item + ".pdf.sflb?download=true\"", browser.Page);
 			Assert.Contains("PDF file, 2 KB", browser.Text);
+			browser.Post(Fields(), V + "reUploadBtn", "", new Dictionary<string, Tuple<string, byte[]>> { { V + "reUploader$file0", Png("scan.png", 4, 4) } });
+			Assert.Contains("takes only files with these extensions: .pdf,", browser.Text);
+			browser.Post(Fields(), V + "reUploadBtn", "", new Dictionary<string, Tuple<string, byte[]>> { { V + "reUploader$file0", Tuple.Create("guide.pdf", new byte[4096]) } });
+			Assert.Contains("LibraryItemEdit&param=" + item, browser.Url);
+			browser.Open(Admin + "LibraryItemsView.LibraryItemPreview&param=" + item + "&parentId=" + library);
+			Assert.Contains("PDF file, 4 KB", browser.Text);
 
 			string bare = Site.Example.Call(() =>
 			{

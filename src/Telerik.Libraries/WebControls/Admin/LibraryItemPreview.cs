@@ -250,6 +250,9 @@ namespace Telerik.Libraries.WebControls.Admin
             BackButton1.NavigateUrl = CreateHostViewCommand<LibraryItemList>(null, currState.ParentID.ToString());
 
             InfoHolder.Visible = false;
+            ReUploadButton.Command += new CommandEventHandler(Button_Command);
+            ImageReUploadButton.Command += new CommandEventHandler(Button_Command);
+            VideoReUploadButton.Command += new CommandEventHandler(Button_Command);
 
             library = LibManager.GetLibrary(currState.ParentID);
 

@@ -16,7 +16,7 @@
     <asp:PlaceHolder ID="videoHolder" runat="server" Visible="false">
         <sl:Silverlight ID="playerHost" runat="server" Source="~/Sitefinity/ClientBin/VideoPlayer.xap" Width="437" Height="370" InitParameters="url={0},name={1},description={2}" />
         <p>Replace the video: <telerik:RadUpload ID="video_reUploader" runat="server" /> <asp:LinkButton ID="video_reUploaderBtn" runat="server" Text="Upload" />
-            <asp:LinkButton ID="uploadThumbBtn" runat="server" Text="Upload a thumbnail" /> <asp:Label ID="videoSize" runat="server" /></p>
+            <asp:LinkButton ID="uploadThumbBtn" runat="server" Text="Upload a thumbnail" Visible="false" /> <asp:Label ID="videoSize" runat="server" /></p>
     </asp:PlaceHolder>
     <asp:PlaceHolder ID="documentHolder" runat="server">
         <p id="P1" runat="server"><asp:HyperLink ID="downloadLink" runat="server" Text="Download" /></p>
